@@ -472,7 +472,7 @@ namespace MediaLibrary
             // 
             // categoriesIL
             // 
-            this.categoriesIL.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("categoriesIL.ImageStream")));
+            this.categoriesIL.Images.AddRange(new System.Drawing.Image[] { new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16) });
             this.categoriesIL.TransparentColor = System.Drawing.Color.Transparent;
             this.categoriesIL.Images.SetKeyName(0, "Category.png");
             this.categoriesIL.Images.SetKeyName(1, "Category_not_found.png");
@@ -729,7 +729,7 @@ namespace MediaLibrary
             // 
             // commonSmallIL
             // 
-            this.commonSmallIL.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("commonSmallIL.ImageStream")));
+            this.commonSmallIL.Images.AddRange(new System.Drawing.Image[] { new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16) });
             this.commonSmallIL.TransparentColor = System.Drawing.Color.Transparent;
             this.commonSmallIL.Images.SetKeyName(0, "audio16x16.png");
             this.commonSmallIL.Images.SetKeyName(1, "movie16x16.png");
@@ -737,7 +737,8 @@ namespace MediaLibrary
             // 
             // commonLargeIL
             // 
-            this.commonLargeIL.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("commonLargeIL.ImageStream")));
+            this.commonLargeIL.ImageSize = new System.Drawing.Size(128, 128);
+            this.commonLargeIL.Images.AddRange(new System.Drawing.Image[] { new System.Drawing.Bitmap(128, 128), new System.Drawing.Bitmap(128, 128), new System.Drawing.Bitmap(128, 128) });
             this.commonLargeIL.TransparentColor = System.Drawing.Color.Transparent;
             this.commonLargeIL.Images.SetKeyName(0, "audio128x128.png");
             this.commonLargeIL.Images.SetKeyName(1, "movie128x128.png");
