@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Path = System.IO.Path;
 using System.Xml.XPath;
 using System.Xml.Xsl;
 using System.Configuration;

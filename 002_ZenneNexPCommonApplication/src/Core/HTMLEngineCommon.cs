@@ -1,4 +1,6 @@
+using System;
 using System.Text.RegularExpressions;
+using HtmlAgilityPack;
 using TidyATL;
 using ZenneNexPCommon.Application.Utils;
 
@@ -12,6 +14,32 @@ namespace ZenneNexPCommon.Application.Core
 		public const string ContentScriptLink = "<script src=\"../contentscript.js\" type='text/javascript'></script>";
 		public const string ReportSubmitBtn = "<input onclick=\"if(self.reportFormSubmitClick) return reportFormSubmitClick();\" type=\"submit\" value=\"Submit\" name=\"reportSubmitBtn\" />";
 		
+		/// <summary>
+		/// Returns the page with its invalid ampersands replaced and its markup repaired (tags closed and
+		/// nested properly, attribute values double-quoted). Any failure is thrown as an ApplicationException.
+		/// </summary>
+		public static string CleanAndRepairHtml( string html )
+		{
+			try
+			{
+				HtmlDocument tidyDoc = new HtmlDocument();
+				tidyDoc.OptionFixNestedTags = true;
+				tidyDoc.OptionAutoCloseOnEnd = true;
+				tidyDoc.OptionWriteEmptyNodes = true;
+				tidyDoc.GlobalAttributeValueQuote = AttributeValueQuote.DoubleQuote;
+				tidyDoc.LoadHtml( RemoveInvalidAmpersands( html ) );
+
+				foreach ( HtmlParseError error in tidyDoc.ParseErrors )
+					tidyDoc_OnMessage( TidyReportLevel.TidyWarning, error.Line, error.LinePosition, error.Reason );
+
+				return tidyDoc.DocumentNode.OuterHtml;
+			}
+			catch ( Exception e )
+			{
+				throw new ApplicationException( "Could not clean and repair the HTML.", e );
+			}
+		}
+
 		#region Private Methods
 
 		private static string MatchReplaceAmpersand(Match original)

@@ -64,12 +64,12 @@ namespace ZenneNexPCommon.Application.Core
 		{
 			if (imageSource == null) throw new ArgumentNullException("imagePath");
 			
-			string outDir = Path.Combine(ApplicationManager.ScenarioDirectory, "Media");
-			string iconsDir = Path.Combine(outDir, "Icons");
+			string outDir = System.IO.Path.Combine(ApplicationManager.ScenarioDirectory, "Media");
+			string iconsDir = System.IO.Path.Combine(outDir, "Icons");
 			// Replaces every occurrence of the extension text in the name, so "a.png.png" becomes
 			// "a.gif.gif"; an empty extension makes Replace throw.
 			string iconFilename = imageSource.Name.Replace(imageSource.Extension, ".gif");
-			var iconFile = new FileInfo(Path.Combine(iconsDir, iconFilename)); 
+			var iconFile = new FileInfo(System.IO.Path.Combine(iconsDir, iconFilename)); 
 			
 			IOUtils.EnsureDirectoryExists(iconsDir);
 			// A null return means the image could not be loaded and is reported as an

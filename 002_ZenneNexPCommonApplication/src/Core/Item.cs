@@ -40,7 +40,7 @@ namespace ZenneNexPCommon.Application.Core
 			Action.AttribKey_FeedbackIfDone,
 			Action.AttribKey_FeedbackIfNotDone,
 			//Added to suport Prerequisites
-			AttribKey_UniqueId
+			AttribKey_UniqueID
 		};
 		/// <summary>
 		/// Item.Empty is one shared instance. The content-page members compare against it by
@@ -264,7 +264,7 @@ namespace ZenneNexPCommon.Application.Core
 				// create a new content file
 				string tmpFileName = "itmcontent" + UniqueID + ".html";
 				HTMLUtils.MakeContentPage(tmpFileName);
-				Attributes[AttribKey_ContentPage] = Path.Combine("HTML", tmpFileName);
+				Attributes[AttribKey_ContentPage] = System.IO.Path.Combine("HTML", tmpFileName);
 			}
 		}
 
@@ -342,7 +342,7 @@ namespace ZenneNexPCommon.Application.Core
 						this.setupContentPage();
 					}
 				
-					return Path.Combine(ApplicationManager.ScenarioDirectory, this.Attributes[AttribKey_ContentPage].ToString());
+					return System.IO.Path.Combine(ApplicationManager.ScenarioDirectory, this.Attributes[AttribKey_ContentPage].ToString());
 				}
 
 			}
@@ -396,7 +396,7 @@ namespace ZenneNexPCommon.Application.Core
 					return;
 				// The setter stores the value under the HTML folder, so it expects a bare file
 				// name.
-				this.Attributes[AttribKey_ContentPage] = Path.Combine("HTML", value);
+				this.Attributes[AttribKey_ContentPage] = System.IO.Path.Combine("HTML", value);
 
 				if(null != this.ContentPageNameChanged)
 				{

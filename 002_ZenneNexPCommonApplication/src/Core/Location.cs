@@ -59,7 +59,7 @@ namespace ZenneNexPCommon.Application.Core
 			AttribKey_EnvironmentBG,
 			AttribKey_IconImage,
 			AttribKey_IconResourceId,
-			AttribKey_ID,
+			AttribKey_UniqueID,
 			AttribKey_UseIcon,
 			AttribKey_Name,
 			AttribKey_PosX,
@@ -638,7 +638,7 @@ namespace ZenneNexPCommon.Application.Core
 
 			HTMLUtils.MakeContentPage(filename);
 
-			this.Attributes[AttribKey_ContentPage]=Path.Combine("HTML",filename);
+			this.Attributes[AttribKey_ContentPage]=System.IO.Path.Combine("HTML",filename);
 		}
 		/// <summary>
 		/// Update the end points of roads connected to this node. Primarily useful when the position of this node changes.
@@ -731,7 +731,7 @@ namespace ZenneNexPCommon.Application.Core
 				{
 					this.setupContentPage();
 				}
-				return Path.Combine(ApplicationManager.ScenarioDirectory,Attributes[AttribKey_ContentPage].ToString());
+				return System.IO.Path.Combine(ApplicationManager.ScenarioDirectory,Attributes[AttribKey_ContentPage].ToString());
 			}
 		}
 
@@ -769,7 +769,7 @@ namespace ZenneNexPCommon.Application.Core
 			set {
 				if (this == Location.Empty) return;
 				// The value is a bare file name, which is always placed under the HTML folder.
-				Attributes [AttribKey_ContentPage] = Path.Combine ("HTML", value);
+				Attributes [AttribKey_ContentPage] = System.IO.Path.Combine ("HTML", value);
 				if (null != ContentPageNameChanged)
 					ContentPageNameChanged (this, EventArgs.Empty);
 			}

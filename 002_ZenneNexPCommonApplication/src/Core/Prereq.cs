@@ -41,9 +41,13 @@ namespace ZenneNexPCommon.Application.Core
 		/// <summary>
 		/// These numeric values are persisted in the attributes, so they must not be renumbered.
 		/// </summary>
-		public enum Condition { MustHaveBeenVisited = 0, MustNotHaveBeenVisited = 1, MustHaveBeenCollected = 2, MustNotHaveBeenCollected = 3, MustScoreAbove = 4, MustNotScoreAbove = 5, MustBeCurrent=6 };
-		public enum DependsOnOperator { AND = 0, OR = 1, Nothing = 2 };
-		public enum DependsOnParenthesis { OpenParenthesis = 0, CloseParenthesis = 1, NoParenthesis = 2 };
+		public enum Condition { MustHaveBeenVisited = 0, MustNotHaveBeenVisited = 1, MustHaveBeenCollected = 2, MustNotHaveBeenCollected = 3, MustScoreAbove = 4, MustNotScoreAbove = 5, MustBeCurrent=6,
+			HasBeen = 0, HasNotBeen = 1, HasBeenCollected = 2, HasNotBeenCollected = 3, HasBeenSubmittedAndScoredAbove = 4, HasNotBeenSubmittedAndScoredAbove = 5, IsCurrentlyBeing = 6 };
+		public enum DependsOnCondition { IsViewed = 0, NotIsViewed = 1, Collected = 2, NotCollected = 3, ScoredAbove = 4, ScoreBelow = 5, IsCurrentlyExaming = 6 };
+		public enum DependsOnOperator { AND = 0, OR = 1, Nothing = 2, And = 0, Or = 1 };
+		public enum DependsOnParenthesis { OpenParenthesis = 0, CloseParenthesis = 1, NoParenthesis = 2, Open = 0, Close = 1, Nothing = 2 };
+		// The column order of MultiPreReqBuilder's type list: Map (2) and Location (3) are swapped against DependsOnType.
+		public enum DependsOnableType { Action = 0, Item = 1, Map = 2, Location = 3, Report = 4 };
 		public enum DependsOnAvailability { Available = 0, NotAvailable = 1 };
 		public enum DependsOnType { Action=0, Item=1, Location=2, LocationMap=3, Report=4 };
 		public enum ItemCondition { MustHaveBeenCollected = 0, MustNotHaveBeenCollected = 1 };

@@ -31,7 +31,7 @@ namespace ZenneNexPCommon.Application.Core
 				bool _scoreable = false;
 				foreach(ReportItem item in reportItems)
 				{
-					if(item.Type == QuestionType.Multichoice || item.Type == QuestionType.Checkedchoice)
+					if((QuestionType)item.Type == QuestionType.Multichoice || (QuestionType)item.Type == QuestionType.Checkedchoice)
 					{
 						_scoreable = true;
 						break;

@@ -237,7 +237,7 @@ namespace ZenneNexPCommon.Application.Utils
 		private static Stream GetUserSummaryXSLTStream(string xsltPath)
 		{
 			// xsltPath is a directory. The fixed stylesheet file name is appended to it.
-			return File.OpenRead(Path.Combine(xsltPath, ReportKeeper.UserSummaryXslFilename));
+			return File.OpenRead(System.IO.Path.Combine(xsltPath, ReportKeeper.UserSummaryXslFilename));
 		}
 
 		/// <summary>

@@ -61,7 +61,7 @@ namespace ZenneNexPCommon.Application.Core.Io
 		{
 			// The XML is written into the scenario directory first, so the directory listing taken
 			// while zipping includes the fresh scenario.xml.
-			saveScenarioXml( scenarioData, Path.Combine( ApplicationManager.ScenarioDirectory, ScenarioDataFilename ) );
+			saveScenarioXml( scenarioData, System.IO.Path.Combine( ApplicationManager.ScenarioDirectory, ScenarioDataFilename ) );
 			ZipScenario( outputFile, false );
 		}
 
@@ -73,7 +73,7 @@ namespace ZenneNexPCommon.Application.Core.Io
 		/// <param name="outputFile">filename for the file to save the scenario in.</param>
 		public static void SaveLockedScenario( Scenario scenarioData, String outputFile )
 		{
-			saveScenarioXml( scenarioData, Path.Combine( ApplicationManager.ScenarioDirectory, ScenarioDataFilename ) );
+			saveScenarioXml( scenarioData, System.IO.Path.Combine( ApplicationManager.ScenarioDirectory, ScenarioDataFilename ) );
 			ZipScenario( outputFile, true );
 		}
 		#endregion Public Methods

@@ -1,0 +1,1 @@
+// Content page script (placeholder: the pages work without it).
