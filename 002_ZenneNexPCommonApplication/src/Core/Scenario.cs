@@ -513,7 +513,7 @@ namespace ZenneNexPCommon.Application.Core
 			set
 			{
                 this.deadline = value;
-                this.Attributes[AttribKey_Deadline] = this.deadline.ToString();
+                this.Attributes[AttribKey_Deadline] = this.deadline.ToString(new CultureInfo("en-AU", true));
 				// Fire the deadline change event
 				if (null != this.DeadlineChanged)
 				{
@@ -529,7 +529,7 @@ namespace ZenneNexPCommon.Application.Core
             set
 			{
                 this.startDate = value;
-                this.Attributes[AttribKey_StartDate] = this.startDate.ToString();
+                this.Attributes[AttribKey_StartDate] = this.startDate.ToString(new CultureInfo("en-AU", true));
 				// Fire the start date change event
 				if (null != this.StartDateChanged)
 				{
