@@ -5,6 +5,7 @@ using Xunit;
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Core;
 using ZenneNexPCommon.Application.Core.Io;
+using ZenneNexPCommon.Application.Utils;
 using Action = ZenneNexPCommon.Application.Core.Action;
 using Path = System.IO.Path;
 
@@ -24,6 +25,21 @@ namespace ZenneNexPCommon.Tests
             Assert.Equal(new[] { "Ask for directions", "Hire a consultant", "Wait", "Read the map" }, p.Tracker.GetAllActions().Cast<Action>().Select(a => a.Name));
             Assert.Equal(new DateTime(2010, 3, 1, 9, 0, 0), p.Tracker.CurrentTime);
             Assert.True(File.Exists(Path.Combine(ApplicationManager.ScenarioDirectory, "contentscript.js")));
+        }
+
+        [Fact]
+        public void ANewScenarioStartsWithOneMapAndFreshIds()
+        {
+            Player p = new Player();
+
+            p.App.LoadNewScenario();
+
+            Scenario scenario = p.Tracker.CurrentScenario;
+            Assert.Equal(Constants.DefaultScenarioName, scenario.Name);
+            Assert.Same(scenario.InitialLocationMap, p.Tracker.CurrentLocationMap);
+            Assert.True(File.Exists(Path.Combine(ApplicationManager.ScenarioDirectory, "HTML", "debrief.html")));
+            // the next id handed out must not be one the new scenario already holds
+            Assert.True(SimpleIdGenerator.GetLastId() > int.Parse(scenario.InitialLocationMap.UniqueID));
         }
 
         [Fact]
@@ -115,6 +131,7 @@ namespace ZenneNexPCommon.Tests
             Assert.Equal(120, wait.Time);
             Assert.True(p.Action("Read the map").IsFinalTask);
             Assert.Equal("6", p.Item("Map").UniqueID);
+            Assert.Single(p.Tracker.CurrentLocationMap.GetAllRoads());
             Assert.Equal(new DateTime(2010, 3, 1, 10, 0, 0), p.Tracker.CurrentScenario.Deadline);
         }
     }

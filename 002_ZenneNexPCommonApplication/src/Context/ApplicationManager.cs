@@ -410,14 +410,14 @@ namespace ZenneNexPCommon.Application.Context
 				unLoadScenario();
 			}
 
+			// New scenarios start their object ids from 1.
+			SimpleIdGenerator.Initialise(1);
 			ScenarioTracker.CurrentScenario = ScenarioLoader.LoadNewScenario(ScenarioDirectory);
 			
 			StyleConfiguration.LoadConfigFromDefaultStyleSheet();
 			this.dirty = false;
 			this.lastSavedAs = string.Empty;
 
-			// New scenarios start their object ids from 1.
-			SimpleIdGenerator.Initialise(1);
 
 		}
 

@@ -367,6 +367,10 @@ namespace ZenneNexPCommon.Application.Core
                     if ( !scenDataObjs.Contains( road ) )
                         scenDataObjs.Add( road );
             }
+            // Roads of a map never shown are only in roads (loc.Roads is filled by BuildRoads).
+            foreach ( Road road in roads )
+                if ( !scenDataObjs.Contains( road ) && locations.ContainsKey( road.StartLocationId ) && locations.ContainsKey( road.EndLocationId ) )
+                    scenDataObjs.Add( road );
 
             return scenDataObjs;
         }

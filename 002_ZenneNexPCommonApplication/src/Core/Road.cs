@@ -488,6 +488,8 @@ namespace ZenneNexPCommon.Application.Core
         public override ArrayList Diseminate()
         {
             ArrayList returnObj = base.Diseminate();
+            // A road never built (its map not shown yet) still holds the kinks it was loaded with.
+            if (null == Path) { returnObj.AddRange(Kinks); return returnObj; }
             // Only the inner path points are written out as RoadKinks. The ends come from the
             // start and end locations when Build runs.
             for (int i = 1; i < Path.PathPoints.Length - 1; i++)
