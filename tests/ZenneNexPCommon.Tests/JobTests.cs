@@ -5,6 +5,7 @@ using Xunit;
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Core;
 using ZenneNexPCommon.Application.Core.Io;
+using ZenneNexPCommon.Application.Gui.DataViews;
 using ZenneNexPCommon.Application.Utils;
 using Action = ZenneNexPCommon.Application.Core.Action;
 using Path = System.IO.Path;
@@ -25,6 +26,11 @@ namespace ZenneNexPCommon.Tests
             Assert.Equal(new[] { "Ask for directions", "Hire a consultant", "Wait", "Read the map" }, p.Tracker.GetAllActions().Cast<Action>().Select(a => a.Name));
             Assert.Equal(new DateTime(2010, 3, 1, 9, 0, 0), p.Tracker.CurrentTime);
             Assert.True(File.Exists(Path.Combine(ApplicationManager.ScenarioDirectory, "contentscript.js")));
+            // saved on Windows: HTML\lcncontent3.html in the archive and in the scenario
+            Assert.Equal("lcncontent3.html", p.Location("Reception").ContentPageName);
+            string page = Path.Combine(ApplicationManager.ScenarioDirectory, "HTML", "lcncontent3.html");
+            Assert.Equal(page, p.Location("Reception").ContentPageAbsolutePath);
+            Assert.Contains("<img id=\"ReportItm_Q1\"", File.ReadAllText(page));
         }
 
         [Fact]
@@ -86,10 +92,16 @@ namespace ZenneNexPCommon.Tests
         {
             Player p = new Player();
             Location office = p.Location("Office");
+            office.SetupView(p.App);
+            LocationView view = (LocationView)office.GetView();
+            view.AddStateChangeHandlers();
 
-            Assert.False(office.AssessPrereqs(p.Tracker));
+            view.BuilderMode = false;
+            Assert.False(view.Visible);
+            p.Tracker.CurrentItem = p.Item("Map");
             p.Tracker.CollectItem(p.Item("Map"));
-            Assert.True(office.AssessPrereqs(p.Tracker));
+            p.Tracker.CurrentItem = Item.Empty;
+            Assert.True(view.Visible);
         }
 
         [Fact]

@@ -36,7 +36,7 @@ namespace ZenneNexPCommon.Tests
             {
                 Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Root, "data"));
                 manager = new AppManager();
-                new FastZip().CreateZip(ScenarioFile, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data"), true, null);
+                zipAsOnWindows(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data"), ScenarioFile);
             }
             App = manager;
             App.LoadScenario(ScenarioFile);
@@ -49,6 +49,20 @@ namespace ZenneNexPCommon.Tests
             t.ScenarioTimeChanged += (s, e) => Events.Add("ScenarioTimeChanged");
             t.ScenarioEnded += (s, e) => Events.Add("ScenarioEnded " + t.ScenarioStatus);
             t.ReportSubmitted += (s, e) => Events.Add("ReportSubmitted");
+        }
+
+        /// <summary>Zips the folder as the program does on Windows: entries named with backslashes.</summary>
+        static void zipAsOnWindows(string dir, string zipFile)
+        {
+            using (ZipOutputStream zip = new ZipOutputStream(File.Create(zipFile)))
+            {
+                foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
+                {
+                    zip.PutNextEntry(new ZipEntry(file.Substring(dir.Length + 1).Replace('/', '\\')));
+                    byte[] data = File.ReadAllBytes(file);
+                    zip.Write(data, 0, data.Length);
+                }
+            }
         }
 
         public ScenarioTracker Tracker { get { return App.ScenarioTracker; } }

@@ -381,7 +381,7 @@ namespace ZenneNexPCommon.Application.Core
 
                     string relativeContentPath = this.Attributes[AttribKey_ContentPage].ToString();
                     // shave off the beginning path, return
-                    int backslash = relativeContentPath.LastIndexOf("\\");
+                    int backslash = relativeContentPath.LastIndexOfAny(new[] { '\\', '/' });
                     if (-1 == backslash)
                     {
                         return relativeContentPath;

@@ -761,7 +761,7 @@ namespace ZenneNexPCommon.Application.Core
 				// This strips the folder part. For example, "HTML\lcncontent7.html" gives
 				// "lcncontent7.html". It splits only on backslash, which is what Path.Combine on
 				// Windows produces.
-				var i = cp.LastIndexOf ("\\");
+				var i = cp.LastIndexOfAny (new[] { '\\', '/' });
 
 				if (-1 == i) return cp;
 				return cp.Substring (i + 1, cp.Length - i - 1);

@@ -457,14 +457,16 @@ namespace ZenneNexPCommon.Application.Core.Io
                 ZipEntry zipentry;
                 while (null != (zipentry = zipinputstream.GetNextEntry()))
                 {
-                    var entryDir = Path.GetDirectoryName(zipentry.Name);
-                    var entryFileName = Path.GetFileName(zipentry.Name);
+                    // Archives saved on Windows name their entries with backslashes.
+                    var entryName = zipentry.Name.Replace('\\', '/');
+                    var entryDir = Path.GetDirectoryName(entryName);
+                    var entryFileName = Path.GetFileName(entryName);
 
                     totalCompletedSize += zipentry.CompressedSize;
 
                     // entries must resolve to a location inside the destination folder
                     var entryDirPath = Path.Combine(destination, entryDir);
-                    var outFile = Path.Combine(destination, zipentry.Name);
+                    var outFile = Path.Combine(destination, entryName);
                     // Entries such as "..\\x.htm" or rooted names resolve outside the destination
                     // and are skipped, only marking the extraction as failed.
                     if (!isInsideDirectory(destination, entryDirPath) || !isInsideDirectory(destination, outFile))
@@ -665,6 +667,9 @@ namespace ZenneNexPCommon.Application.Core.Io
                                     // name case-insensitively.
                                     if ("reportitem" == name && ("name" == reader.Name.ToLower()))
                                         attribValue = CleanUpName(reader.Value);
+                                    // Paths saved on Windows (HTML\page.html, Media\image.jpg) are read with forward slashes.
+                                    if ("contentpage" == reader.Name || "bgimage" == reader.Name || "iconimage" == reader.Name)
+                                        attribValue = attribValue.Replace('\\', '/');
 
                                     attribs.Add(reader.Name, attribValue);
                                 }
