@@ -30,7 +30,10 @@ namespace ZenneNexPCommon.Tests
             Assert.Equal("lcncontent3.html", p.Location("Reception").ContentPageName);
             string page = Path.Combine(ApplicationManager.ScenarioDirectory, "HTML", "lcncontent3.html");
             Assert.Equal(page, p.Location("Reception").ContentPageAbsolutePath);
-            Assert.Contains("<img id=\"ReportItm_Q1\"", File.ReadAllText(page));
+            // pages of scenarios saved by older versions are repaired and get the content script
+            string html = File.ReadAllText(page);
+            Assert.Contains("<img id=\"ReportItm_Q1\" src=\"report.gif\" />", html);
+            Assert.Contains(HTMLEngineCommon.ContentScriptLink + "</head>", html);
         }
 
         [Fact]
@@ -69,6 +72,22 @@ namespace ZenneNexPCommon.Tests
             Assert.Equal(10, p.Tracker.CurrentSpend);
             Assert.Equal(new DateTime(2010, 3, 1, 9, 15, 0), p.Tracker.CurrentTime);
             Assert.Equal(ScenarioTracker.ScenarioState.RUNNING, p.Tracker.ScenarioStatus);
+        }
+
+        [Fact]
+        public void ACollectedItemDroppedElsewhereStaysThere()
+        {
+            Player p = new Player();
+            Item map = p.Item("Map");
+
+            p.Tracker.CollectItem(map);
+            p.Tracker.CurrentLocation = p.Location("Office");
+            p.Tracker.UncollectItem(map);
+
+            Assert.Empty(p.Tracker.CollectedItems);
+            Assert.Contains(map, p.Location("Office").CurrentlyContainedItems);
+            Assert.DoesNotContain(map, p.Location("Reception").CurrentlyContainedItems);
+            Assert.Equal("LocationChanged Office > Office", p.Events.Last());
         }
 
         [Theory]
