@@ -2,11 +2,9 @@ using System.Resources;
 using System.Reflection;
 
 using ZenneNexPCommon;
-using ZenneNexPCommon.Utilities;
 using ZenneNexPCommon.Application;
 using ZenneNexPCommon.Application.Core;
 using ZenneNexPCommon.Application.Context;
-using ZenneNexPCommon.Configuration.Core;
 
 namespace GalveZa.Application.Context
 {

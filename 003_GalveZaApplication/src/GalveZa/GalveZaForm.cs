@@ -14,8 +14,8 @@ using System.Runtime.InteropServices;
 
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Core;
+using Path = System.IO.Path;
 using ZenneNexPCommon.Application.Utils;
-using ZenneNexPCommon.Application.Utils.Report;
 
 using GalveZa.Application.Core;
 using GalveZa.Application.Gui;

@@ -5,9 +5,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Core;
-using GalveZa.Application.Data;
-using GalveZa.Application.Commands;
-using ZenneNexPCommon.Application.Input;
 using GalveZa.Application.Gui.ContextPanels;
 
 
@@ -262,7 +259,7 @@ namespace GalveZa.Application.Gui
         {
             Debug.WriteLine("ActionEditor>> I detect action change: " + e.ChangedObject);            
             // Lists the tracker's current container rather than the changed action itself.
-            actionListPnl.ListActions(appManager.ScenarioTracker.CurrentActionContainer);
+            actionListPnl.ListActions((ScenarioDataObject)appManager.ScenarioTracker.CurrentActionContainer);
         }
 
        private void actnEditor_OnItemChange(object sender, ScenarioObjectEventArgs e)
@@ -332,7 +329,7 @@ namespace GalveZa.Application.Gui
 
         private void ScenarioTracker_ReportSubmitted(object sender, EventArgs e)
         {
-            actionListPnl.ListActions(appManager.ScenarioTracker.CurrentActionContainer);
+            actionListPnl.ListActions((ScenarioDataObject)appManager.ScenarioTracker.CurrentActionContainer);
         }
 
         private void StyleConfiguration_StyleChanged(object sender, EventArgs e)

@@ -12,10 +12,11 @@ using onlyconnect;
 
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Gui;
-using ZenneNexPCommon.Application.Interaction;
 using ZenneNexPCommon.Application.Utils;
 
 using ZenneNexPCommon.Application.Core;
+
+using Path = System.IO.Path;
 using ZenneNexPCommon.Application.Core.Io;
 
 using GalveZa.Application.Gui.Forms;

@@ -10,11 +10,11 @@ using mshtml;
 using SHDocVw;
 using System.Web;
 
-using ZenneNexPCommon.Application.Comms;
 using ZenneNexPCommon.Application.Core;
+
+using Path = System.IO.Path;
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Utils;
-using ZenneNexPCommon.Application.Core.SCORM;
 using GalveZa.Application.Utils;
 using System.Diagnostics;
 using Action = ZenneNexPCommon.Application.Core.Action;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ZenneNexPCommon.Application.Common;
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Core;
 using ZenneNexPCommon.Application.Utils;

@@ -5,9 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using ZenneNexPCommon.Application.Context;
-using ZenneNexPCommon.Application.EventH;
 using ZenneNexPCommon.Application.Core;
-using ZenneNexPCommon.Configuration.Core;
 
 namespace GalveZa.Application.Gui
 {

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 
-using ZenneNexPCommon.Configuration.Core;
 
 namespace GalveZa.Application.Gui
 {

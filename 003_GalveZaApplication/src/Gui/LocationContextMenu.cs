@@ -3,12 +3,9 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using ZenneNexPCommon.Application.ActivityProcesses;
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Core;
-using ZenneNexPCommon.Application.Core.Sets;
 using ZenneNexPCommon.Application.Gui.DataViews;
-using ZenneNexPCommon.Application.Gui.Editors;
 using GalveZa.Application.Gui;
 
 namespace GalveZa.Application.Gui

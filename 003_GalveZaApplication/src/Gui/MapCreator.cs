@@ -7,11 +7,12 @@ using System.Diagnostics;
 using System.IO;
 
 using ZenneNexPCommon.Application.Core;
+
+using Path = System.IO.Path;
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Utils;
 using ZenneNexPCommon.Application.Gui.DataViews;
 using GalveZa.Application.Gui.ContextPanels;
-using GalveZa.Application.Gui.Timelines;
 
 
 

@@ -9,7 +9,7 @@ namespace GalveZa.Application.Utils
 		public static string GetImageFilesFilter()
 		{
 			System.Text.StringBuilder fileFilter = new System.Text.StringBuilder("Image Files|");
-			foreach (string s in GalveZa.Application.Constants.ImageTypes)
+			foreach (string s in GalveZa.Constants.ImageTypes)
 			{
 				fileFilter.Append("*."+s+";");
 			}

@@ -7,13 +7,14 @@ using System.Threading;
 using ZenneNexPCommon;
 using ZenneNexPCommon.Application;
 using ZenneNexPCommon.Application.Core;
+using Path = System.IO.Path;
+using Action = ZenneNexPCommon.Application.Core.Action;
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Utils;
 using GalveZa.Application.Core;
 using GalveZa.Application.Gui.Forms;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using ZenneNexPCommon.Application.IO;
 using System.Collections.Generic;
 
 namespace GalveZa.Application.Utils {

@@ -10,12 +10,12 @@ namespace GalveZa.Application.Gui.ContextPanels
 
   using ZenneNexPCommon.Application.Context;
   using ZenneNexPCommon.Application.Core;
+  using Path = System.IO.Path;
   using ZenneNexPCommon.Application.Utils;
 
   using GalveZa.Application.Gui.Forms;
   using GalveZa.Application.Utils;
 
-  using GalveZa.Application.Gui.Controls;
 
   using Action = ZenneNexPCommon.Application.Core.Action;
 

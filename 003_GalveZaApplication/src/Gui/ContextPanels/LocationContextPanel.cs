@@ -11,6 +11,7 @@ using GalveZa.Application.Gui.Forms;
 using GalveZa.Application.Utils;
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Core;
+using Path = System.IO.Path;
 using ZenneNexPCommon.Application.Gui.DataViews;
 using ZenneNexPCommon.Application.Utils;
 

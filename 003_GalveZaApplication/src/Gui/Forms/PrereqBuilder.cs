@@ -6,10 +6,7 @@ using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Core;
-using ZenneNexPCommon.Application.Persistance;
-using ZenneNexPCommon.Application.Persistance.Portal;
 using ZenneNexPCommon.Application.Utils;
-using ZenneNexPCommon.Application.Persistance.Portal.Sql;
 
 namespace GalveZa.Application.Gui.Forms
 {

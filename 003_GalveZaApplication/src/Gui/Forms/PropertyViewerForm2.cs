@@ -406,8 +406,8 @@ namespace GalveZa.Application.Gui.Forms
 			this.scenarioTab = new System.Windows.Forms.TabPage();
 			this.scnPropsGrp = new System.Windows.Forms.GroupBox();
 			this.scnLocMapGrpBx = new System.Windows.Forms.GroupBox();
-			this.scnRemoveLocMapBtn = new GalveZa.Application.Gui.Forms.PropertiesCrossBtn();
-			this.scnAddLocMapBtn = new GalveZa.Application.Gui.Forms.PropertiesAddBtn();
+			this.scnRemoveLocMapBtn = new GalveZa.Application.Gui.PropertiesCrossBtn();
+			this.scnAddLocMapBtn = new GalveZa.Application.Gui.PropertiesAddBtn();
 			this.scnInitialLocMapCmbBx = new System.Windows.Forms.ComboBox();
 			this.scnInitialLocMapLbl = new System.Windows.Forms.Label();
 			this.debriefLinkingHdr = new System.Windows.Forms.Label();

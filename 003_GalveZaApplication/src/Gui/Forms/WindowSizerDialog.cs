@@ -177,9 +177,9 @@ namespace GalveZa.Application.Gui.Forms
 		/// </summary>
 		private void resetBtn_Click(object sender, EventArgs e)
 		{
-			this.ScaledLowerLeftWidth = Constants.DefaultTabPanelWidth;
-			this.ScaledUpperHeight = Constants.DefaultMapWindowHeight;
-			this.ScaledUpperLeftWidth = Constants.DefaultMapWindowWidth;
+			this.ScaledLowerLeftWidth = ZenneNexPCommon.Constants.DefaultTabPanelWidth;
+			this.ScaledUpperHeight = ZenneNexPCommon.Constants.DefaultMapWindowHeight;
+			this.ScaledUpperLeftWidth = ZenneNexPCommon.Constants.DefaultMapWindowWidth;
 		}
 	}
 }
