@@ -163,7 +163,15 @@ namespace ZenneNexPCommon.Tests
             Assert.True(p.Action("Read the map").IsFinalTask);
             Assert.Equal("6", p.Item("Map").UniqueID);
             Assert.Single(p.Tracker.CurrentLocationMap.GetAllRoads());
+            Assert.Equal(new DateTime(2010, 3, 1, 9, 0, 0), p.Tracker.CurrentScenario.StartDate);
             Assert.Equal(new DateTime(2010, 3, 1, 10, 0, 0), p.Tracker.CurrentScenario.Deadline);
+            // the second map was never shown: its locations, ids, pages and road come back all the same
+            LocationMap upstairs = p.Tracker.CurrentScenario.GetLocationMapById("16");
+            Assert.Equal("Upstairs", upstairs.Name);
+            Assert.Equal("18", p.Location("Boardroom").UniqueID);
+            Assert.Equal("lcncontent4.html", p.Location("Landing").ContentPageName);
+            Assert.Single(upstairs.GetAllRoads());
+            Assert.Contains(p.Tracker.CurrentScenario.Diseminate().ToArray(), o => o is IconResource);
         }
     }
 }

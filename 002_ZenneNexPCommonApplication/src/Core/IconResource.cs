@@ -18,6 +18,8 @@ namespace ZenneNexPCommon.Application.Core
 
 		public const string XMLTag_Name = "iconresource";
 
+		public new static string[] AttribKeys = Resource.AttribKeys;
+
 		#endregion
 
 		private Image _icon;
