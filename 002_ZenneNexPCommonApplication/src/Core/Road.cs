@@ -173,6 +173,14 @@ namespace ZenneNexPCommon.Application.Core
                     // pixels either side of the line. That outline is what the click is tested
                     // against.
                     lineSegment.Widen(fatPen);
+                    // libgdiplus (Mono) does not widen paths: the same outline is built by hand.
+                    if (lineSegment.PointCount < 4)
+                    {
+                        PointF a = pts[i - 1], b = pts[i];
+                        float len = (float)Math.Sqrt((b.X - a.X) * (b.X - a.X) + (b.Y - a.Y) * (b.Y - a.Y)), nx = (a.Y - b.Y) * 3 / len, ny = (b.X - a.X) * 3 / len;
+                        lineSegment.Reset();
+                        lineSegment.AddPolygon(new PointF[] { new PointF(a.X + nx, a.Y + ny), new PointF(b.X + nx, b.Y + ny), new PointF(b.X - nx, b.Y - ny), new PointF(a.X - nx, a.Y - ny) });
+                    }
                 }
                 catch (OutOfMemoryException oe)
                 {

@@ -375,6 +375,7 @@ namespace GalveZa
                     loadLater = fi;
             }
 
+            contentEditor.BuilderModeChangeComplete += new EventHandler(contentEditor_BuilderModeChangeComplete);
             // PLAYER is defined at the top of this file, so this call always runs. It hides the
             // authoring menus, sets savingForbidden and switches to player mode. It must follow
             // initComponents because the BuilderMode setter touches propViewerForm.
@@ -395,7 +396,6 @@ namespace GalveZa
 
             scenarioInformationStatusBar1.ExpandContractClicked += new EventHandler(scenarioInformationStatusBar1_ExpandContractClicked);
             currentViewBar.DebriefLinkClicked += new EventHandler(currentViewBar_DebriefLinkClicked);
-            contentEditor.BuilderModeChangeComplete += new EventHandler(contentEditor_BuilderModeChangeComplete);
 		}
 
         public void OpenMRUFile(string fileName)
