@@ -1339,7 +1339,7 @@ namespace GalveZa
                 DirectoryInfo htmlDir = new DirectoryInfo(htmlPath);
                 // Directory.GetFiles with a three-letter extension pattern such as "*.htm" also
                 // matches longer extensions that begin with it, such as ".html".
-                FileInfo[] htmlFiles = htmlDir.GetFiles("*.htm");
+                FileInfo[] htmlFiles = htmlDir.GetFiles("*.htm*");
                 
                 callback.Begin(0, htmlFiles.Length);
 
