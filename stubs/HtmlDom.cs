@@ -299,9 +299,11 @@ namespace Stubs.HtmlDom
             this.document = document;
         }
 
+        private IElement link;
+
         public mshtml.IHTMLElement parentElement()
         {
-            return document.Wrap(document.CaretHolder);
+            return document.Wrap(link ?? document.CaretHolder);
         }
 
         public string text
@@ -315,10 +317,20 @@ namespace Stubs.HtmlDom
             }
         }
 
-        /// <summary>Commands such as CreateLink need selected text; an empty range takes none, as in IE.</summary>
+        /// <summary>
+        /// Nothing can be selected in this stand-in, so CreateLink puts a link at the caret with its address as the
+        /// text (the range then lies in it); other commands need selected text and do nothing.
+        /// </summary>
         public bool execCommand(string cmdID, bool showUI, object value)
         {
-            return false;
+            if (cmdID != "CreateLink" || value == null)
+                return false;
+            link = document.CaretHolder.Owner.CreateElement("a");
+            link.SetAttribute("href", value.ToString());
+            link.TextContent = value.ToString();
+            document.CaretHolder.AppendChild(link);
+            document.OnChanged();
+            return true;
         }
 
         public void pasteHTML(string html)

@@ -94,7 +94,472 @@ namespace GalveZa.Tests
             }
         }
 
+        [Fact]
+        public void LocationPropertiesAreEditedInThePopupThatFadesOnAClickElsewhere()
+        {
+            using (Program program = Builder(new Program()))
+            {
+                MapCreatorEnvCreatorToolSharer tools = program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1");
+                Control map = Field<Control>(tools.mapCreator1, "drawingPanel");
+                Tool(tools, "addToolBtn");
+                Click(map, 120, 60);
+                Click(map, 300, 150);
+                Location gate = Locations(program.App.ScenarioTracker.CurrentLocationMap).Single(l => l.Position.X < 150);
+                Tool(tools, "selectToolBtn");
+                File.WriteAllText(Path.Combine(Path.GetDirectoryName(gate.ContentPageAbsolutePath), "spare.html"), "<html><body></body></html>");
+
+                ContextPopup popup = program.Get<ContextPopup>("locationContextPopup");
+                Click(View(gate), 30, 30, 3);
+                Assert.True(popup.Visible);
+                LocationContextPanel panel = (LocationContextPanel)popup.ContextPanel;
+                Assert.Same(gate, panel.SelectedLocation);
+
+                Type(Field<TextBox>(panel, "lcnNameBox"), "Gate");
+                Type(Field<TextBox>(panel, "feedbackIf"), "You have seen the gate.");
+                Type(Field<TextBox>(panel, "feedbackIfNot"), "Find the gate first.");
+                Assert.Equal(new[] { "Gate", "You have seen the gate.", "Find the gate first." }, new[] { gate.Name, gate.FeedbackIfDone, gate.FeedbackIfNotDone });
+
+                // The icon from a file (the file picker is answered one call below it), the background from the media library.
+                Call(panel, "ChangeIcon", Picture("tower.png"));
+                Assert.Equal(Path.Combine("Media", "Icons", "tower.gif"), gate.IconImagePath);
+                MediaLibraryWithOnePicture();
+                Call(panel, "changeBackgroundBtn_Click", null, EventArgs.Empty);
+                Drive(program, Field<ToolStripMenuItem>(panel, "mediaInsertFromMediaLibraryMI").PerformClick, f =>
+                {
+                    ListView items = Field<ListView>(Field<Control>(f, "mediaCentre"), "mediaItemsLV");
+                    items.Items.Cast<ListViewItem>().Single(i => i.Text == "pic.png").Selected = true;
+                    Field<Button>(f, "okBtn").PerformClick();
+                });
+                Assert.Equal(Path.Combine("Media", "pic.png"), gate.EnvironmentImagePath);
+                Assert.NotNull(gate.EnvironmentBG);
+
+                Field<CheckBox>(panel, "isPortalChkBx").Checked = true;
+                Assert.Equal(program.App.ScenarioTracker.CurrentLocationMap.UniqueID, gate.PortalLocationMapId);
+                Field<CheckBox>(panel, "isPortalChkBx").Checked = false;
+                Assert.Equal("", gate.PortalLocationMapId);
+
+                // The content page: another page is chosen, and then renamed.
+                ComboBox pages = Field<ComboBox>(panel, "contentPgCmbBx");
+                FileInfo other = pages.Items.Cast<FileInfo>().First(f => f.Name != gate.ContentPageName);
+                pages.SelectedItem = other;
+                Assert.Equal(other.Name, gate.ContentPageName);
+                Drive(program, Field<Button>(panel, "contentPgRnBtn").PerformClick, f =>
+                {
+                    Field<TextBox>(f, "nameTxtBx").Text = "gate.html";
+                    Field<Button>(f, "okBtn").PerformClick();
+                });
+                Assert.Equal("gate.html", gate.ContentPageName);
+                Assert.True(File.Exists(Path.Combine(other.DirectoryName, "gate.html")));
+                Assert.False(File.Exists(other.FullName));
+
+                // A click on the map, away from the popup, fades it out.
+                Point outside = map.PointToClient(new Point(popup.Left - 20, popup.Top + 20));
+                Click(map, 5, Math.Max(5, Math.Min(outside.Y, map.Height - 5)));
+                Until(() => !popup.Visible);
+            }
+        }
+
+        [Fact]
+        public void ItemsAreAddedMovedEditedAndRemovedWithinTheTrialLimit()
+        {
+            using (Program program = Builder(new Program()))
+            {
+                Assert.True(program.App.TrialMode);
+                MapCreatorEnvCreatorToolSharer tools = program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1");
+                Control items = Field<Control>(tools.environmentCreator1, "itemsPanel");
+                Tool(tools, "addToolBtn");
+                Click(Field<Control>(tools.mapCreator1, "drawingPanel"), 120, 60);
+                Location gate = program.App.ScenarioTracker.CurrentLocation;
+                Click(items, 50, 40);
+                Click(items, 200, 40);
+                Assert.Equal(2, gate.Items.Count);
+                program.Answers.Enqueue("OK");
+                Click(items, 120, 90);
+                Assert.Equal(2, gate.Items.Count);
+                Item ticket = gate.Items.Cast<Item>().Single(i => i.Position.X < 120), coin = gate.Items.Cast<Item>().Single(i => i.Position.X > 120);
+
+                Tool(tools, "moveToolBtn");
+                Point before = ticket.Position;
+                Xdo(Drag((Control)ticket.GetView(), new Point(10, 10), new Point(40, 30)));
+                Assert.Equal(new Point(before.X + 30, before.Y + 20), ticket.Position);
+
+                Tool(tools, "selectToolBtn");
+                ContextPopup popup = program.Get<ContextPopup>("itemContextPopup");
+                Click((Control)ticket.GetView(), 10, 10, 3);
+                Assert.True(popup.Visible);
+                ItemContextPanel panel = (ItemContextPanel)popup.ContextPanel;
+                Assert.Same(ticket, panel.SelectedItem);
+                Type(Field<TextBox>(panel, "itmNameBox"), "Ticket");
+                Field<CheckBox>(panel, "collctChkBox").Checked = true;
+                Call(panel, "ChangeIcon", Picture("ticket.png"));
+                ComboBox pages = Field<ComboBox>(panel, "contentPgCmbBx");
+                pages.SelectedIndex = pages.Items.Count - 1;
+                Assert.Equal("Ticket", ticket.Name);
+                Assert.True(ticket.Collectable);
+                Assert.Equal(Path.Combine("Media", "Icons", "ticket.gif"), ticket.IconImagePath);
+                Assert.Equal(((FileInfo)pages.SelectedItem).Name, ticket.ContentPageName);
+                PrereqsPanel prereqs = Field<PrereqsPanel>(panel, "itemPrereqsPanel");
+                Drive(program, Field<Button>(prereqs, "addBtn").PerformClick, f => Condition(f, "the location", gate.UniqueID, "has been", "viewed"));
+                Assert.Single(ticket.Prereqs);
+
+                program.Answers.Enqueue("Yes");
+                Tool(tools, "removeToolBtn");
+                Click((Control)coin.GetView(), 10, 10);
+                Assert.Same(ticket, gate.Items.Cast<Item>().Single());
+            }
+        }
+
+        [Fact]
+        public void ActionsAreAddedEditedMovedAndDeleted()
+        {
+            using (Program program = Builder(new Program()))
+            {
+                MapCreatorEnvCreatorToolSharer tools = program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1");
+                Tool(tools, "addToolBtn");
+                Click(Field<Control>(tools.mapCreator1, "drawingPanel"), 120, 60);
+                Location gate = program.App.ScenarioTracker.CurrentLocation;
+                ActionListPanel list = Field<ActionListPanel>(program.Get<ZenneNexPTabPanel3>("pbliptabPnl").actionEditor, "actionListPnl");
+                ZenneNexPCommon.Application.Core.Action read = AddAction(list, gate, "Read the notice"), pay = AddAction(list, gate, "Pay");
+                program.Answers.Enqueue("OK");
+                Click(Field<LinkLabel>(list, "addActnLnkLbl"), 10, 5);
+                Assert.Equal(2, gate.Actions().Count);
+
+                ContextPopup popup = program.Get<ContextPopup>("actionContextPopup");
+                Click(read.ActionView, 40, 5, 3);
+                Assert.True(popup.Visible);
+                ActionContextPanel panel = (ActionContextPanel)popup.ContextPanel;
+                Assert.Same(read, panel.SelectedAction);
+                Type(Field<TextBox>(panel, "actnNameBox"), "Read the big notice");
+                Type(Field<TextBox>(panel, "actnMnyCostBox"), "5");
+                Type(Field<TextBox>(panel, "actnTimeCostBox"), "15");
+                Type(Field<TextBox>(panel, "feedbackIf"), "Read.");
+                Field<CheckBox>(panel, "actnFinalTaskChkBx").Checked = true;
+                ComboBox pages = Field<ComboBox>(panel, "contentPgCmbBx");
+                pages.SelectedIndex = pages.Items.Count - 1;
+                Assert.Equal("Read the big notice", read.Name);
+                Assert.Equal(5, read.Cost);
+                Assert.Equal(15, read.Time);
+                Assert.Equal("Read.", read.FeedbackIfDone);
+                Assert.True(read.IsFinalTask);
+                Assert.Equal(((FileInfo)pages.SelectedItem).Name, read.ContentPageName);
+
+                Call(panel, "moveDownBtn_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { pay, read }, gate.Actions().Cast<object>());
+                Call(panel, "moveUpBtn_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { read, pay }, gate.Actions().Cast<object>());
+
+                program.Answers.Enqueue("Yes");
+                Field<Button>(pay.ActionView, "deleteBtn").PerformClick();
+                Pump(300);
+                Assert.Same(read, gate.Actions().Cast<object>().Single());
+            }
+        }
+
+        [Fact]
+        public void PrerequisitesMadeInTheBuilderHideAnActionInThePlayer()
+        {
+            using (Program program = Builder(new Program()))
+            {
+                MapCreatorEnvCreatorToolSharer tools = program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1");
+                Tool(tools, "addToolBtn");
+                Click(Field<Control>(tools.mapCreator1, "drawingPanel"), 120, 60);
+                Location gate = program.App.ScenarioTracker.CurrentLocation;
+                ActionListPanel list = Field<ActionListPanel>(program.Get<ZenneNexPTabPanel3>("pbliptabPnl").actionEditor, "actionListPnl");
+                ZenneNexPCommon.Application.Core.Action read = AddAction(list, gate, "Read"), pay = AddAction(list, gate, "Pay");
+
+                ContextPopup popup = program.Get<ContextPopup>("actionContextPopup");
+                Click(pay.ActionView, 40, 5, 3);
+                PrereqsPanel prereqs = Field<PrereqsPanel>(popup.ContextPanel, "actionPrereqsPanel");
+                Drive(program, Field<Button>(prereqs, "addBtn").PerformClick, f => Condition(f, "the action", read.UniqueID, "has been", "performed"));
+                Assert.Single(pay.Prereqs);
+                List<DependsOnCondition> rows = null;
+                Drive(program, Field<Button>(prereqs, "editBtn").PerformClick, f =>
+                {
+                    rows = ((MultiPreReqBuilder)f).Conditions.ToList();
+                    f.Close();
+                });
+                Assert.Equal(new[] { "the action", read.UniqueID, "has been", "performed", "-", "-" },
+                    new[] { rows[0].Type, rows[0].ObjectName, rows[0].Condition, rows[0].WhatsDone, rows[0].FirstParanthesis, rows[0].LastParanthesis });
+
+                Xdo("key ctrl+Tab");
+                Until(() => !program.Form.BuilderMode);
+                Assert.Contains(read.ActionView, list.Controls.Cast<Control>());
+                Assert.DoesNotContain(pay.ActionView, list.Controls.Cast<Control>());
+            }
+        }
+
+        [Fact]
+        public void ContentPageEditsAreWrittenIntoThePageWhenThePageIsSwitched()
+        {
+            using (Program program = Builder(new Program()))
+            {
+                MapCreatorEnvCreatorToolSharer tools = program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1");
+                Control map = Field<Control>(tools.mapCreator1, "drawingPanel");
+                Tool(tools, "addToolBtn");
+                Click(map, 120, 60);
+                Click(map, 300, 150);
+                ScenarioTracker tracker = program.App.ScenarioTracker;
+                Location gate = Locations(tracker.CurrentLocationMap).Single(l => l.Position.X < 150), library = tracker.CurrentLocation;
+                ContentEditor4 editor = program.Get<ContentEditor4>("contentEditor");
+                string page = library.ContentPageAbsolutePath;
+                File.WriteAllText(page, "<html><head><title>Library</title></head><body><p>Original words</p></body></html>");
+                editor.CurrentContentUrl = page;
+
+                Drive(program, () => Call(editor, "linkBtn_Click", null, EventArgs.Empty), f =>
+                {
+                    Field<TabControl>(f, "linkSourceTC").SelectedIndex = 1;
+                    TextBox address = Field<TextBox>(f, "addressTxtBox");
+                    Button ok = Field<Button>(f, "internetOkBtn");
+                    address.Text = "not an address";
+                    Assert.False(ok.Enabled);
+                    address.Text = "http://example.org/help";
+                    Assert.True(ok.Enabled);
+                    ok.PerformClick();
+                });
+                Drive(program, () => Call(editor, "newPageBtn_Click", null, EventArgs.Empty), f =>
+                {
+                    ListBox pages = Field<ListBox>(f, "pagesListBox");
+                    pages.SelectedItem = pages.Items.Cast<FileInfo>().First(i => i.Name == Path.GetFileName(gate.ContentPageAbsolutePath));
+                    Field<Button>(f, "okBtn").PerformClick();
+                });
+                Drive(program, () => Call(editor, "insertTableBtn_Click", null, EventArgs.Empty), f =>
+                {
+                    Field<NumericUpDown>(f, "rowsNUD").Value = 2;
+                    Field<NumericUpDown>(f, "columnsNUD").Value = 3;
+                    Field<Button>(f, "okBtn").PerformClick();
+                });
+                Call(editor, "EmbedMedia", Picture("tower.png"));
+                MediaLibraryWithOnePicture();
+                Drive(program, () => Call(editor, "mediaInsertFromMediaLibraryMI_Click", null, EventArgs.Empty), f =>
+                {
+                    ListView items = Field<ListView>(Field<Control>(f, "mediaCentre"), "mediaItemsLV");
+                    items.Items.Cast<ListViewItem>().Single(i => i.Text == "pic.png").Selected = true;
+                    Field<Button>(f, "okBtn").PerformClick();
+                });
+                Drive(program, () => Call(editor, "insertInptTxtFldBtn_Click", null, EventArgs.Empty), f =>
+                {
+                    Field<RadioButton>(f, "reportTypeSingleTextRadBtn").Checked = true;
+                    Field<TextBox>(f, "reportItemNameTxtBx").Text = "Opinion";
+                    Field<TextBox>(f, "reportItemHeadingTxtBx").Text = "What did you find?";
+                    // The dialog's own reminder ("Add a submitted button") is answered.
+                    using (Timer reminder = new Timer { Interval = 100 })
+                    {
+                        reminder.Tick += delegate
+                        {
+                            foreach (Form box in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(b => b.GetType().Name == "MessageBoxForm").ToList())
+                                box.Close();
+                        };
+                        reminder.Start();
+                        Field<Button>(f, "acceptBtn").PerformClick();
+                    }
+                });
+                Call(editor, "insertRprtSbmtBttnBtn_Click", null, EventArgs.Empty);
+
+                tracker.CurrentLocation = gate;
+                string html = File.ReadAllText(page);
+                Assert.Contains("Original words", html);
+                Assert.Contains("href=\"http://example.org/help\"", html);
+                Assert.Contains("./" + Path.GetFileName(gate.ContentPageAbsolutePath), html);
+                Assert.Equal(6, html.Split(new[] { "<td" }, StringSplitOptions.None).Length - 1);
+                Assert.Contains("tower", html);
+                Assert.Contains("pic.png", html);
+                Assert.Contains("ReportItm_Opinion", html);
+                Assert.DoesNotContain("InfoDefault.gif", html);
+                Assert.Contains("reportSubmitBtn", html);
+
+                // The debrief page is edited the same way.
+                Call(editor, "editDebriefBtn_Click", null, EventArgs.Empty);
+                string debrief = editor.CurrentContentUrl;
+                Assert.Equal("debrief.html", Path.GetFileName(debrief));
+                Drive(program, () => Call(editor, "insertTableBtn_Click", null, EventArgs.Empty), f => Field<Button>(f, "okBtn").PerformClick());
+                tracker.CurrentLocation = library;
+                Assert.Contains("<table", File.ReadAllText(debrief));
+            }
+        }
+
+        [Fact]
+        public void PropertiesWindowEditsTheScenarioAndItsMapsAndCtrlTabPlaysThem()
+        {
+            using (Program program = Builder(new Program()))
+            {
+                ScenarioTracker tracker = program.App.ScenarioTracker;
+                Scenario scenario = tracker.CurrentScenario;
+                Form props = program.Get<Form>("propViewerForm");
+                MapCreatorEnvCreatorToolSharer tools = program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1");
+                Tool(tools, "addToolBtn");
+                Click(Field<Control>(tools.mapCreator1, "drawingPanel"), 120, 60);
+                Click(Field<Control>(tools.mapCreator1, "drawingPanel"), 300, 150);
+                LocationMap campus = tracker.CurrentLocationMap;
+                Location gate = Locations(campus).Single(l => l.Position.X < 150), library = Locations(campus).Single(l => l.Position.X > 150);
+
+                Type(Field<TextBox>(props, "scnNameBox"), "Campus tour");
+                Type(Field<TextBox>(props, "scnBudgetTxBx"), "50");
+                Type(Field<TextBox>(props, "scnBudgetSafetyTxtBx"), "10");
+                Type(Field<TextBox>(props, "scnDeadlineSafetyTxtBx"), "30");
+                Type(Field<TextBox>(props, "scnBdgtExcdMsg"), "Over budget.");
+                Type(Field<TextBox>(props, "scnDdlneExcdMsg"), "Too late.");
+                DateTimePicker start = Field<DateTimePicker>(props, "scnStartDatePckr"), deadline = Field<DateTimePicker>(props, "scnDeadlinePckr");
+                start.Value = new DateTime(2010, 3, 1, 9, 0, 0);
+                Raise(start, "OnLostFocus");
+                deadline.Value = new DateTime(2010, 3, 1, 17, 0, 0);
+                Raise(deadline, "OnLostFocus");
+                Field<CheckBox>(props, "scnBdgExdShowDebrf").Checked = true;
+                Field<CheckBox>(props, "scnDdLneExcdShowDbrf").Checked = true;
+                Field<CheckBox>(props, "scnFnlActnShowDebrf").Checked = true;
+                Assert.Equal("Campus tour", scenario.Name);
+                Assert.Equal(50, scenario.Budget);
+                Assert.Equal(10, scenario.BudgetSafeMargin);
+                Assert.Equal(30, scenario.DeadlineSafeMargin);
+                Assert.Equal(new[] { "Over budget.", "Too late." }, new[] { scenario.BudgetExceededMessage, scenario.DeadlineExceededMessage });
+                Assert.Equal(new DateTime(2010, 3, 1, 9, 0, 0), scenario.StartDate);
+                Assert.Equal(new DateTime(2010, 3, 1, 17, 0, 0), scenario.Deadline);
+                Assert.True(scenario.LinkDebriefOnOverBudget && scenario.LinkDebriefOnOverDeadline && scenario.LinkDebriefOnFinalAction);
+
+                // The location map tab: name, initial location, road width and colour.
+                Type(Field<TextBox>(props, "lcnmNameBox"), "Campus");
+                ComboBox initial = Field<ComboBox>(props, "lcnmInitialLocCmbo");
+                initial.SelectedItem = library;
+                Call(props, "lcnmInitialLocCmbo_SelectionChangeCommited", initial, EventArgs.Empty);
+                Field<NumericUpDown>(props, "lcnmRoadWidth").Value = 5;
+                Drive(program, () => Raise(Field<Panel>(props, "lcnmRoadColour"), "OnClick"), f =>
+                {
+                    Field<ColorDialog>(props, "colourDialog").Color = Color.Red;
+                    Buttons(f).First(b => b.Text.Replace("&", "") == "OK").PerformClick();
+                });
+                Assert.Equal("Campus", campus.Name);
+                Assert.Same(library, campus.InitialLocation);
+                Assert.Equal(5, campus.RoadWidth);
+                Assert.Equal(Color.Red.ToArgb(), campus.RoadColour.ToArgb());
+
+                // A second map is added, made the initial one, and removed again.
+                Drive(program, () => Raise(Field<Control>(props, "scnAddLocMapBtn"), "OnClick"), f =>
+                {
+                    Field<TextBox>(f, "nameTxtBx").Text = "Town";
+                    Field<Button>(f, "okBtn").PerformClick();
+                });
+                LocationMap town = scenario.GetAllLocationMaps().Cast<LocationMap>().Single(m => m.Name == "Town");
+                ComboBox initialMap = Field<ComboBox>(props, "scnInitialLocMapCmbBx");
+                initialMap.SelectedItem = town;
+                Call(props, "scnInitialLocMapCmbBx_SelectionChangeCommitted", initialMap, EventArgs.Empty);
+                Assert.Same(town, scenario.InitialLocationMap);
+                Drive(program, () => Call(props, "scnRemoveLocMapBtn_Click", null, EventArgs.Empty), f =>
+                {
+                    Field<ComboBox>(f, "locMapCmbBx").SelectedItem = town;
+                    Field<ComboBox>(f, "moveToCmbBx").SelectedItem = campus;
+                    Field<Button>(f, "okBtn").PerformClick();
+                });
+                Assert.Same(campus, scenario.GetAllLocationMaps().Cast<LocationMap>().Single());
+
+                // Back in the player the edits are in force.
+                Xdo("key ctrl+Tab");
+                Until(() => !program.Form.BuilderMode);
+                Assert.False(props.Visible);
+                Assert.EndsWith("Campus tour", program.Form.Text);
+                Assert.Same(library, tracker.CurrentLocation);
+            }
+        }
+
         #region helpers
+
+        /// <summary>Adds an action with the list's add link and names it in its edit box.</summary>
+        static ZenneNexPCommon.Application.Core.Action AddAction(ActionListPanel list, Location location, string name)
+        {
+            Click(Field<LinkLabel>(list, "addActnLnkLbl"), 10, 5);
+            ZenneNexPCommon.Application.Core.Action action = location.Actions().Cast<ZenneNexPCommon.Application.Core.Action>().Last();
+            TextBox box = Field<TextBox>(action.ActionView, "editBox");
+            box.Text = name;
+            Raise(box, "OnKeyPress", new KeyPressEventArgs('\r'));
+            Assert.Equal(name, action.Name);
+            return action;
+        }
+
+        /// <summary>One row of the prerequisite builder, saved.</summary>
+        static void Condition(Form builder, string type, string id, string condition, string done)
+        {
+            DependsOnCondition row = (DependsOnCondition)Field<BindingSource>(builder, "bsConditions").AddNew();
+            row.Type = type;
+            row.ObjectName = id;
+            row.Condition = condition;
+            row.WhatsDone = done;
+            row.Operator = row.FirstParanthesis = row.LastParanthesis = "-";
+            Button ok = Field<Button>(builder, "okBtn");
+            ok.Enabled = true;
+            ok.PerformClick();
+        }
+
+        /// <summary>Text typed into a box and the box left.</summary>
+        static void Type(TextBox box, string text)
+        {
+            box.Text = text;
+            Raise(box, "OnLeave");
+        }
+
+        static void Raise(Control control, string onEvent, EventArgs e = null)
+        {
+            typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e ?? EventArgs.Empty });
+        }
+
+        static string Picture(string name)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "gz-" + Guid.NewGuid().ToString("N"), name);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            using (Bitmap bmp = new Bitmap(40, 30))
+                bmp.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            return file;
+        }
+
+        static void MediaLibraryWithOnePicture()
+        {
+            typeof(DialogTests).GetMethod("MediaLibraryWithOnePicture", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+        }
+
+        /// <summary>
+        /// Runs trigger and hands the modal window it opens to step (as DialogTests.Drive does); a window the step
+        /// leaves open is closed and fails the test.
+        /// </summary>
+        static void Drive(Program program, System.Action trigger, Action<Form> step)
+        {
+            Action<Form> checkedStep = f =>
+            {
+                step(f);
+                if (f.Visible && f.DialogResult == DialogResult.None)
+                {
+                    f.Close();
+                    Assert.True(false, f.GetType().Name + " was left open");
+                }
+            };
+            try
+            {
+                typeof(DialogTests).GetMethod("Drive", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { program, trigger, checkedStep });
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        static void Call(object target, string name, params object[] args)
+        {
+            try
+            {
+                target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        static IEnumerable<Button> Buttons(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is Button)
+                    yield return (Button)c;
+                foreach (Button b in Buttons(c))
+                    yield return b;
+            }
+        }
 
         /// <summary>Presses Ctrl+Tab on the display and waits for the builder mode.</summary>
         static Program Builder(Program program)

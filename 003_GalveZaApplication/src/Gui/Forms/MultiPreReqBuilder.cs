@@ -153,9 +153,9 @@ namespace GalveZa.Application.Gui.Forms
                 // Empty parentheses are set to the text of DependsOnParenthesis.Nothing, so the
                 // cells hold a value on binding.
                 if ((String.IsNullOrEmpty(currentPrereq.FirstParanthesis)))
-                    currentPrereq.FirstParanthesis = ((Prereq.DependsOnParenthesis)Prereq.DependsOnParenthesis.Nothing).ToString();
+                    currentPrereq.FirstParanthesis = "-";
                 if ((String.IsNullOrEmpty(currentPrereq.LastParanthesis)))
-                    currentPrereq.LastParanthesis = ((Prereq.DependsOnParenthesis)Prereq.DependsOnParenthesis.Nothing).ToString();
+                    currentPrereq.LastParanthesis = "-";
             }
         }
 
