@@ -680,6 +680,7 @@ namespace MediaLibrary
             this.searchLV.ContextMenuStrip = this.mediaItemsLVCM;
             this.searchLV.Dock = System.Windows.Forms.DockStyle.Fill;
             this.searchLV.HideSelection = false;
+            this.searchLV.LabelEdit = true;
             this.searchLV.LargeImageList = this.mediaItemsLargeIL;
             this.searchLV.Location = new System.Drawing.Point(0, 0);
             this.searchLV.Name = "searchLV";

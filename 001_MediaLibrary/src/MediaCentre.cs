@@ -436,7 +436,7 @@ namespace MediaLibrary
         {
             get
             {
-                return (this.SelectedNode.Name == MessageBoxCaption);
+                return (this.SelectedNode.Name == MessageBoxCaption.ToLower());
             }
         }
 
@@ -632,11 +632,9 @@ namespace MediaLibrary
                 ShowProgressBar();
                 CategoryTreeNode newCategory = mediaManager.ImportDirectory(SelectedNode, sourceDir, includeSubfolders);
                 // On overwrite the manager can return a node whose name already exists under the
-                // selected node; the check keeps it from showing twice.
-                if (!SelectedNode.Nodes.ContainsKey(newCategory.Name))
-                {
-                    SelectedNode.Nodes.Add(newCategory);
-                }
+                // selected node; it replaces that node, so the merged items show.
+                SelectedNode.Nodes.RemoveByKey(newCategory.Name);
+                SelectedNode.Nodes.Add(newCategory);
             }
             finally
             {                
@@ -650,7 +648,7 @@ namespace MediaLibrary
             bool result = true;
             // The last path segment is the category name, e.g. "C:\Media\Holiday" gives "Holiday".
             // A drive root such as "D:\" gives an empty name, which matches no sibling.
-            string newName = sourceDir.Substring(sourceDir.LastIndexOf(@"\") + 1);
+            string newName = Path.GetFileName(sourceDir);
 
             if (SelectedNode.Nodes.ContainsKey(newName.ToLower()))
             {
@@ -963,10 +961,11 @@ namespace MediaLibrary
                     {
                         Image im128 = Image.FromFile(thumb128FullPath);
                         Image im16 = Image.FromFile(thumb16FullPath);
-                        mediaItemsLargeIL.Images.Add(im128);
-                        mediaItemsSmallIL.Images.Add(im16);
+                        mediaItemsLargeIL.Images.Add(new Bitmap(im128));
+                        mediaItemsSmallIL.Images.Add(new Bitmap(im16));
                         imageIndex = mediaItemsLargeIL.Images.Count - 1;
-                        // Disposing releases the lock Image.FromFile keeps on the thumbnail files.
+                        // Disposing releases the lock Image.FromFile keeps on the thumbnail files; the
+                        // lists hold copies, as Mono's ImageList reads its images only later.
                         im128.Dispose();
                         im16.Dispose();
                     }                    
@@ -1248,7 +1247,7 @@ namespace MediaLibrary
 
         private void AllowRenamingOfMediaItem()
         {
-            this.mediaItemsLV.SelectedItems[0].BeginEdit();            
+            (ShowingItems ? this.mediaItemsLV : this.searchLV).SelectedItems[0].BeginEdit();            
         }
 
         private bool ValidateMediaItemName(string newName, out string errorMsg)
@@ -1568,14 +1567,12 @@ namespace MediaLibrary
                         Cursor = Cursors.WaitCursor;
                         ShowProgressBar();
                         string sourceCurDir = sourceNode.Category.FullPath;
-                        // The manager may return a node already present under the target, so it is
-                        // added only if missing. The source node is then detached from its old
+                        // The manager may return a node already present under the target, so it
+                        // replaces that node. The source node is then detached from its old
                         // parent.
                         CategoryTreeNode newCategory = mediaManager.DropCategory(sourceNode, targetNode);
-                        if (!targetNode.Nodes.ContainsKey(newCategory.Name))
-                        {
-                            targetNode.Nodes.Add(newCategory);
-                        }
+                        targetNode.Nodes.RemoveByKey(newCategory.Name);
+                        targetNode.Nodes.Add(newCategory);
                         sourceNode.Parent.Nodes.Remove(sourceNode);
                     }
                     finally
@@ -1618,6 +1615,8 @@ namespace MediaLibrary
                 // item command when nothing is selected.
                 if (this.ItemsSelected)
                 {
+                    this.itemPreviewTSMI.Enabled = true;
+                    this.itemEditKeywordsTSMI.Enabled = true;
                     this.itemRenameTSMI.Enabled = (!MultipleMediaItemsSelected);
                     this.itemDeleteTSMI.Enabled = true;
                 }
@@ -1811,6 +1810,8 @@ namespace MediaLibrary
 
                         // Change the category name
                         ((CategoryTreeNode)e.Node).Category.Name = newName;
+                        e.Node.Name = newName.ToLower();
+                        UpdateSubCategoriesPath(e.Node);
                     }
                     else
                     {
@@ -1828,6 +1829,15 @@ namespace MediaLibrary
                 // Rename failed
                 MessageBox.Show("Unable to rename category: " + exc.Message, MessageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 e.CancelEdit = true;
+            }
+        }
+
+        private void UpdateSubCategoriesPath(TreeNode node)
+        {
+            foreach (CategoryTreeNode child in node.Nodes)
+            {
+                child.Category.ParentPath = ((CategoryTreeNode)node).Category.FullPath;
+                UpdateSubCategoriesPath(child);
             }
         }
 

@@ -509,8 +509,8 @@ namespace MediaLibrary
         {
             // The size suffix follows the full file name, giving
             // "c:\folder\.thumbs\video.mp4.128".
-            return GetThumbnailsDirectoryForItem(itemFullPath) + "\\" + Path.GetFileName(itemFullPath) +
-                   ".128";
+            return Path.Combine(GetThumbnailsDirectoryForItem(itemFullPath), Path.GetFileName(itemFullPath) +
+                   ".128");
         }
 
         /// <summary> Gets the 16x16 disc-version thumbnail path based on the passed in file path. </summary>
@@ -518,8 +518,8 @@ namespace MediaLibrary
         /// <returns> The path to the thumbnails directory. </returns>
         public static string GetThumb16FullPath(string itemFullPath)
         {
-            return GetThumbnailsDirectoryForItem(itemFullPath) + "\\" + Path.GetFileName(itemFullPath) +
-                   ".16";
+            return Path.Combine(GetThumbnailsDirectoryForItem(itemFullPath), Path.GetFileName(itemFullPath) +
+                   ".16");
         }
 
         /// <summary> Transforms the passed in string list into a formatted, comma-delimited string. </summary>

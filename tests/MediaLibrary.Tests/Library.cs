@@ -19,7 +19,7 @@ namespace MediaLibrary.Tests
     /// </summary>
     sealed class Library : IDisposable
     {
-        const string Key = @"Software\SYLETO\Media Library";
+        public const string Key = @"Software\SYLETO\Media Library";
         static readonly string Home = Path.Combine(Path.GetTempPath(), "ml-home-" + Guid.NewGuid().ToString("N"));
 
         static Library()
@@ -34,6 +34,7 @@ namespace MediaLibrary.Tests
         public readonly string Root = Path.Combine(Path.GetTempPath(), "ml-" + Guid.NewGuid().ToString("N"));
         public readonly Queue<object> Answers = new Queue<object>();
         public readonly List<string> Messages = new List<string>();
+        public readonly List<string> Dialogs = new List<string>();
         public Form Host;
         public MediaCentre Centre;
         readonly Timer driver = new Timer { Interval = 100 };
@@ -75,10 +76,10 @@ namespace MediaLibrary.Tests
         {
             Host = new Form { Size = new Size(900, 600) };
             Centre = new MediaCentre { Dock = DockStyle.Fill };
-            Host.Controls.Add(Centre);
+            Host.Show();
             if (libPath != null)
                 Centre.MediaLibraryPath = libPath;
-            Host.Show();
+            Host.Controls.Add(Centre);
             Application.DoEvents();
         }
 
@@ -96,6 +97,7 @@ namespace MediaLibrary.Tests
                 if (form == Host || !form.Visible || answered.Contains(form))
                     continue;
                 answered.Add(form);
+                Dialogs.Add(form.GetType().Name);
                 FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                 if (text != null)
                     Messages.Add((string)text.GetValue(form));
@@ -140,7 +142,8 @@ namespace MediaLibrary.Tests
             }
             catch (TargetInvocationException e)
             {
-                throw e.InnerException;
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
             }
         }
 
@@ -171,6 +174,32 @@ namespace MediaLibrary.Tests
             }
         }
 
+        /// <summary>Imports outside files into the selected category, as Import Media Items does past its file picker.</summary>
+        public void Import(params string[] names)
+        {
+            Call("ImportItems", new object[] { names.Select(n => Path.Combine(Outside("in", n), n)).ToArray() });
+            Call("ShowItemsForCategory", Tree.SelectedNode is Model.CategoryTreeNode node ? node.Category : null);
+        }
+
+        /// <summary>Adds a category under the selected one and types its name into the label editor.</summary>
+        public Model.CategoryTreeNode AddCategory(string name)
+        {
+            List<TreeNode> before = Tree.SelectedNode.Nodes.Cast<TreeNode>().ToList();
+            Get<ToolStripMenuItem>("categoryAddTSMI").PerformClick();
+            Model.CategoryTreeNode node = (Model.CategoryTreeNode)Tree.SelectedNode.Nodes.Cast<TreeNode>().Except(before).Single();
+            Rename(node, name);
+            return node;
+        }
+
+        public NodeLabelEditEventArgs Rename(TreeNode node, string name)
+        {
+            NodeLabelEditEventArgs e = new NodeLabelEditEventArgs(node, name);
+            Call("categoriesTV_AfterLabelEdit", Tree, e);
+            if (!e.CancelEdit)
+                node.Text = name;
+            return e;
+        }
+
         public void Select(string category)
         {
             Tree.SelectedNode = Node(category);
@@ -191,6 +220,11 @@ namespace MediaLibrary.Tests
                 doc.Load(Path.Combine(LibPath, "Media_Library.xml"));
                 return doc;
             }
+        }
+
+        public XmlElement XmlCategory(string name)
+        {
+            return (XmlElement)Xml.SelectSingleNode("//category[@name='" + name + "']");
         }
 
         public XmlElement XmlItem(string name)

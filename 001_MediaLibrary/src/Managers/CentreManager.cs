@@ -127,7 +127,7 @@ namespace MediaLibrary.Managers
         /// <param name="parentCategory">The parent category of the new category</param>
         public Category AddCategory(string catName, Category parentCategory)
         {
-            string fullPath = parentCategory.FullPath + @"\" + catName;
+            string fullPath = Path.Combine(parentCategory.FullPath, catName);
             // The directory and its thumbnails folder are created before the library record is
             // added.
             Directory.CreateDirectory(fullPath);
@@ -183,7 +183,7 @@ namespace MediaLibrary.Managers
             FilesOverwrittenOnImport.Clear();
             // The folder name is the text after the last backslash. For example, C:\Photos\Trip
             // gives Trip.
-            string rootDirName = rootDirPath.Substring(rootDirPath.LastIndexOf(@"\") + 1);
+            string rootDirName = Path.GetFileName(rootDirPath);
             string destinationDirectory = Path.Combine(parentNode.Category.FullPath, rootDirName);
             totalFilesToImport = GetTotalFilesToImport(rootDirPath, includeSubdirectories);
             filesImportedSoFar = 0;
@@ -221,7 +221,7 @@ namespace MediaLibrary.Managers
                 foreach (string subDirPath in Directory.GetDirectories(sourceDirectory))
                 {
                     CopyDirectoryStructure(subDirPath,
-                        Path.Combine(destinationDirectory, subDirPath.Substring(subDirPath.LastIndexOf(@"\") + 1)),
+                        Path.Combine(destinationDirectory, Path.GetFileName(subDirPath)),
                         includeSubdirectories);
                 }
             }

@@ -131,7 +131,7 @@ namespace MediaLibrary.Managers
             get
             {
                 // For a library path of C:\Lib this gives C:\Lib\Media_Library.xml.
-                return MediaLibraryPath + "\\" + MediaFileName;                
+                return Path.Combine(MediaLibraryPath, MediaFileName);                
             }
         }
 
@@ -550,7 +550,7 @@ namespace MediaLibrary.Managers
                                         List<string> overwrittenFiles)
         {
             // get only the last folder path
-            string catName = dirPath.Substring(dirPath.LastIndexOf("\\") + 1);
+            string catName = Path.GetFileName(dirPath);
             // avoid creating a directory called .thumbs
             if (catName != ".thumbs".ToLower())
             {
