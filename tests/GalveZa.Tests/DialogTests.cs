@@ -1,0 +1,240 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GalveZa.Application.Gui;
+using GalveZa.Application.Gui.ContextPanels;
+using GalveZa.Application.Gui.Forms;
+using Microsoft.Win32;
+using Xunit;
+using ZenneNexPCommon.Application.Context;
+using ZenneNexPCommon.Application.Core;
+using Action = System.Action;
+using Path = System.IO.Path;
+
+namespace GalveZa.Tests
+{
+    /// <summary>The dialogs and the prerequisites panel, opened by the program's own callers.</summary>
+    public class DialogTests
+    {
+        [Fact]
+        public void ReportingConfigChangesTheScenarioOnlyOnOk()
+        {
+            using (Program program = Loaded())
+            {
+                Scenario scenario = program.App.ScenarioTracker.CurrentScenario;
+                scenario.ReportingEmail = "tutor@example.org";
+                scenario.MailServer = "127.0.0.1";
+                MenuItem menu = program.Get<MenuItem>("scnReportingCfgMnuItm");
+
+                Drive(program, menu.PerformClick, f => Type(f, "me@example.org", "localhost", "cancelBtn"));
+                Assert.Equal("tutor@example.org", scenario.ReportingEmail);
+                Assert.Equal("127.0.0.1", scenario.MailServer);
+
+                Drive(program, menu.PerformClick, f => Type(f, "me@example.org", "localhost", "okBtn"));
+                Assert.Equal("me@example.org", scenario.ReportingEmail);
+                Assert.Equal("localhost", scenario.MailServer);
+            }
+        }
+
+        [Fact]
+        public void PrereqsPanelAddsEditsAndRemovesThroughTheBuilder()
+        {
+            using (Program program = Loaded())
+            using (Form host = new Form())
+            {
+                ScenarioTracker tracker = program.App.ScenarioTracker;
+                Location library = tracker.GetAllLocations().Cast<Location>().Single(l => l.Name == "Library");
+                LocationContextPanel lcnPanel = new LocationContextPanel();
+                host.Controls.Add(lcnPanel);
+                host.Show();
+                lcnPanel.SetAppManager(program.App);
+                lcnPanel.SelectedLocation = library;
+                PrereqsPanel panel = Get<PrereqsPanel>(lcnPanel, "locationPrereqsPanel");
+                ListBox list = (ListBox)panel.Controls["prereqsListBox"];
+
+                // Add: "the item Ticket has been collected", one new row of the builder.
+                Drive(program, Get<Button>(panel, "addBtn").PerformClick, f =>
+                {
+                    DependsOnCondition row = (DependsOnCondition)Get<BindingSource>(f, "bsConditions").AddNew();
+                    row.Type = "the item";
+                    row.ObjectName = "6";
+                    row.Condition = "has been";
+                    row.WhatsDone = "collected";
+                    row.Operator = row.FirstParanthesis = row.LastParanthesis = "-";
+                    Save(f);
+                });
+                Prereq added = library.Prereqs.Single();
+                AssertTicketCollected(added);
+                Assert.Same(added, list.Items.Cast<Prereq>().Single());
+                Assert.Contains("Ticket has been collected", added.DisplayString);
+
+                // Edit: the builder gets the stored prerequisite back as its row and saves it again unchanged.
+                List<DependsOnCondition> rows = null;
+                Drive(program, Get<Button>(panel, "editBtn").PerformClick, f =>
+                {
+                    rows = ((MultiPreReqBuilder)f).Conditions.ToList();
+                    Save(f);
+                });
+                Assert.Equal(new[] { "the item", "6", "has been", "collected" },
+                    new[] { rows.Single().Type, rows[0].ObjectName, rows[0].Condition, rows[0].WhatsDone });
+                Prereq saved = library.Prereqs.Single();
+                Assert.NotSame(added, saved);
+                AssertTicketCollected(saved);
+
+                list.SelectedIndex = 0;
+                Get<Button>(panel, "removeBtn").PerformClick();
+                Assert.Empty(library.Prereqs);
+                Assert.Empty(list.Items);
+            }
+        }
+
+        [Fact]
+        public void MediaLibraryDialogNeedsASelectionAndReturnsTheChosenFile()
+        {
+            using (Program program = Loaded())
+            using (Form host = new Form())
+            {
+                MediaLibraryWithOnePicture();
+                Location gate = program.App.ScenarioTracker.GetAllLocations().Cast<Location>().Single(l => l.Name == "Gate");
+                LocationContextPanel lcnPanel = new LocationContextPanel();
+                host.Controls.Add(lcnPanel);
+                host.Show();
+                lcnPanel.SetAppManager(program.App);
+                lcnPanel.SelectedLocation = gate;
+                typeof(LocationContextPanel).GetField("changingIcon", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(lcnPanel, true);
+
+                bool openAfterEmptyOk = false;
+                Drive(program, () => Call(lcnPanel, "ChangeImageFromMediaLibrary"), f =>
+                {
+                    Button ok = Get<Button>(f, "okBtn");
+                    ok.PerformClick();
+                    openAfterEmptyOk = f.Visible && f.DialogResult == DialogResult.None;
+                    ListView items = Get<ListView>(Get<Control>(f, "mediaCentre"), "mediaItemsLV");
+                    items.Items.Cast<ListViewItem>().Single(i => i.Text == "pic.png").Selected = true;
+                    ok.PerformClick();
+                });
+
+                Assert.True(openAfterEmptyOk);
+                Assert.Equal(Path.Combine("Media", "Icons", "pic.gif"), gate.IconImagePath);
+            }
+        }
+
+        static void AssertTicketCollected(Prereq prereq)
+        {
+            Assert.Equal((int)Prereq.DependsOnType.Item, Convert.ToInt32(prereq.Attributes[Prereq.AttribKey_DependOnType]));
+            Assert.Equal("6", prereq.Attributes[Prereq.AttribKey_DependsOnId].ToString());
+            Assert.Equal((int)Prereq.Condition.HasBeenCollected, Convert.ToInt32(prereq.Attributes[Prereq.AttribKey_Condition]));
+        }
+
+        /// <summary>The program with the test scenario loaded through File > Load.</summary>
+        static Program Loaded()
+        {
+            string file = Program.ScenarioFile();
+            Program program = new Program();
+            program.Get<OpenFileDialog>("openFileDialog").FileName = file;
+            program.Get<MenuItem>("loadScenMenuItem").PerformClick();
+            return program;
+        }
+
+        /// <summary>A registered media library whose root category holds one 40x30 picture.</summary>
+        static void MediaLibraryWithOnePicture()
+        {
+            string libPath = Path.Combine(Path.GetTempPath(), "gz-ml-" + Guid.NewGuid().ToString("N"));
+            string picture = Path.Combine(libPath, "Media Library", "pic.png");
+            Directory.CreateDirectory(Path.GetDirectoryName(picture));
+            using (Bitmap bmp = new Bitmap(40, 30))
+                bmp.Save(picture);
+            File.WriteAllText(Path.Combine(libPath, "Media_Library.xml"),
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?><categories><category id=\"LibraryRoot\" name=\"Media Library\">" +
+                "<item id=\"i1\" name=\"pic.png\" size=\"1\" dimension=\"40 x 30\" /></category></categories>");
+            RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\SYLETO\Media Library");
+            key.SetValue("Media Library Path", libPath);
+            key.SetValue("Library Initialized", 1, RegistryValueKind.DWord);
+        }
+
+        static void Type(Form dialog, string email, string mailServer, string button)
+        {
+            Get<TextBox>(dialog, "emailTxtBx").Text = email;
+            Get<TextBox>(dialog, "mailServerTxtBx").Text = mailServer;
+            Get<Button>(dialog, button).PerformClick();
+        }
+
+        /// <summary>The builder's Save, enabled as the grid would after a complete row.</summary>
+        static void Save(Form builder)
+        {
+            Button ok = Get<Button>(builder, "okBtn");
+            ok.Enabled = true;
+            ok.PerformClick();
+        }
+
+        /// <summary>
+        /// Runs trigger and hands the modal window it opens to step. The program's own answering timer is paused
+        /// meanwhile, so that it does not close the window first.
+        /// </summary>
+        static void Drive(Program program, Action trigger, Action<Form> step)
+        {
+            Timer answering = Get<Timer>(program, "driver");
+            answering.Stop();
+            bool done = false;
+            Exception failure = null;
+            using (Timer driver = new Timer { Interval = 50 })
+            {
+                driver.Tick += delegate
+                {
+                    Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                    if (done || dialog == null)
+                        return;
+                    done = true;
+                    try
+                    {
+                        step(dialog);
+                    }
+                    catch (Exception e)
+                    {
+                        failure = e;
+                        dialog.Close();
+                    }
+                };
+                driver.Start();
+                try
+                {
+                    trigger();
+                }
+                finally
+                {
+                    answering.Start();
+                }
+            }
+            Assert.True(done, "no dialog opened");
+            if (failure != null)
+                throw failure;
+        }
+
+        static T Get<T>(object target, string name)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (field != null)
+                    return (T)field.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        static void Call(object target, string name)
+        {
+            try
+            {
+                target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+    }
+}
