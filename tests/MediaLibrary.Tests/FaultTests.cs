@@ -73,6 +73,8 @@ namespace MediaLibrary.Tests
             using (Library lib = new Library().Create())
             {
                 lib.Call("DoImportCategory", lib.Outside("Holiday", "a.png"), false);
+                lib.Answers.Enqueue("No");
+                Assert.False((bool)lib.Call("WantToOverwriteCategoryIfExists", Path.Combine(lib.Root, "Holiday")));
                 lib.Call("DoImportCategory", lib.Outside("Holiday", "c.png"), false);
                 Assert.Equal(new[] { "a.png", "c.png" }, lib.Node("Holiday").Category.MediaItems.Select(i => i.Name).OrderBy(n => n));
                 Assert.Single(lib.Tree.Nodes[0].Nodes);
