@@ -190,22 +190,23 @@ namespace MediaLibrary.Tests
         {
             using (Library lib = new Library().Create())
             {
-                lib.Import("a.png", "b.wav");
-                lib.SelectItem("b.wav");
+                lib.Import("a.png", "b.wav", "c.avi");
+                lib.SelectItem("c.avi");
                 List<string> seen = new List<string>();
                 lib.Answers.Enqueue((System.Action<Form>)(form =>
                 {
-                    seen.Add(Library.Get<Label>(form, "resolutionLbl").Text);
+                    seen.Add(Library.Get<Panel>(form, "itemPlayPnl").Size + " " + Library.Get<Label>(form, "resolutionLbl").Text);
                     Library.Get<Button>(form, "itemPlayPlayBtn").PerformClick();
                     seen.Add(Library.Get<Timer>(form, "videoTimer").Enabled.ToString());
                     Library.Get<Button>(form, "itemPlayStopBtn").PerformClick();
                     Library.Get<Button>(form, "previousItemBtn").PerformClick();
-                    seen.Add(Library.Get<TextBox>(form, "nameTB").Text);
-                    seen.Add(Library.Get<Label>(form, "resolutionLbl").Text);
+                    seen.Add(Library.Get<TextBox>(form, "nameTB").Text + " " + Library.Get<Label>(form, "resolutionLbl").Text);
+                    Library.Get<Button>(form, "previousItemBtn").PerformClick();
+                    seen.Add(Library.Get<TextBox>(form, "nameTB").Text + " " + Library.Get<Label>(form, "resolutionLbl").Text);
                     form.Close();
                 }));
                 lib.Get<ToolStripMenuItem>("itemPreviewTSMI").PerformClick();
-                Assert.Equal(new[] { "00:00:01", "True", "a.png", "40 x 30" }, seen);
+                Assert.Equal(new[] { "{Width=64, Height=48} 00:00:02", "True", "b.wav 00:00:01", "a.png 40 x 30" }, seen);
                 Assert.Single(lib.Messages);
             }
         }

@@ -243,6 +243,9 @@ namespace MediaLibrary.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
                 if (name.EndsWith(".wav"))
                     WriteWav(path, 1);
+                else if (name.EndsWith(".avi"))
+                    using (BinaryWriter w = new BinaryWriter(File.Create(path)))
+                        WriteAvi(w);
                 else
                     using (Bitmap bmp = new Bitmap(40, 30))
                         bmp.Save(path);
@@ -259,6 +262,38 @@ namespace MediaLibrary.Tests
                 w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(rate); w.Write(rate); w.Write((short)1); w.Write((short)8);
                 w.Write("data".ToCharArray()); w.Write(rate * seconds); w.Write(new byte[rate * seconds]);
             }
+        }
+
+        /// <summary>An uncompressed 64x48 AVI header of 20 frames at 10 per second, with no frames.</summary>
+        static void WriteAvi(BinaryWriter w)
+        {
+            Chunk(w, "RIFF", riff =>
+            {
+                riff.Write("AVI ".ToCharArray());
+                Chunk(riff, "LIST", hdrl =>
+                {
+                    hdrl.Write("hdrl".ToCharArray());
+                    Chunk(hdrl, "avih", a => { foreach (int v in new[] { 100000, 0, 0, 0, 20, 0, 1, 0, 64, 48, 0, 0, 0, 0 }) a.Write(v); });
+                    Chunk(hdrl, "LIST", strl =>
+                    {
+                        strl.Write("strl".ToCharArray());
+                        Chunk(strl, "strh", h => { h.Write("vidsDIB ".ToCharArray()); foreach (int v in new[] { 0, 0, 0, 1, 10, 0, 20, 0, 0, 0, 0, 0 }) h.Write(v); });
+                        Chunk(strl, "strf", f => { f.Write(40); f.Write(64); f.Write(48); f.Write((short)1); f.Write((short)24); foreach (int v in new[] { 0, 0, 0, 0, 0, 0 }) f.Write(v); });
+                    });
+                });
+                Chunk(riff, "LIST", movi => movi.Write("movi".ToCharArray()));
+            });
+        }
+
+        static void Chunk(BinaryWriter w, string id, Action<BinaryWriter> body)
+        {
+            MemoryStream data = new MemoryStream();
+            BinaryWriter b = new BinaryWriter(data);
+            body(b);
+            b.Flush();
+            w.Write(id.ToCharArray());
+            w.Write((int)data.Length);
+            w.Write(data.ToArray());
         }
 
         public void Dispose()
