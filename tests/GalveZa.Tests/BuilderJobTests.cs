@@ -75,11 +75,20 @@ namespace GalveZa.Tests
                 Xdo(Drag(road.GetView(), Point.Round(bend), new Point((int)bend.X + 20, (int)bend.Y + 30)));
                 Assert.Equal(new PointF(bend.X + 20, bend.Y + 30), road.Path.PathPoints[1]);
 
+                // Beside the road the add tool still adds a location, and the trial's fourth is refused.
+                Tool(tools, "addToolBtn");
+                Click(map, 60, 190);
+                Assert.Equal(3, locMap.LocationCount);
+                program.Answers.Enqueue("OK");
+                Click(map, 420, 40);
+                Assert.Equal(3, locMap.LocationCount);
+
                 // The remove tool takes a bend away, and then the road.
                 Tool(tools, "removeToolBtn");
                 Click(road.GetView(), (int)bend.X + 20, (int)bend.Y + 30);
                 Assert.Equal(3, road.Path.PointCount);
-                Click(road.GetView(), 5, 5);
+                pts = road.Path.PathPoints;
+                Click(road.GetView(), (int)(pts[0].X + pts[1].X * 3) / 4, (int)(pts[0].Y + pts[1].Y * 3) / 4);
                 Assert.Empty(gate.Roads);
                 Assert.Empty(library.Roads);
 
@@ -90,7 +99,8 @@ namespace GalveZa.Tests
                 program.Answers.Enqueue("Yes");
                 Tool(tools, "removeToolBtn");
                 Click(View(library), 30, 30);
-                Assert.Same(gate, Locations(locMap).Single());
+                Assert.Equal(2, locMap.LocationCount);
+                Assert.DoesNotContain(library, Locations(locMap));
             }
         }
 

@@ -176,10 +176,8 @@ namespace ZenneNexPCommon.Application.Core
                     // libgdiplus (Mono) does not widen paths: the same outline is built by hand.
                     if (lineSegment.PointCount < 4)
                     {
-                        PointF a = pts[i - 1], b = pts[i];
-                        float len = (float)Math.Sqrt((b.X - a.X) * (b.X - a.X) + (b.Y - a.Y) * (b.Y - a.Y)), nx = (a.Y - b.Y) * 3 / len, ny = (b.X - a.X) * 3 / len;
                         lineSegment.Reset();
-                        lineSegment.AddPolygon(new PointF[] { new PointF(a.X + nx, a.Y + ny), new PointF(b.X + nx, b.Y + ny), new PointF(b.X - nx, b.Y - ny), new PointF(a.X - nx, a.Y - ny) });
+                        lineSegment.AddPolygon(Band(pts[i - 1], pts[i], 3));
                     }
                 }
                 catch (OutOfMemoryException oe)
@@ -254,6 +252,17 @@ namespace ZenneNexPCommon.Application.Core
                     }
                 }
             }
+		}
+
+		/// <summary>
+		/// The outline that widening the segment a-b by a pen of twice halfWidth gives (libgdiplus, under Mono,
+		/// does not widen paths).
+		/// </summary>
+		internal static PointF[] Band(PointF a, PointF b, float halfWidth)
+		{
+			float len = (float)Math.Sqrt((b.X - a.X) * (b.X - a.X) + (b.Y - a.Y) * (b.Y - a.Y));
+			float nx = len == 0 ? 0 : (a.Y - b.Y) * halfWidth / len, ny = len == 0 ? halfWidth : (b.X - a.X) * halfWidth / len;
+			return new PointF[] { new PointF(a.X + nx, a.Y + ny), new PointF(b.X + nx, b.Y + ny), new PointF(b.X - nx, b.Y - ny), new PointF(a.X - nx, a.Y - ny) };
 		}
 
 		/// <summary>

@@ -89,6 +89,15 @@ namespace ZenneNexPCommon.Application.Core
             GraphicsPath g = roadData.Path.Clone() as GraphicsPath;
             Pen p = new Pen(Color.Black, _lineWidth + 2);
             g.Widen(p);
+            // libgdiplus (Mono) does not widen paths: each segment's band is added by hand.
+            if (g.PointCount == roadData.Path.PointCount)
+            {
+                PointF[] pts = roadData.Path.PathPoints;
+                g.Reset();
+                g.FillMode = FillMode.Winding;
+                for (int i = 1; i < pts.Length; i++)
+                    g.AddPolygon(Road.Band(pts[i - 1], pts[i], p.Width / 2));
+            }
 
             // The first and last points are skipped.
             for (int i = 1; i < roadData.Path.PathPoints.Length - 1; i++)

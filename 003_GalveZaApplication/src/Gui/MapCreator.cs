@@ -700,6 +700,12 @@ namespace GalveZa.Application.Gui
 
 		private void road_MouseDown(object sender, MouseEventArgs e)
 		{
+			// Under Mono a control's Region does not limit the clicks it takes: one beside the road is the map's.
+			if (!((RoadView)sender).Region.IsVisible(e.X, e.Y))
+			{
+				drawingPanel_MouseDown(drawingPanel, e);
+				return;
+			}
 			if (e.Button == MouseButtons.Left)
 			{
 				RoadView view = sender as RoadView;
