@@ -123,6 +123,62 @@ namespace GalveZa.Tests
             }
         }
 
+        [Fact]
+        public void RenamingAContentPageRenamesTheFileAndItsReferences()
+        {
+            using (Program program = Loaded())
+            using (Form host = new Form())
+            {
+                Location gate = program.App.ScenarioTracker.GetAllLocations().Cast<Location>().Single(l => l.Name == "Gate");
+                LocationContextPanel lcnPanel = new LocationContextPanel();
+                host.Controls.Add(lcnPanel);
+                host.Show();
+                lcnPanel.SetAppManager(program.App);
+                lcnPanel.SelectedLocation = gate;
+                string html = Path.Combine(ApplicationManager.ScenarioDirectory, "HTML");
+
+                Drive(program, () => Call(lcnPanel, "contentPgRnBtn_Click", null, EventArgs.Empty), f =>
+                {
+                    Get<TextBox>(f, "nameTxtBx").Text = "gate.html";
+                    Get<Button>(f, "okBtn").PerformClick();
+                });
+
+                Assert.Equal("gate.html", gate.ContentPageName);
+                Assert.True(File.Exists(Path.Combine(html, "gate.html")));
+                Assert.False(File.Exists(Path.Combine(html, "lcncontent3.html")));
+            }
+        }
+
+        [Fact]
+        public void ExternalStyleEditorIsAwaitedBeforeTheStyleSheetIsReadBack()
+        {
+            using (Program program = Loaded())
+            using (Preferences preferences = new Preferences())
+            {
+                // The editor takes a second, then writes a new colour into the style sheet it was given.
+                string editor = Path.Combine(Path.GetTempPath(), "gz-editor-" + Guid.NewGuid().ToString("N") + ".sh");
+                File.WriteAllText(editor, "#!/bin/sh\nsleep 1\nprintf '.MainInterface { background-color: #654321; }\\n' > \"$1\"\n");
+                System.Diagnostics.Process.Start("chmod", "+x " + editor).WaitForExit();
+                program.App.Configuration.ExternalCSSEditorExePath = editor;
+                preferences.SetAppManager(program.App);
+                preferences.Show();
+
+                string title = null;
+                // Nothing answers the wait window: it has to close itself when the editor exits (a guard closes it
+                // after 20 s, too late for the editor's change to be read back).
+                using (Timer guard = new Timer { Interval = 20000 })
+                    Drive(program, () => Call(preferences, "extStyleEditorLnk_LinkClicked", null, null), f =>
+                    {
+                        title = f.Text;
+                        guard.Tick += delegate { f.Close(); };
+                        guard.Start();
+                    });
+
+                Assert.StartsWith("Waiting for external editor: ", title);
+                Assert.Equal(Color.FromArgb(0x65, 0x43, 0x21).ToArgb(), program.App.StyleConfiguration.MainInterfaceColour.ToArgb());
+            }
+        }
+
         static void AssertTicketCollected(Prereq prereq)
         {
             Assert.Equal((int)Prereq.DependsOnType.Item, Convert.ToInt32(prereq.Attributes[Prereq.AttribKey_DependOnType]));
@@ -225,11 +281,11 @@ namespace GalveZa.Tests
             throw new MissingFieldException(target.GetType().Name, name);
         }
 
-        static void Call(object target, string name)
+        static void Call(object target, string name, params object[] args)
         {
             try
             {
-                target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
+                target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
