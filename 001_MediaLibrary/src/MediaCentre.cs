@@ -430,7 +430,8 @@ namespace MediaLibrary
         }
 
         /// <summary>
-        /// Needs a selected node; the root is recognised by its Name equal to MessageBoxCaption.
+        /// Needs a selected node; the root is recognised by its Name equal to MessageBoxCaption,
+        /// lowercased as every CategoryTreeNode key is.
         /// </summary>
         private bool RootNodeSelected
         {

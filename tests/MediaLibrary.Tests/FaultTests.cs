@@ -13,6 +13,8 @@ namespace MediaLibrary.Tests
         {
             using (Library lib = new Library().Create())
             {
+                lib.Tree.Nodes[0].BeginEdit();
+                Assert.False(lib.Tree.Nodes[0].IsEditing);
                 lib.Call("categoriesMMI_DropDownOpening", null, System.EventArgs.Empty);
                 Assert.False(lib.Get<ToolStripMenuItem>("categoryRenameTSMI").Enabled);
                 Assert.False(lib.Get<ToolStripMenuItem>("categoryDeleteTSMI").Enabled);
