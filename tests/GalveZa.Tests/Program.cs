@@ -36,11 +36,14 @@ namespace GalveZa.Tests
         readonly Timer driver = new Timer { Interval = 100 };
         readonly HashSet<Form> answered = new HashSet<Form>();
 
-        public Program()
+        public Program() : this(string.Empty) { }
+
+        /// <summary>The program as the start command runs it with a file argument.</summary>
+        public Program(string file)
         {
             driver.Tick += delegate { Answer(); };
             driver.Start();
-            Form = new GalveZaForm();
+            Form = new GalveZaForm(file);
             Form.Show();
             System.Windows.Forms.Application.DoEvents();
         }

@@ -1575,6 +1575,8 @@ namespace GalveZa
             if (appManager.Configuration.ShowSplashScreen)
                 new SplashScreen().ShowDialog(this);
 
+            checkRegistration();
+
 			if(true == this.builderMode)
 			{
                 if (appManager.TrialMode)
@@ -1752,7 +1754,7 @@ namespace GalveZa
             // configuration disables it.
             if ((builderMode && !appManager.Configuration.DisableEndScenarioInBuilder) || !builderMode)
             {
-                appManager.ReportKeeper.DeliverUserSummary("thisIsAFakeXSLTPath");
+                appManager.ReportKeeper.DeliverUserSummary(ApplicationManager.ApplicationDirectory);
             }
         }
 

@@ -273,7 +273,7 @@ namespace GalveZa.Application.Gui
             
 
             // get the web page
-            IHTMLDocument2 ihtmlDocument2 = this.WebBrowser1 as IHTMLDocument2;
+            IHTMLDocument2 ihtmlDocument2 = this.webBrowser1.Document?.DomDocument as IHTMLDocument2;
             if (null == ihtmlDocument2) return;
             // we have a match!
             // match the items in the match report with items here
@@ -340,7 +340,7 @@ namespace GalveZa.Application.Gui
 
         private void webBrowser1_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
-            IHTMLDocument2 ihtmlDocument2 = this.WebBrowser1 as IHTMLDocument2;
+            IHTMLDocument2 ihtmlDocument2 = this.webBrowser1.Document?.DomDocument as IHTMLDocument2;
             if (null != ihtmlDocument2)
             {
                 ((ICustomDoc)ihtmlDocument2).SetUIHandler((IDocHostUIHandler)(object)this);
@@ -354,7 +354,7 @@ namespace GalveZa.Application.Gui
         {
             try
             {
-                IHTMLDocument2 ihtmlDocument2 = this.WebBrowser1 as IHTMLDocument2;
+                IHTMLDocument2 ihtmlDocument2 = this.webBrowser1.Document?.DomDocument as IHTMLDocument2;
                 string debriefTest = System.IO.Path.Combine(ZenneNexPCommon.Application.Context.ApplicationManager.ScenarioDirectory, "HTML");
                 debriefTest = System.IO.Path.Combine(debriefTest, "debrief.html");
 

@@ -163,6 +163,8 @@ namespace GalveZa.Application.Gui
             // SendToBack keeps the collector behind item views, so a dragged item stays visible
             // while over it.
             itemsPanel.Controls.Add(this.collectorPanel);
+            // Back in the bottom-right corner (the designer's 12 pixel margins): on Mono the anchor drifts off the panel.
+            collectorPanel.Location = new Point(itemsPanel.ClientSize.Width - collectorPanel.Width - 12, itemsPanel.ClientSize.Height - collectorPanel.Height - 12);
             collectorPanel.SendToBack();
             this.checkCollectorPanelVisibility(loc);
             // With the empty location the panel is disabled, so no tool acts on it.

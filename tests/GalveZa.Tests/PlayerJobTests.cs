@@ -1,0 +1,323 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using GalveZa.Application.Gui;
+using ICSharpCode.SharpZipLib.Zip;
+using Xunit;
+using ZenneNexPCommon.Application.Context;
+using ZenneNexPCommon.Application.Core;
+using ZenneNexPCommon.Application.Gui;
+using ZenneNexPCommon.Application.Gui.DataViews;
+using Action = ZenneNexPCommon.Application.Core.Action;
+using Path = System.IO.Path;
+using Timer = System.Windows.Forms.Timer;
+
+namespace GalveZa.Tests
+{
+    /// <summary>
+    /// The player's jobs, each from the program's start with a scenario file on its command line: the registration
+    /// window is answered first (Cancel: trial mode), then the mouse works the real panels on the X display (xdotool).
+    /// </summary>
+    public class PlayerJobTests
+    {
+        // Two maps: Town (Gate with a collectable Pass and a plain Sign, Market, Office locked until the Pass is
+        // collected, Pier a portal to Island) and Island (Beach). Budget 100 warns past 70, deadline 17:00 warns past 16:00.
+        const string ScenarioXml =
+            "<?xml version=\"1.0\" encoding=\"utf-8\"?>" +
+            "<scenario name=\"Harbour day\" startdate=\"1/03/2010 9:00:00 AM\" deadline=\"1/03/2010 5:00:00 PM\" initialLocMapId=\"2\" budget=\"100\" " +
+            "lastscenobjid=\"30\" lastsavedbyappversion=\"2.0.0\" warnOnFinalTask=\"False\" budgetSafeMargin=\"30\" deadlineSafeMargin=\"60\" " +
+            "linkDebriefOnFinalAction=\"True\" linkDebriefOnOverBudget=\"True\" linkDebriefOnOverDeadline=\"False\" " +
+            "mapWindowWidth=\"464\" mapWindowHeight=\"248\" tabPanelWidth=\"248\" reportingEmail=\"tutor@example.org\" mailServer=\"127.0.0.1\">" +
+            "<locationmap id=\"2\" name=\"Town\" initialLocID=\"3\" roadWidth=\"3\" roadColour=\"#000000\">" +
+            "<location id=\"3\" name=\"Gate\" posx=\"30\" posy=\"30\" contentpage=\"HTML/page3.html\" useIcon=\"False\" iconimage=\"\" bgimage=\"\">" +
+            "<action id=\"10\" name=\"Ask the guard\" contentpage=\"HTML/page10.html\" cost=\"10\" time=\"15\" finaltask=\"False\" />" +
+            "<item id=\"7\" name=\"Pass\" contentpage=\"HTML/page7.html\" collectable=\"True\" iconimage=\"\" posx=\"20\" posy=\"20\">" +
+            "<action id=\"8\" name=\"Read the pass\" contentpage=\"HTML/page8.html\" cost=\"0\" time=\"5\" finaltask=\"False\" /></item>" +
+            "<item id=\"9\" name=\"Sign\" contentpage=\"HTML/page9.html\" collectable=\"False\" iconimage=\"\" posx=\"130\" posy=\"20\" /></location>" +
+            "<location id=\"4\" name=\"Market\" posx=\"220\" posy=\"40\" contentpage=\"HTML/page4.html\" useIcon=\"False\" iconimage=\"\" bgimage=\"\">" +
+            "<action id=\"11\" name=\"Buy supplies\" contentpage=\"HTML/page11.html\" cost=\"70\" time=\"30\" finaltask=\"False\" /></location>" +
+            "<location id=\"5\" name=\"Office\" posx=\"330\" posy=\"150\" contentpage=\"HTML/page5.html\" useIcon=\"False\" iconimage=\"\" bgimage=\"\">" +
+            "<prereq id=\"6\" dependsontype=\"1\" dependantid=\"7\" condition=\"2\" />" +
+            "<report id=\"13\" name=\"Office_Report\"><reportitem id=\"14\" name=\"Q1\" question=\"What did you buy?\" type=\"0\" /></report>" +
+            "<action id=\"12\" name=\"Hand in the report\" contentpage=\"HTML/page12.html\" cost=\"0\" time=\"10\" finaltask=\"True\" /></location>" +
+            "<location id=\"15\" name=\"Pier\" posx=\"60\" posy=\"170\" contentpage=\"HTML/page15.html\" useIcon=\"False\" iconimage=\"\" bgimage=\"\" portalmapid=\"20\">" +
+            "<action id=\"16\" name=\"Charter a boat\" contentpage=\"HTML/page16.html\" cost=\"200\" time=\"30\" finaltask=\"False\" /></location>" +
+            "<road startLocID=\"3\" endLocID=\"4\" distance=\"0\" /><road startLocID=\"4\" endLocID=\"5\" distance=\"0\" /><road startLocID=\"3\" endLocID=\"15\" distance=\"0\" />" +
+            "</locationmap>" +
+            "<locationmap id=\"20\" name=\"Island\" initialLocID=\"21\" roadWidth=\"3\" roadColour=\"#000000\">" +
+            "<location id=\"21\" name=\"Beach\" posx=\"100\" posy=\"80\" contentpage=\"HTML/page21.html\" useIcon=\"False\" iconimage=\"\" bgimage=\"\">" +
+            "<action id=\"22\" name=\"Wait for the tide\" contentpage=\"HTML/page22.html\" cost=\"0\" time=\"480\" finaltask=\"False\" /></location>" +
+            "</locationmap></scenario>";
+
+        /// <summary>The scenario above as a .scenario file (zip) with a page for every object.</summary>
+        static string Harbour()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "gz-harbour-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "HTML"));
+            File.WriteAllText(Path.Combine(dir, "scenario.xml"), ScenarioXml);
+            File.WriteAllText(Path.Combine(dir, "scenario.css"), "body { background-color: #B0C4DE; }");
+            foreach (string id in new[] { "3", "4", "5", "7", "8", "9", "10", "11", "12", "15", "16", "21", "22" })
+                File.WriteAllText(Path.Combine(dir, "HTML", "page" + id + ".html"), "<html><body><p>page" + id + "</p></body></html>");
+            string file = dir + ".scenario";
+            new FastZip().CreateZip(file, dir, true, null);
+            return file;
+        }
+
+        [Fact]
+        public void RegistrationAtStartRefusesAnUnacceptedSerialAndCancelRunsInTrialMode()
+        {
+            using (Program program = new Program(Harbour()))
+            {
+                // Nothing is registered here: the check opened the registration window before the file was loaded.
+                Assert.Contains("RegistrationForm", program.Dialogs);
+                Assert.True(program.App.TrialMode);
+                Assert.Equal("Harbour day", program.App.ScenarioTracker.CurrentScenario.Name);
+
+                // The same check again, typed into: a serial the check does not accept is refused, Cancel gives trial mode.
+                program.App.TrialMode = false;
+                string refusal = null;
+                Drive(program, () => Call(program.Form, "checkRegistration"),
+                    reg =>
+                    {
+                        Get<TextBox>(reg, "nameTxBx").Text = "Ann Player";
+                        Get<TextBox>(reg, "emailTxBx").Text = "ann@example.org";
+                        Get<TextBox>(reg, "companyTxBx").Text = "Uni";
+                        Get<TextBox>(reg, "serialNumTxBx").Text = "12345-6789-0123-4567";
+                        // After this step returns: the refusal is a window of its own, which the next step answers.
+                        reg.BeginInvoke((MethodInvoker)Get<Button>(reg, "acceptBtn").PerformClick);
+                    },
+                    box => { refusal = Message(box); box.Close(); },
+                    reg => Get<Button>(reg, "cancelBtn").PerformClick());
+
+                Assert.Equal("Your serial number didn't validate, please ensure it is entered correctly.", refusal);
+                Assert.True(program.App.TrialMode);
+                Assert.False(File.Exists(Path.Combine(ApplicationManager.WorkingDirectory, "PBL_Interactive.registration")));
+            }
+        }
+
+        [Fact]
+        public void CommandLineOpensTheScenarioWithItsNameAndFileInTheTitle()
+        {
+            string file = Harbour();
+            using (Program program = new Program(file))
+            {
+                Assert.EndsWith("Harbour day (" + Path.GetFileName(file) + ")", program.Form.Text);
+                Assert.Equal("Gate", program.App.ScenarioTracker.CurrentLocation.Name);
+                Assert.Equal("&1 " + file, program.Get<MenuItem>("recentFilesMnuItm").MenuItems[0].Text);
+            }
+        }
+
+        [Fact]
+        public void ARecentFileThatFailsShowsTheErrorLeavesTheListAndABlankScenarioLoads()
+        {
+            string file = Harbour();
+            using (Program program = new Program(file))
+            {
+                File.WriteAllText(file, "not a zip");
+                string error = null;
+                Drive(program, program.Get<MenuItem>("recentFilesMnuItm").MenuItems[0].PerformClick, box => { error = Message(box); box.Close(); });
+
+                Assert.Equal(string.Format(program.App.GetLangString("FailedOpenScenarioMessage"), file), error);
+                Assert.DoesNotContain(program.Get<MenuItem>("recentFilesMnuItm").MenuItems.Cast<MenuItem>(), m => m.Text.EndsWith(file));
+                Assert.Equal(ZenneNexPCommon.Constants.DefaultScenarioName, program.App.ScenarioTracker.CurrentScenario.Name);
+            }
+        }
+
+        [Fact]
+        public void MapClicksMoveBetweenLocationsAndAPortalSwitchesTheMap()
+        {
+            using (Program program = new Program(Harbour()))
+            {
+                ScenarioTracker tracker = program.App.ScenarioTracker;
+                Click(View(program, "Market"), 10, 10);
+                Assert.Equal("Market", tracker.CurrentLocation.Name);
+                Assert.Equal(new[] { "Buy supplies" }, Actions(program));
+                Assert.Equal(">> Market", Get<Label>(Bar(program), "currLocationLbl").Text.Trim());
+                Assert.Contains("Harbour day", Get<Label>(program.Get<Control>("scenarioInformationStatusBar1"), "scenarioInfoLbl").Text);
+
+                Click(View(program, "Gate"), 10, 10);
+                Click(View(program, "Pier"), 10, 10);
+                Assert.Equal("Island", tracker.CurrentLocationMap.Name);
+                Assert.Equal("Beach", tracker.CurrentLocation.Name);
+                Assert.Equal(new[] { "Wait for the tide" }, Actions(program));
+            }
+        }
+
+        [Fact]
+        public void ItemsAreExaminedCollectedByDragIntoTheCollectorAndPutBackAndTheCollectionOpensTheLockedOffice()
+        {
+            using (Program program = new Program(Harbour()))
+            {
+                ScenarioTracker tracker = program.App.ScenarioTracker;
+                Item pass = Find<Item>(tracker.GetAllItems(), "Pass");
+                MapCreatorEnvCreatorToolSharer tools = program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1");
+                Control items = Get<Control>(tools.environmentCreator1, "itemsPanel"), collector = Get<Control>(tools.environmentCreator1, "collectorPanel");
+
+                Click((Control)Find<Item>(tracker.GetAllItems(), "Sign").GetView(), 10, 10);
+                Assert.Equal("Sign", tracker.CurrentItem.Name);
+                Assert.False(View(program, "Office").Visible);
+
+                // Dragged by the mouse until its centre is over the collector.
+                Control passView = (Control)pass.GetView();
+                Point grab = new Point(10, 10), target = collector.Location + new Size(collector.Width / 2 - passView.Width / 2 + grab.X, collector.Height / 2 - passView.Height / 2 + grab.Y);
+                Xdo(Drag(passView, grab, passView.PointToClient(items.PointToScreen(target))));
+                Assert.Same(pass, tracker.CollectedItems["7"]);
+                Assert.DoesNotContain(passView, items.Controls.Cast<Control>());
+                Control collected = Get<Control>(Get<Control>(program.Get<ZenneNexPTabPanel3>("pbliptabPnl"), "itemCollector"), "itemsPanel");
+                Assert.Contains(passView, collected.Controls.Cast<Control>());
+
+                Assert.True(View(program, "Office").Visible);
+                Click(View(program, "Office"), 10, 10);
+                Assert.Equal("Office", tracker.CurrentLocation.Name);
+
+                // Put back at the Office: right-click on it in the collector, Uncollect.
+                Click(Get<Control>(program.Get<ZenneNexPTabPanel3>("pbliptabPnl"), "itmCollTab"), 5, 5);
+                Point onPass = passView.PointToScreen(new Point(10, 10));
+                Xdo(string.Format("mousemove {0} {1} click 3 sleep 1 mousemove_relative 20 8 click 1", onPass.X, onPass.Y));
+                Assert.False(tracker.CollectedItems.ContainsKey("7"));
+                Assert.Empty(collected.Controls);
+                Assert.Contains(passView, items.Controls.Cast<Control>());
+            }
+        }
+
+        #region helpers
+
+        static LocationView View(Program program, string location)
+        {
+            return (LocationView)Find<Location>(program.App.ScenarioTracker.GetAllLocations(), location).GetView();
+        }
+
+        static T Find<T>(System.Collections.ICollection objects, string name) where T : ScenarioDataObject
+        {
+            return objects.Cast<T>().Single(o => (string)o.Attributes["name"] == name);
+        }
+
+        static string[] Actions(Program program)
+        {
+            ActionEditor editor = program.Get<ZenneNexPTabPanel3>("pbliptabPnl").actionEditor;
+            return Get<Control>(editor, "actionListPnl").Controls.OfType<ActionView>().Select(v => v.GetDataObj().Attributes["name"].ToString()).ToArray();
+        }
+
+        static Control Bar(Program program)
+        {
+            return program.Get<Control>("currentViewBar");
+        }
+
+        static string Drag(Control control, Point from, Point to)
+        {
+            Point a = control.PointToScreen(from), b = control.PointToScreen(to);
+            return string.Format("mousemove {0} {1} mousedown 1 sleep 0.2 mousemove {2} {3} sleep 0.2 mousemove {4} {5} sleep 0.2 mouseup 1",
+                a.X, a.Y, a.X + 1, a.Y + 1, b.X, b.Y);
+        }
+
+        static string Message(Form box)
+        {
+            return (string)Get<object>(box, "msgbox_text");
+        }
+
+        /// <summary>A mouse click at a point of a control, made on the X display.</summary>
+        static void Click(Control control, int x, int y, int button = 1)
+        {
+            Point p = control.PointToScreen(new Point(x, y));
+            Xdo(string.Format("mousemove {0} {1} click {2}", p.X, p.Y, button));
+        }
+
+        /// <summary>Runs xdotool on the display and lets the program handle what it sent.</summary>
+        static void Xdo(string args)
+        {
+            using (Process xdo = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
+            {
+                while (!xdo.HasExited)
+                    Pump(20);
+            }
+            Pump(300);
+        }
+
+        static void Pump(int ms)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < ms)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>
+        /// Runs trigger and hands each modal window it opens, in turn, to the next step, with the program's own
+        /// answering timer paused so that it does not close the windows first.
+        /// </summary>
+        static void Drive(Program program, System.Action trigger, params Action<Form>[] steps)
+        {
+            Timer answering = Get<Timer>(program, "driver");
+            answering.Stop();
+            int next = 0;
+            Form current = null;
+            Exception failure = null;
+            using (Timer driver = new Timer { Interval = 50 })
+            {
+                driver.Tick += delegate
+                {
+                    Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                    if (dialog == null || dialog == current || next == steps.Length)
+                        return;
+                    current = dialog;
+                    try
+                    {
+                        steps[next++](dialog);
+                    }
+                    catch (Exception e)
+                    {
+                        failure = failure ?? e;
+                        dialog.Close();
+                    }
+                };
+                driver.Start();
+                try
+                {
+                    trigger();
+                }
+                finally
+                {
+                    answering.Start();
+                }
+            }
+            if (failure != null)
+                throw failure;
+            Assert.Equal(steps.Length, next);
+        }
+
+        static T Get<T>(object target, string name)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (field != null)
+                    return (T)field.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        static void Call(object target, string name)
+        {
+            try
+            {
+                target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        #endregion
+    }
+}
