@@ -79,6 +79,8 @@ namespace GalveZa.Tests
                 Tool(tools, "addToolBtn");
                 Click(map, 60, 190);
                 Assert.Equal(3, locMap.LocationCount);
+                Location third = program.App.ScenarioTracker.CurrentLocation;
+                Assert.True(map.Controls.GetChildIndex(View(third)) < map.Controls.GetChildIndex(road.GetView()), "the new location lies under the road");
                 program.Answers.Enqueue("OK");
                 Click(map, 420, 40);
                 Assert.Equal(3, locMap.LocationCount);
@@ -95,6 +97,8 @@ namespace GalveZa.Tests
                 Tool(tools, "selectToolBtn");
                 Click(View(gate), 30, 30);
                 Assert.Same(gate, program.App.ScenarioTracker.CurrentLocation);
+                Click(View(third), 30, 30);
+                Assert.Same(third, program.App.ScenarioTracker.CurrentLocation);
 
                 program.Answers.Enqueue("Yes");
                 Tool(tools, "removeToolBtn");

@@ -415,6 +415,9 @@ namespace GalveZa.Application.Gui
 								}
 								appManager.ScenarioTracker.CurrentLocation = newLoc;
 								displayLocationView(view);
+								// Above the roads, which under Mono hide what lies under them (as location_MouseUp does).
+								view.BringToFront();
+								playerIcon.BringToFront();
 
 								if (null != NewLocationAdded)
 									NewLocationAdded(this, EventArgs.Empty);
