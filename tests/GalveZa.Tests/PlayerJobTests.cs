@@ -48,13 +48,12 @@ namespace GalveZa.Tests
             "<prereq id=\"6\" dependsontype=\"1\" dependantid=\"7\" condition=\"2\" />" +
             "<report id=\"13\" name=\"Office_Report\"><reportitem id=\"14\" name=\"Q1\" question=\"What did you buy?\" type=\"0\" /></report>" +
             "<action id=\"12\" name=\"Hand in the report\" contentpage=\"HTML/page12.html\" cost=\"0\" time=\"10\" finaltask=\"True\" /></location>" +
-            "<location id=\"15\" name=\"Pier\" posx=\"60\" posy=\"170\" contentpage=\"HTML/page15.html\" useIcon=\"False\" iconimage=\"\" bgimage=\"\" portalmapid=\"20\">" +
-            "<action id=\"16\" name=\"Charter a boat\" contentpage=\"HTML/page16.html\" cost=\"200\" time=\"30\" finaltask=\"False\" /></location>" +
+            "<location id=\"15\" name=\"Pier\" posx=\"60\" posy=\"170\" contentpage=\"HTML/page15.html\" useIcon=\"False\" iconimage=\"\" bgimage=\"\" portalmapid=\"20\" />" +
             "<road startLocID=\"3\" endLocID=\"4\" distance=\"0\" /><road startLocID=\"4\" endLocID=\"5\" distance=\"0\" /><road startLocID=\"3\" endLocID=\"15\" distance=\"0\" />" +
             "</locationmap>" +
             "<locationmap id=\"20\" name=\"Island\" initialLocID=\"21\" roadWidth=\"3\" roadColour=\"#000000\">" +
             "<location id=\"21\" name=\"Beach\" posx=\"100\" posy=\"80\" contentpage=\"HTML/page21.html\" useIcon=\"False\" iconimage=\"\" bgimage=\"\">" +
-            "<action id=\"22\" name=\"Wait for the tide\" contentpage=\"HTML/page22.html\" cost=\"0\" time=\"480\" finaltask=\"False\" /></location>" +
+            "<action id=\"22\" name=\"Wait for the tide\" contentpage=\"HTML/page22.html\" cost=\"0\" time=\"490\" finaltask=\"False\" /></location>" +
             "</locationmap></scenario>";
 
         /// <summary>The scenario above as a .scenario file (zip) with a page for every object.</summary>
@@ -64,7 +63,7 @@ namespace GalveZa.Tests
             Directory.CreateDirectory(Path.Combine(dir, "HTML"));
             File.WriteAllText(Path.Combine(dir, "scenario.xml"), ScenarioXml);
             File.WriteAllText(Path.Combine(dir, "scenario.css"), "body { background-color: #B0C4DE; }");
-            foreach (string id in new[] { "3", "4", "5", "7", "8", "9", "10", "11", "12", "15", "16", "21", "22" })
+            foreach (string id in new[] { "3", "4", "5", "7", "8", "9", "10", "11", "12", "15", "21", "22" })
                 File.WriteAllText(Path.Combine(dir, "HTML", "page" + id + ".html"), "<html><body><p>page" + id + "</p></body></html>");
             string file = dir + ".scenario";
             new FastZip().CreateZip(file, dir, true, null);
@@ -188,7 +187,219 @@ namespace GalveZa.Tests
             }
         }
 
+        [Fact]
+        public void AnActionSpendsItsCostAndTimeWarnsNearTheBudgetAndUpALevelGoesBack()
+        {
+            using (Program program = new Program(Harbour()))
+            {
+                ScenarioTracker tracker = program.App.ScenarioTracker;
+                Control passView = (Control)Find<Item>(tracker.GetAllItems(), "Pass").GetView();
+                Click(passView, 10, 10);
+                Assert.Equal("Pass", tracker.CurrentItem.Name);
+                DoAction(program, "Read the pass");
+                Assert.Equal("Read the pass", tracker.CurrentAction.Name);
+                Assert.Equal(new DateTime(2010, 3, 1, 9, 5, 0), tracker.CurrentTime);
+                Assert.Equal(Find<Action>(tracker.GetAllActions(), "Read the pass").ContentPageAbsolutePath, program.Get<ContentViewerNew>("contentViewer").CurrentContentUrl);
+
+                LinkLabel up = Get<LinkLabel>(Bar(program), "backALevelLnk");
+                Click(up, 5, 5);
+                Assert.Same(Action.Empty, tracker.CurrentAction);
+                Assert.Equal("Pass", tracker.CurrentItem.Name);
+                Pump(500);
+                Click(up, 5, 5);
+                Assert.Same(Item.Empty, tracker.CurrentItem);
+                Assert.Equal("Gate", tracker.CurrentLocation.Name);
+
+                DoAction(program, "Ask the guard");
+                Click(View(program, "Market"), 10, 10);
+                // 10 + 70 crosses the budget less its margin of 30: the player is asked, and No spends nothing.
+                program.Answers.Enqueue("No");
+                DoAction(program, "Buy supplies");
+                Assert.Equal(10, tracker.CurrentSpend);
+                program.Answers.Enqueue("Yes");
+                DoAction(program, "Buy supplies");
+                Assert.Equal(80, tracker.CurrentSpend);
+                Assert.Equal(new DateTime(2010, 3, 1, 9, 50, 0), tracker.CurrentTime);
+                Assert.Equal(new[] { "MessageBoxForm", "MessageBoxForm" }, program.Dialogs.Skip(program.Dialogs.Count - 2));
+                Assert.Contains("Spent: $80 of $100", Get<Label>(program.Get<Control>("scenarioInformationStatusBar1"), "scenarioInfoLbl").Text);
+            }
+        }
+
+        [Fact]
+        public void TheFinalTaskEndsTheScenarioWithItsMessageTheDebriefLinkAndTheSummaryMailed()
+        {
+            using (Program program = new Program(Harbour()))
+            using (Smtp smtp = new Smtp())
+            {
+                ApplicationManager.ApplicationDirectory = AppDomain.CurrentDomain.BaseDirectory;
+                ScenarioTracker tracker = program.App.ScenarioTracker;
+                tracker.CollectItem(Find<Item>(tracker.GetAllItems(), "Pass"));
+                tracker.CurrentLocation = Find<Location>(tracker.GetAllLocations(), "Office");
+                DoAction(program, "Hand in the report");
+
+                Assert.Equal(ScenarioTracker.ScenarioState.FinalActionCalled, tracker.ScenarioStatus);
+                Assert.Equal("The scenario has ended.  A final action was performed.", Get<Label>(Bar(program), "coverAllMsgLabel").Text);
+                LinkLabel debrief = Get<LinkLabel>(Bar(program), "debriefLnk");
+                Assert.True(debrief.Visible);
+                Assert.False(program.Get<ZenneNexPTabPanel3>("pbliptabPnl").actionEditor.Enabled);
+                Assert.False(program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1").mapCreator1.Enabled);
+
+                string mail = smtp.Received();
+                Assert.Contains("RCPT TO:<tutor@example.org>", mail);
+                Assert.Contains("<h1>Harbour day</h1>", mail);
+                Assert.Contains("FinalActionCalled", mail);
+
+                // The link's click, one call below the mouse: under Mono the form's horizontal auto-scale puts it past the bar's end.
+                typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(debrief, new object[] { new LinkLabelLinkClickedEventArgs(debrief.Links[0]) });
+                Assert.Equal(Path.Combine(ApplicationManager.ScenarioDirectory, "HTML", "debrief.html"), program.Get<ContentViewerNew>("contentViewer").CurrentContentUrl);
+            }
+        }
+
+        [Fact]
+        public void PastTheBudgetTheScenarioEndsAndAFailedSendShowsTheProgramsMessage()
+        {
+            using (Program program = new Program(Harbour()))
+            {
+                ApplicationManager.ApplicationDirectory = AppDomain.CurrentDomain.BaseDirectory;
+                ScenarioTracker tracker = program.App.ScenarioTracker;
+                Click(View(program, "Market"), 10, 10);
+                string failure = null;
+                Drive(program, () => { DoAction(program, "Buy supplies"); DoAction(program, "Buy supplies"); },
+                    box => Yes(box), box => { failure = Message(box); box.Close(); });
+
+                Assert.Equal(ScenarioTracker.ScenarioState.BudgetExceeded, tracker.ScenarioStatus);
+                Assert.Equal(program.App.GetLangString("FailedSendUserSummaryMessage"), failure);
+                Assert.Contains("You have exceeded the budget.", Get<Label>(Bar(program), "coverAllMsgLabel").Text);
+                Assert.True(Get<LinkLabel>(Bar(program), "debriefLnk").Visible);
+            }
+        }
+
+        [Fact]
+        public void PastTheDeadlineTheScenarioEndsWithoutTheDebriefLinkAsTheScenarioSays()
+        {
+            using (Program program = new Program(Harbour()))
+            {
+                ApplicationManager.ApplicationDirectory = AppDomain.CurrentDomain.BaseDirectory;
+                ScenarioTracker tracker = program.App.ScenarioTracker;
+                Click(View(program, "Pier"), 10, 10);
+                program.Answers.Enqueue("Yes");
+                DoAction(program, "Wait for the tide");
+
+                Assert.Equal(ScenarioTracker.ScenarioState.DeadlineExceeded, tracker.ScenarioStatus);
+                Assert.Contains("You have exceeded the deadline.", Get<Label>(Bar(program), "coverAllMsgLabel").Text);
+                Assert.False(Get<LinkLabel>(Bar(program), "debriefLnk").Visible);
+            }
+        }
+
+        [Fact]
+        public void ResetStateForgetsWhatThePlayerDidAndViewStateShowsIt()
+        {
+            using (Program program = new Program(Harbour()))
+            {
+                ScenarioTracker tracker = program.App.ScenarioTracker;
+                DoAction(program, "Ask the guard");
+                Assert.Equal(10, tracker.CurrentSpend);
+
+                program.Get<MenuItem>("resetStateMnuItm").PerformClick();
+                Assert.Equal(0, tracker.CurrentSpend);
+                Assert.Equal(tracker.CurrentScenario.StartDate, tracker.CurrentTime);
+                Assert.Empty(tracker.PerformedActions);
+
+                string state = null;
+                Drive(program, program.Get<MenuItem>("viewStateMnuItm").PerformClick, f => { state = Get<TextBox>(f, "stateTxtBx").Text; f.Close(); });
+                Assert.Contains("Scenario: Harbour day", state);
+                Assert.Contains("Spent: " + ApplicationManager.MoneySymbol + "0", state);
+            }
+        }
+
+        [Fact]
+        public void HelpAboutShowsTheAboutBoxAndOfflineHelpAndNotesShowTheirErrorsHere()
+        {
+            using (Program program = new Program(Harbour()))
+            {
+                string about = null, help = null, notes = null;
+                Drive(program, program.Get<MenuItem>("aboutMnuItm").PerformClick, f => { about = f.Text; f.Close(); });
+                Drive(program, program.Get<MenuItem>("hlpLocalDocMnuItm").PerformClick, box => { help = Message(box); box.Close(); });
+                Drive(program, program.Get<MenuItem>("takeNotesMnuItm").PerformClick, box => { notes = Message(box); box.Close(); });
+
+                Assert.Equal("About SBL Interactive", about);
+                // No help folder beside the program, and no notepad on this machine.
+                Assert.Equal(program.App.GetLangString("FailedOpenHelpMessage"), help);
+                Assert.Equal("There was a problem while opening Notepad", notes);
+            }
+        }
+
+        [Fact]
+        public void FileExitAsksQuitScenarioNowAndNoKeepsThePlayerIn()
+        {
+            using (Program program = new Program(Harbour()))
+            {
+                string question = null;
+                Drive(program, program.Get<MenuItem>("exitProgramMenuItem").PerformClick,
+                    box => { question = Message(box); box.Controls.OfType<Button>().Single(b => b.Text == "No").PerformClick(); });
+                Assert.Equal("Quit scenario now?", question);
+                Assert.True(program.Form.Visible);
+
+                Drive(program, program.Get<MenuItem>("exitProgramMenuItem").PerformClick, box => Yes(box));
+                Assert.True(program.Form.IsDisposed || !program.Form.Visible);
+            }
+        }
+
         #region helpers
+
+        /// <summary>Clicks the action's name in the action list.</summary>
+        static void DoAction(Program program, string action)
+        {
+            ActionEditor editor = program.Get<ZenneNexPTabPanel3>("pbliptabPnl").actionEditor;
+            ActionView view = Get<Control>(editor, "actionListPnl").Controls.OfType<ActionView>().Single(v => v.GetDataObj().Attributes["name"].ToString() == action);
+            Click(Get<Control>(view, "nameLabel"), 3, 3);
+        }
+
+        /// <summary>A one-message SMTP server on 127.0.0.1:25 (the scenario's mail server) that keeps what it is sent.</summary>
+        sealed class Smtp : IDisposable
+        {
+            readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 25);
+            readonly Thread thread;
+            readonly System.Text.StringBuilder received = new System.Text.StringBuilder();
+
+            public Smtp()
+            {
+                listener.Start();
+                thread = new Thread(() =>
+                {
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    using (StreamReader reader = new StreamReader(client.GetStream()))
+                    using (StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+                    {
+                        writer.WriteLine("220 test");
+                        bool data = false;
+                        for (string line; (line = reader.ReadLine()) != null;)
+                        {
+                            lock (received) received.AppendLine(line);
+                            if (data)
+                            {
+                                if (line == ".") { data = false; writer.WriteLine("250 ok"); }
+                            }
+                            else if (line.StartsWith("DATA")) { data = true; writer.WriteLine("354 go on"); }
+                            else if (line.StartsWith("QUIT")) { writer.WriteLine("221 bye"); break; }
+                            else writer.WriteLine("250 ok");
+                        }
+                    }
+                }) { IsBackground = true };
+                thread.Start();
+            }
+
+            public string Received()
+            {
+                thread.Join(5000);
+                lock (received) return received.ToString();
+            }
+
+            public void Dispose()
+            {
+                listener.Stop();
+            }
+        }
 
         static LocationView View(Program program, string location)
         {
@@ -216,6 +427,11 @@ namespace GalveZa.Tests
             Point a = control.PointToScreen(from), b = control.PointToScreen(to);
             return string.Format("mousemove {0} {1} mousedown 1 sleep 0.2 mousemove {2} {3} sleep 0.2 mousemove {4} {5} sleep 0.2 mouseup 1",
                 a.X, a.Y, a.X + 1, a.Y + 1, b.X, b.Y);
+        }
+
+        static void Yes(Form box)
+        {
+            box.Controls.OfType<Button>().Single(b => b.Text == "Yes").PerformClick();
         }
 
         static string Message(Form box)
