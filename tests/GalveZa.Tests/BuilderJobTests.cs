@@ -85,8 +85,17 @@ namespace GalveZa.Tests
                 Click(map, 420, 40);
                 Assert.Equal(3, locMap.LocationCount);
 
-                // The remove tool takes a bend away, and then the road.
+                // A second road, to the new location; the first road's view lies over it.
+                Click(View(library), 30, 30);
+                Click(View(third), 30, 30);
+                Road second = (Road)third.Roads[0];
+                PointF[] ends = second.Path.PathPoints;
+
+                // The remove tool takes the second road through the first one's view, then a bend, then the first road.
                 Tool(tools, "removeToolBtn");
+                Click(road.GetView(), (int)(ends[0].X + ends[1].X) / 2, (int)(ends[0].Y + ends[1].Y) / 2);
+                Assert.Empty(third.Roads);
+                Assert.Same(road, library.Roads.Cast<Road>().Single());
                 Click(road.GetView(), (int)bend.X + 20, (int)bend.Y + 30);
                 Assert.Equal(3, road.Path.PointCount);
                 pts = road.Path.PathPoints;

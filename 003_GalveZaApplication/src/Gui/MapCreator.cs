@@ -703,9 +703,16 @@ namespace GalveZa.Application.Gui
 
 		private void road_MouseDown(object sender, MouseEventArgs e)
 		{
-			// Under Mono a control's Region does not limit the clicks it takes: one beside the road is the map's.
+			// Under Mono a control's Region does not limit the clicks it takes: one beside the road is for a road
+			// under it, or else for the map.
 			if (!((RoadView)sender).Region.IsVisible(e.X, e.Y))
 			{
+				foreach (Control c in drawingPanel.Controls)
+					if (c is RoadView && c != sender && c.Region.IsVisible(e.X, e.Y))
+					{
+						road_MouseDown(c, e);
+						return;
+					}
 				drawingPanel_MouseDown(drawingPanel, e);
 				return;
 			}
