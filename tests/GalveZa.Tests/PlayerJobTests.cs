@@ -304,6 +304,7 @@ namespace GalveZa.Tests
                 Assert.Equal(0, tracker.CurrentSpend);
                 Assert.Equal(tracker.CurrentScenario.StartDate, tracker.CurrentTime);
                 Assert.Empty(tracker.PerformedActions);
+                Assert.Contains("Spent: $0 of $100", Get<Label>(program.Get<Control>("scenarioInformationStatusBar1"), "scenarioInfoLbl").Text);
 
                 string state = null;
                 Drive(program, program.Get<MenuItem>("viewStateMnuItm").PerformClick, f => { state = Get<TextBox>(f, "stateTxtBx").Text; f.Close(); });

@@ -1704,6 +1704,9 @@ namespace GalveZa
         private void resetStateMnuItm_Click(object sender, System.EventArgs e)
         {
             this.appManager.ScenarioTracker.ResetState();
+            // The tracker's own signals, so the panels show the reset (as after a load).
+            this.appManager.ScenarioTracker.OnScenarioStarted(EventArgs.Empty);
+            this.appManager.ScenarioTracker.FireLocationUpdate();
         }
 
         private void prefMnuItm_Click(object sender, System.EventArgs e)
