@@ -127,6 +127,7 @@ namespace GalveZa.Tests
                 Assert.Equal(string.Format(program.App.GetLangString("FailedOpenScenarioMessage"), file), error);
                 Assert.DoesNotContain(program.Get<MenuItem>("recentFilesMnuItm").MenuItems.Cast<MenuItem>(), m => m.Text.EndsWith(file));
                 Assert.Equal(ZenneNexPCommon.Constants.DefaultScenarioName, program.App.ScenarioTracker.CurrentScenario.Name);
+                Assert.EndsWith(" - " + ZenneNexPCommon.Constants.DefaultScenarioName, program.Form.Text);
             }
         }
 

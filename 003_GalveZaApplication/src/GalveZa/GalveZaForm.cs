@@ -611,8 +611,8 @@ namespace GalveZa
                 // replaces whatever state the failed load left.
                 mruManager.Remove(fileName);
 
-                appManager.LoadNewScenario();
                 scenFileName = string.Empty;
+                appManager.LoadNewScenario();
             }
         }
 
