@@ -293,7 +293,15 @@ namespace GalveZa.Tests
                 ContextPopup popup = program.Get<ContextPopup>("actionContextPopup");
                 Click(pay.ActionView, 40, 5, 3);
                 PrereqsPanel prereqs = Field<PrereqsPanel>(popup.ContextPanel, "actionPrereqsPanel");
-                Drive(program, Field<Button>(prereqs, "addBtn").PerformClick, f => Condition(f, "the action", read.UniqueID, "has been", "performed"));
+                // The row is made in the grid, its name chosen from the list its type gives.
+                Drive(program, Field<Button>(prereqs, "addBtn").PerformClick, f =>
+                {
+                    DataGridView grid = Field<DataGridView>(f, "grdConditions");
+                    Field<ToolStripButton>(f, "bindingNavigatorAddNewItem").PerformClick();
+                    Choose(grid, "colType", "the action");
+                    Choose(grid, "colName", "Read");
+                    Field<Button>(f, "okBtn").PerformClick();
+                });
                 Assert.Single(pay.Prereqs);
                 List<DependsOnCondition> rows = null;
                 Drive(program, Field<Button>(prereqs, "editBtn").PerformClick, f =>
@@ -494,6 +502,17 @@ namespace GalveZa.Tests
             Raise(box, "OnKeyPress", new KeyPressEventArgs('\r'));
             Assert.Equal(name, action.Name);
             return action;
+        }
+
+        /// <summary>An item chosen in a combo cell of the first row, as the user does.</summary>
+        static void Choose(DataGridView grid, string column, string text)
+        {
+            grid.CurrentCell = grid[column, 0];
+            Assert.True(grid.BeginEdit(true));
+            ComboBox box = (ComboBox)grid.EditingControl;
+            box.SelectedIndex = box.Items.Cast<object>().Select(box.GetItemText).ToList().IndexOf(text);
+            Assert.True(box.SelectedIndex >= 0, text + " is not offered");
+            grid.EndEdit();
         }
 
         /// <summary>One row of the prerequisite builder, saved.</summary>

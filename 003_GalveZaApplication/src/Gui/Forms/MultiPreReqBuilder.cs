@@ -172,6 +172,9 @@ namespace GalveZa.Application.Gui.Forms
             // column list.
             SetAllConditions();
             bsConditions.DataSource = Conditions;
+            // Mono ties the grid's columns to the row properties only when the grid itself is bound.
+            grdConditions.DataSource = null;
+            grdConditions.DataSource = bsConditions;
             
         }
 
@@ -266,6 +269,15 @@ namespace GalveZa.Application.Gui.Forms
                 else if (e.ColumnIndex == 4)
                     getConditionByType(grdConditions[1, e.RowIndex].Value as String);
             }
+            // Mono gives a column's DataSource to its template only, not to its cells as .NET does.
+            DataGridViewComboBoxColumn column = grdConditions.Columns[e.ColumnIndex] as DataGridViewComboBoxColumn;
+            if (null != column && null != column.DataSource)
+            {
+                DataGridViewComboBoxCell cell = (DataGridViewComboBoxCell)grdConditions[e.ColumnIndex, e.RowIndex];
+                cell.DisplayMember = column.DisplayMember;
+                cell.ValueMember = column.ValueMember;
+                cell.DataSource = column.DataSource;
+            }
         }
                
         private void grdConditions_CellEndEdit(object sender, DataGridViewCellEventArgs e)
@@ -289,6 +301,13 @@ namespace GalveZa.Application.Gui.Forms
                     // is set to null and has to be picked again after a type change.
                     setFirstValues(e.RowIndex);
                 }
+            }
+
+            // Mono's combo cell keeps the name shown, not its ValueMember: the name is turned back into the id.
+            if (e.ColumnIndex == 2)
+            {
+                var named = GetNamesList(colType.Items.IndexOf(grdConditions[1, e.RowIndex].Value)).FirstOrDefault(i => i.Key == grdConditions[2, e.RowIndex].Value as string);
+                if (named.Key != null) grdConditions[2, e.RowIndex].Value = named.Value;
             }
 
             // hnadle the restrictor, in this case the score that tells whether a user will essentially receive credit for an activity
