@@ -14,6 +14,7 @@ using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Core;
 using ZenneNexPCommon.Application.Gui.DataViews;
 using Path = System.IO.Path;
+using static GalveZa.Tests.Program;
 
 namespace GalveZa.Tests
 {
@@ -46,7 +47,7 @@ namespace GalveZa.Tests
             using (Program program = Builder(new Program()))
             {
                 MapCreatorEnvCreatorToolSharer tools = program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1");
-                Control map = Field<Control>(tools.mapCreator1, "drawingPanel");
+                Control map = Get<Control>(tools.mapCreator1, "drawingPanel");
                 LocationMap locMap = program.App.ScenarioTracker.CurrentLocationMap;
 
                 Tool(tools, "addToolBtn");
@@ -123,7 +124,7 @@ namespace GalveZa.Tests
             using (Program program = Builder(new Program()))
             {
                 MapCreatorEnvCreatorToolSharer tools = program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1");
-                Control map = Field<Control>(tools.mapCreator1, "drawingPanel");
+                Control map = Get<Control>(tools.mapCreator1, "drawingPanel");
                 Tool(tools, "addToolBtn");
                 Click(map, 120, 60);
                 Click(map, 300, 150);
@@ -137,9 +138,9 @@ namespace GalveZa.Tests
                 LocationContextPanel panel = (LocationContextPanel)popup.ContextPanel;
                 Assert.Same(gate, panel.SelectedLocation);
 
-                Type(Field<TextBox>(panel, "lcnNameBox"), "Gate");
-                Type(Field<TextBox>(panel, "feedbackIf"), "You have seen the gate.");
-                Type(Field<TextBox>(panel, "feedbackIfNot"), "Find the gate first.");
+                Type(Get<TextBox>(panel, "lcnNameBox"), "Gate");
+                Type(Get<TextBox>(panel, "feedbackIf"), "You have seen the gate.");
+                Type(Get<TextBox>(panel, "feedbackIfNot"), "Find the gate first.");
                 Assert.Equal(new[] { "Gate", "You have seen the gate.", "Find the gate first." }, new[] { gate.Name, gate.FeedbackIfDone, gate.FeedbackIfNotDone });
 
                 // The icon from a file (the file picker is answered one call below it), the background from the media library.
@@ -147,29 +148,29 @@ namespace GalveZa.Tests
                 Assert.Equal(Path.Combine("Media", "Icons", "tower.gif"), gate.IconImagePath);
                 MediaLibraryWithOnePicture();
                 Call(panel, "changeBackgroundBtn_Click", null, EventArgs.Empty);
-                Drive(program, Field<ToolStripMenuItem>(panel, "mediaInsertFromMediaLibraryMI").PerformClick, f =>
+                Drive(program, Get<ToolStripMenuItem>(panel, "mediaInsertFromMediaLibraryMI").PerformClick, f =>
                 {
-                    ListView items = Field<ListView>(Field<Control>(f, "mediaCentre"), "mediaItemsLV");
+                    ListView items = Get<ListView>(Get<Control>(f, "mediaCentre"), "mediaItemsLV");
                     items.Items.Cast<ListViewItem>().Single(i => i.Text == "pic.png").Selected = true;
-                    Field<Button>(f, "okBtn").PerformClick();
+                    Get<Button>(f, "okBtn").PerformClick();
                 });
                 Assert.Equal(Path.Combine("Media", "pic.png"), gate.EnvironmentImagePath);
                 Assert.NotNull(gate.EnvironmentBG);
 
-                Field<CheckBox>(panel, "isPortalChkBx").Checked = true;
+                Get<CheckBox>(panel, "isPortalChkBx").Checked = true;
                 Assert.Equal(program.App.ScenarioTracker.CurrentLocationMap.UniqueID, gate.PortalLocationMapId);
-                Field<CheckBox>(panel, "isPortalChkBx").Checked = false;
+                Get<CheckBox>(panel, "isPortalChkBx").Checked = false;
                 Assert.Equal("", gate.PortalLocationMapId);
 
                 // The content page: another page is chosen, and then renamed.
-                ComboBox pages = Field<ComboBox>(panel, "contentPgCmbBx");
+                ComboBox pages = Get<ComboBox>(panel, "contentPgCmbBx");
                 FileInfo other = pages.Items.Cast<FileInfo>().First(f => f.Name != gate.ContentPageName);
                 pages.SelectedItem = other;
                 Assert.Equal(other.Name, gate.ContentPageName);
-                Drive(program, Field<Button>(panel, "contentPgRnBtn").PerformClick, f =>
+                Drive(program, Get<Button>(panel, "contentPgRnBtn").PerformClick, f =>
                 {
-                    Field<TextBox>(f, "nameTxtBx").Text = "gate.html";
-                    Field<Button>(f, "okBtn").PerformClick();
+                    Get<TextBox>(f, "nameTxtBx").Text = "gate.html";
+                    Get<Button>(f, "okBtn").PerformClick();
                 });
                 Assert.Equal("gate.html", gate.ContentPageName);
                 Assert.True(File.Exists(Path.Combine(other.DirectoryName, "gate.html")));
@@ -189,9 +190,9 @@ namespace GalveZa.Tests
             {
                 Assert.True(program.App.TrialMode);
                 MapCreatorEnvCreatorToolSharer tools = program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1");
-                Control items = Field<Control>(tools.environmentCreator1, "itemsPanel");
+                Control items = Get<Control>(tools.environmentCreator1, "itemsPanel");
                 Tool(tools, "addToolBtn");
-                Click(Field<Control>(tools.mapCreator1, "drawingPanel"), 120, 60);
+                Click(Get<Control>(tools.mapCreator1, "drawingPanel"), 120, 60);
                 Location gate = program.App.ScenarioTracker.CurrentLocation;
                 Click(items, 50, 40);
                 Click(items, 200, 40);
@@ -212,17 +213,17 @@ namespace GalveZa.Tests
                 Assert.True(popup.Visible);
                 ItemContextPanel panel = (ItemContextPanel)popup.ContextPanel;
                 Assert.Same(ticket, panel.SelectedItem);
-                Type(Field<TextBox>(panel, "itmNameBox"), "Ticket");
-                Field<CheckBox>(panel, "collctChkBox").Checked = true;
+                Type(Get<TextBox>(panel, "itmNameBox"), "Ticket");
+                Get<CheckBox>(panel, "collctChkBox").Checked = true;
                 Call(panel, "ChangeIcon", Picture("ticket.png"));
-                ComboBox pages = Field<ComboBox>(panel, "contentPgCmbBx");
+                ComboBox pages = Get<ComboBox>(panel, "contentPgCmbBx");
                 pages.SelectedIndex = pages.Items.Count - 1;
                 Assert.Equal("Ticket", ticket.Name);
                 Assert.True(ticket.Collectable);
                 Assert.Equal(Path.Combine("Media", "Icons", "ticket.gif"), ticket.IconImagePath);
                 Assert.Equal(((FileInfo)pages.SelectedItem).Name, ticket.ContentPageName);
-                PrereqsPanel prereqs = Field<PrereqsPanel>(panel, "itemPrereqsPanel");
-                Drive(program, Field<Button>(prereqs, "addBtn").PerformClick, f => Condition(f, "the location", gate.UniqueID, "has been", "viewed"));
+                PrereqsPanel prereqs = Get<PrereqsPanel>(panel, "itemPrereqsPanel");
+                Drive(program, Get<Button>(prereqs, "addBtn").PerformClick, f => Condition(f, "the location", gate.UniqueID, "has been", "viewed"));
                 Assert.Single(ticket.Prereqs);
 
                 program.Answers.Enqueue("Yes");
@@ -239,12 +240,12 @@ namespace GalveZa.Tests
             {
                 MapCreatorEnvCreatorToolSharer tools = program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1");
                 Tool(tools, "addToolBtn");
-                Click(Field<Control>(tools.mapCreator1, "drawingPanel"), 120, 60);
+                Click(Get<Control>(tools.mapCreator1, "drawingPanel"), 120, 60);
                 Location gate = program.App.ScenarioTracker.CurrentLocation;
-                ActionListPanel list = Field<ActionListPanel>(program.Get<ZenneNexPTabPanel3>("pbliptabPnl").actionEditor, "actionListPnl");
+                ActionListPanel list = Get<ActionListPanel>(program.Get<ZenneNexPTabPanel3>("pbliptabPnl").actionEditor, "actionListPnl");
                 ZenneNexPCommon.Application.Core.Action read = AddAction(list, gate, "Read the notice"), pay = AddAction(list, gate, "Pay");
                 program.Answers.Enqueue("OK");
-                Click(Field<LinkLabel>(list, "addActnLnkLbl"), 10, 5);
+                Click(Get<LinkLabel>(list, "addActnLnkLbl"), 10, 5);
                 Assert.Equal(2, gate.Actions().Count);
 
                 ContextPopup popup = program.Get<ContextPopup>("actionContextPopup");
@@ -252,12 +253,12 @@ namespace GalveZa.Tests
                 Assert.True(popup.Visible);
                 ActionContextPanel panel = (ActionContextPanel)popup.ContextPanel;
                 Assert.Same(read, panel.SelectedAction);
-                Type(Field<TextBox>(panel, "actnNameBox"), "Read the big notice");
-                Type(Field<TextBox>(panel, "actnMnyCostBox"), "5");
-                Type(Field<TextBox>(panel, "actnTimeCostBox"), "15");
-                Type(Field<TextBox>(panel, "feedbackIf"), "Read.");
-                Field<CheckBox>(panel, "actnFinalTaskChkBx").Checked = true;
-                ComboBox pages = Field<ComboBox>(panel, "contentPgCmbBx");
+                Type(Get<TextBox>(panel, "actnNameBox"), "Read the big notice");
+                Type(Get<TextBox>(panel, "actnMnyCostBox"), "5");
+                Type(Get<TextBox>(panel, "actnTimeCostBox"), "15");
+                Type(Get<TextBox>(panel, "feedbackIf"), "Read.");
+                Get<CheckBox>(panel, "actnFinalTaskChkBx").Checked = true;
+                ComboBox pages = Get<ComboBox>(panel, "contentPgCmbBx");
                 pages.SelectedIndex = pages.Items.Count - 1;
                 Assert.Equal("Read the big notice", read.Name);
                 Assert.Equal(5, read.Cost);
@@ -272,7 +273,7 @@ namespace GalveZa.Tests
                 Assert.Equal(new[] { read, pay }, gate.Actions().Cast<object>());
 
                 program.Answers.Enqueue("Yes");
-                Field<Button>(pay.ActionView, "deleteBtn").PerformClick();
+                Get<Button>(pay.ActionView, "deleteBtn").PerformClick();
                 Pump(300);
                 Assert.Same(read, gate.Actions().Cast<object>().Single());
             }
@@ -285,26 +286,26 @@ namespace GalveZa.Tests
             {
                 MapCreatorEnvCreatorToolSharer tools = program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1");
                 Tool(tools, "addToolBtn");
-                Click(Field<Control>(tools.mapCreator1, "drawingPanel"), 120, 60);
+                Click(Get<Control>(tools.mapCreator1, "drawingPanel"), 120, 60);
                 Location gate = program.App.ScenarioTracker.CurrentLocation;
-                ActionListPanel list = Field<ActionListPanel>(program.Get<ZenneNexPTabPanel3>("pbliptabPnl").actionEditor, "actionListPnl");
+                ActionListPanel list = Get<ActionListPanel>(program.Get<ZenneNexPTabPanel3>("pbliptabPnl").actionEditor, "actionListPnl");
                 ZenneNexPCommon.Application.Core.Action read = AddAction(list, gate, "Read"), pay = AddAction(list, gate, "Pay");
 
                 ContextPopup popup = program.Get<ContextPopup>("actionContextPopup");
                 Click(pay.ActionView, 40, 5, 3);
-                PrereqsPanel prereqs = Field<PrereqsPanel>(popup.ContextPanel, "actionPrereqsPanel");
+                PrereqsPanel prereqs = Get<PrereqsPanel>(popup.ContextPanel, "actionPrereqsPanel");
                 // The row is made in the grid, its name chosen from the list its type gives.
-                Drive(program, Field<Button>(prereqs, "addBtn").PerformClick, f =>
+                Drive(program, Get<Button>(prereqs, "addBtn").PerformClick, f =>
                 {
-                    DataGridView grid = Field<DataGridView>(f, "grdConditions");
-                    Field<ToolStripButton>(f, "bindingNavigatorAddNewItem").PerformClick();
+                    DataGridView grid = Get<DataGridView>(f, "grdConditions");
+                    Get<ToolStripButton>(f, "bindingNavigatorAddNewItem").PerformClick();
                     Choose(grid, "colType", "the action");
                     Choose(grid, "colName", "Read");
-                    Field<Button>(f, "okBtn").PerformClick();
+                    Get<Button>(f, "okBtn").PerformClick();
                 });
                 Assert.Single(pay.Prereqs);
                 List<DependsOnCondition> rows = null;
-                Drive(program, Field<Button>(prereqs, "editBtn").PerformClick, f =>
+                Drive(program, Get<Button>(prereqs, "editBtn").PerformClick, f =>
                 {
                     rows = ((MultiPreReqBuilder)f).Conditions.ToList();
                     f.Close();
@@ -325,7 +326,7 @@ namespace GalveZa.Tests
             using (Program program = Builder(new Program()))
             {
                 MapCreatorEnvCreatorToolSharer tools = program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1");
-                Control map = Field<Control>(tools.mapCreator1, "drawingPanel");
+                Control map = Get<Control>(tools.mapCreator1, "drawingPanel");
                 Tool(tools, "addToolBtn");
                 Click(map, 120, 60);
                 Click(map, 300, 150);
@@ -338,9 +339,9 @@ namespace GalveZa.Tests
 
                 Drive(program, () => Call(editor, "linkBtn_Click", null, EventArgs.Empty), f =>
                 {
-                    Field<TabControl>(f, "linkSourceTC").SelectedIndex = 1;
-                    TextBox address = Field<TextBox>(f, "addressTxtBox");
-                    Button ok = Field<Button>(f, "internetOkBtn");
+                    Get<TabControl>(f, "linkSourceTC").SelectedIndex = 1;
+                    TextBox address = Get<TextBox>(f, "addressTxtBox");
+                    Button ok = Get<Button>(f, "internetOkBtn");
                     address.Text = "not an address";
                     Assert.False(ok.Enabled);
                     address.Text = "http://example.org/help";
@@ -349,29 +350,29 @@ namespace GalveZa.Tests
                 });
                 Drive(program, () => Call(editor, "newPageBtn_Click", null, EventArgs.Empty), f =>
                 {
-                    ListBox pages = Field<ListBox>(f, "pagesListBox");
+                    ListBox pages = Get<ListBox>(f, "pagesListBox");
                     pages.SelectedItem = pages.Items.Cast<FileInfo>().First(i => i.Name == Path.GetFileName(gate.ContentPageAbsolutePath));
-                    Field<Button>(f, "okBtn").PerformClick();
+                    Get<Button>(f, "okBtn").PerformClick();
                 });
                 Drive(program, () => Call(editor, "insertTableBtn_Click", null, EventArgs.Empty), f =>
                 {
-                    Field<NumericUpDown>(f, "rowsNUD").Value = 2;
-                    Field<NumericUpDown>(f, "columnsNUD").Value = 3;
-                    Field<Button>(f, "okBtn").PerformClick();
+                    Get<NumericUpDown>(f, "rowsNUD").Value = 2;
+                    Get<NumericUpDown>(f, "columnsNUD").Value = 3;
+                    Get<Button>(f, "okBtn").PerformClick();
                 });
                 Call(editor, "EmbedMedia", Picture("tower.png"));
                 MediaLibraryWithOnePicture();
                 Drive(program, () => Call(editor, "mediaInsertFromMediaLibraryMI_Click", null, EventArgs.Empty), f =>
                 {
-                    ListView items = Field<ListView>(Field<Control>(f, "mediaCentre"), "mediaItemsLV");
+                    ListView items = Get<ListView>(Get<Control>(f, "mediaCentre"), "mediaItemsLV");
                     items.Items.Cast<ListViewItem>().Single(i => i.Text == "pic.png").Selected = true;
-                    Field<Button>(f, "okBtn").PerformClick();
+                    Get<Button>(f, "okBtn").PerformClick();
                 });
                 Drive(program, () => Call(editor, "insertInptTxtFldBtn_Click", null, EventArgs.Empty), f =>
                 {
-                    Field<RadioButton>(f, "reportTypeSingleTextRadBtn").Checked = true;
-                    Field<TextBox>(f, "reportItemNameTxtBx").Text = "Opinion";
-                    Field<TextBox>(f, "reportItemHeadingTxtBx").Text = "What did you find?";
+                    Get<RadioButton>(f, "reportTypeSingleTextRadBtn").Checked = true;
+                    Get<TextBox>(f, "reportItemNameTxtBx").Text = "Opinion";
+                    Get<TextBox>(f, "reportItemHeadingTxtBx").Text = "What did you find?";
                     // The dialog's own reminder ("Add a submitted button") is answered.
                     using (Timer reminder = new Timer { Interval = 100 })
                     {
@@ -381,7 +382,7 @@ namespace GalveZa.Tests
                                 box.Close();
                         };
                         reminder.Start();
-                        Field<Button>(f, "acceptBtn").PerformClick();
+                        Get<Button>(f, "acceptBtn").PerformClick();
                     }
                 });
                 Call(editor, "insertRprtSbmtBttnBtn_Click", null, EventArgs.Empty);
@@ -402,7 +403,7 @@ namespace GalveZa.Tests
                 Call(editor, "editDebriefBtn_Click", null, EventArgs.Empty);
                 string debrief = editor.CurrentContentUrl;
                 Assert.Equal("debrief.html", Path.GetFileName(debrief));
-                Drive(program, () => Call(editor, "insertTableBtn_Click", null, EventArgs.Empty), f => Field<Button>(f, "okBtn").PerformClick());
+                Drive(program, () => Call(editor, "insertTableBtn_Click", null, EventArgs.Empty), f => Get<Button>(f, "okBtn").PerformClick());
                 tracker.CurrentLocation = library;
                 Assert.Contains("<table", File.ReadAllText(debrief));
             }
@@ -418,25 +419,25 @@ namespace GalveZa.Tests
                 Form props = program.Get<Form>("propViewerForm");
                 MapCreatorEnvCreatorToolSharer tools = program.Get<MapCreatorEnvCreatorToolSharer>("mapCreatorEnvCreatorToolSharer1");
                 Tool(tools, "addToolBtn");
-                Click(Field<Control>(tools.mapCreator1, "drawingPanel"), 120, 60);
-                Click(Field<Control>(tools.mapCreator1, "drawingPanel"), 300, 150);
+                Click(Get<Control>(tools.mapCreator1, "drawingPanel"), 120, 60);
+                Click(Get<Control>(tools.mapCreator1, "drawingPanel"), 300, 150);
                 LocationMap campus = tracker.CurrentLocationMap;
                 Location gate = Locations(campus).Single(l => l.Position.X < 150), library = Locations(campus).Single(l => l.Position.X > 150);
 
-                Type(Field<TextBox>(props, "scnNameBox"), "Campus tour");
-                Type(Field<TextBox>(props, "scnBudgetTxBx"), "50");
-                Type(Field<TextBox>(props, "scnBudgetSafetyTxtBx"), "10");
-                Type(Field<TextBox>(props, "scnDeadlineSafetyTxtBx"), "30");
-                Type(Field<TextBox>(props, "scnBdgtExcdMsg"), "Over budget.");
-                Type(Field<TextBox>(props, "scnDdlneExcdMsg"), "Too late.");
-                DateTimePicker start = Field<DateTimePicker>(props, "scnStartDatePckr"), deadline = Field<DateTimePicker>(props, "scnDeadlinePckr");
+                Type(Get<TextBox>(props, "scnNameBox"), "Campus tour");
+                Type(Get<TextBox>(props, "scnBudgetTxBx"), "50");
+                Type(Get<TextBox>(props, "scnBudgetSafetyTxtBx"), "10");
+                Type(Get<TextBox>(props, "scnDeadlineSafetyTxtBx"), "30");
+                Type(Get<TextBox>(props, "scnBdgtExcdMsg"), "Over budget.");
+                Type(Get<TextBox>(props, "scnDdlneExcdMsg"), "Too late.");
+                DateTimePicker start = Get<DateTimePicker>(props, "scnStartDatePckr"), deadline = Get<DateTimePicker>(props, "scnDeadlinePckr");
                 start.Value = new DateTime(2010, 3, 1, 9, 0, 0);
                 Raise(start, "OnLostFocus");
                 deadline.Value = new DateTime(2010, 3, 1, 17, 0, 0);
                 Raise(deadline, "OnLostFocus");
-                Field<CheckBox>(props, "scnBdgExdShowDebrf").Checked = true;
-                Field<CheckBox>(props, "scnDdLneExcdShowDbrf").Checked = true;
-                Field<CheckBox>(props, "scnFnlActnShowDebrf").Checked = true;
+                Get<CheckBox>(props, "scnBdgExdShowDebrf").Checked = true;
+                Get<CheckBox>(props, "scnDdLneExcdShowDbrf").Checked = true;
+                Get<CheckBox>(props, "scnFnlActnShowDebrf").Checked = true;
                 Assert.Equal("Campus tour", scenario.Name);
                 Assert.Equal(50, scenario.Budget);
                 Assert.Equal(10, scenario.BudgetSafeMargin);
@@ -447,14 +448,14 @@ namespace GalveZa.Tests
                 Assert.True(scenario.LinkDebriefOnOverBudget && scenario.LinkDebriefOnOverDeadline && scenario.LinkDebriefOnFinalAction);
 
                 // The location map tab: name, initial location, road width and colour.
-                Type(Field<TextBox>(props, "lcnmNameBox"), "Campus");
-                ComboBox initial = Field<ComboBox>(props, "lcnmInitialLocCmbo");
+                Type(Get<TextBox>(props, "lcnmNameBox"), "Campus");
+                ComboBox initial = Get<ComboBox>(props, "lcnmInitialLocCmbo");
                 initial.SelectedItem = library;
                 Call(props, "lcnmInitialLocCmbo_SelectionChangeCommited", initial, EventArgs.Empty);
-                Field<NumericUpDown>(props, "lcnmRoadWidth").Value = 5;
-                Drive(program, () => Raise(Field<Panel>(props, "lcnmRoadColour"), "OnClick"), f =>
+                Get<NumericUpDown>(props, "lcnmRoadWidth").Value = 5;
+                Drive(program, () => Raise(Get<Panel>(props, "lcnmRoadColour"), "OnClick"), f =>
                 {
-                    Field<ColorDialog>(props, "colourDialog").Color = Color.Red;
+                    Get<ColorDialog>(props, "colourDialog").Color = Color.Red;
                     Buttons(f).First(b => b.Text.Replace("&", "") == "OK").PerformClick();
                 });
                 Assert.Equal("Campus", campus.Name);
@@ -463,21 +464,21 @@ namespace GalveZa.Tests
                 Assert.Equal(Color.Red.ToArgb(), campus.RoadColour.ToArgb());
 
                 // A second map is added, made the initial one, and removed again.
-                Drive(program, () => Raise(Field<Control>(props, "scnAddLocMapBtn"), "OnClick"), f =>
+                Drive(program, () => Raise(Get<Control>(props, "scnAddLocMapBtn"), "OnClick"), f =>
                 {
-                    Field<TextBox>(f, "nameTxtBx").Text = "Town";
-                    Field<Button>(f, "okBtn").PerformClick();
+                    Get<TextBox>(f, "nameTxtBx").Text = "Town";
+                    Get<Button>(f, "okBtn").PerformClick();
                 });
                 LocationMap town = scenario.GetAllLocationMaps().Cast<LocationMap>().Single(m => m.Name == "Town");
-                ComboBox initialMap = Field<ComboBox>(props, "scnInitialLocMapCmbBx");
+                ComboBox initialMap = Get<ComboBox>(props, "scnInitialLocMapCmbBx");
                 initialMap.SelectedItem = town;
                 Call(props, "scnInitialLocMapCmbBx_SelectionChangeCommitted", initialMap, EventArgs.Empty);
                 Assert.Same(town, scenario.InitialLocationMap);
                 Drive(program, () => Call(props, "scnRemoveLocMapBtn_Click", null, EventArgs.Empty), f =>
                 {
-                    Field<ComboBox>(f, "locMapCmbBx").SelectedItem = town;
-                    Field<ComboBox>(f, "moveToCmbBx").SelectedItem = campus;
-                    Field<Button>(f, "okBtn").PerformClick();
+                    Get<ComboBox>(f, "locMapCmbBx").SelectedItem = town;
+                    Get<ComboBox>(f, "moveToCmbBx").SelectedItem = campus;
+                    Get<Button>(f, "okBtn").PerformClick();
                 });
                 Assert.Same(campus, scenario.GetAllLocationMaps().Cast<LocationMap>().Single());
 
@@ -495,9 +496,9 @@ namespace GalveZa.Tests
         /// <summary>Adds an action with the list's add link and names it in its edit box.</summary>
         static ZenneNexPCommon.Application.Core.Action AddAction(ActionListPanel list, Location location, string name)
         {
-            Click(Field<LinkLabel>(list, "addActnLnkLbl"), 10, 5);
+            Click(Get<LinkLabel>(list, "addActnLnkLbl"), 10, 5);
             ZenneNexPCommon.Application.Core.Action action = location.Actions().Cast<ZenneNexPCommon.Application.Core.Action>().Last();
-            TextBox box = Field<TextBox>(action.ActionView, "editBox");
+            TextBox box = Get<TextBox>(action.ActionView, "editBox");
             box.Text = name;
             Raise(box, "OnKeyPress", new KeyPressEventArgs('\r'));
             Assert.Equal(name, action.Name);
@@ -518,13 +519,13 @@ namespace GalveZa.Tests
         /// <summary>One row of the prerequisite builder, saved.</summary>
         static void Condition(Form builder, string type, string id, string condition, string done)
         {
-            DependsOnCondition row = (DependsOnCondition)Field<BindingSource>(builder, "bsConditions").AddNew();
+            DependsOnCondition row = (DependsOnCondition)Get<BindingSource>(builder, "bsConditions").AddNew();
             row.Type = type;
             row.ObjectName = id;
             row.Condition = condition;
             row.WhatsDone = done;
             row.Operator = row.FirstParanthesis = row.LastParanthesis = "-";
-            Button ok = Field<Button>(builder, "okBtn");
+            Button ok = Get<Button>(builder, "okBtn");
             ok.Enabled = true;
             ok.PerformClick();
         }
@@ -556,7 +557,7 @@ namespace GalveZa.Tests
         }
 
         /// <summary>
-        /// Runs trigger and hands the modal window it opens to step (as DialogTests.Drive does); a window the step
+        /// Runs trigger and hands the modal window it opens to step (as Program.Drive does); a window the step
         /// leaves open is closed and fails the test.
         /// </summary>
         static void Drive(Program program, System.Action trigger, Action<Form> step)
@@ -570,37 +571,7 @@ namespace GalveZa.Tests
                     Assert.True(false, f.GetType().Name + " was left open");
                 }
             };
-            try
-            {
-                typeof(DialogTests).GetMethod("Drive", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { program, trigger, checkedStep });
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
-        }
-
-        static void Call(object target, string name, params object[] args)
-        {
-            try
-            {
-                target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
-        }
-
-        static IEnumerable<Button> Buttons(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (c is Button)
-                    yield return (Button)c;
-                foreach (Button b in Buttons(c))
-                    yield return b;
-            }
+            Program.Drive(program, trigger, checkedStep);
         }
 
         /// <summary>Presses Ctrl+Tab on the display and waits for the builder mode.</summary>
@@ -623,42 +594,7 @@ namespace GalveZa.Tests
 
         static void Tool(MapCreatorEnvCreatorToolSharer tools, string button)
         {
-            Field<ToolStripButton>(tools, button).PerformClick();
-        }
-
-        /// <summary>A mouse click at a point of a control, made on the X display.</summary>
-        static void Click(Control control, int x, int y, int button = 1)
-        {
-            Point p = control.PointToScreen(new Point(x, y));
-            Xdo(string.Format("mousemove {0} {1} click {2}", p.X, p.Y, button));
-        }
-
-        static string Drag(Control control, Point from, Point to)
-        {
-            Point a = control.PointToScreen(from), b = control.PointToScreen(to);
-            return string.Format("mousemove {0} {1} mousedown 1 sleep 0.2 mousemove {2} {3} sleep 0.2 mousemove {4} {5} sleep 0.2 mouseup 1",
-                a.X, a.Y, a.X + 1, a.Y + 1, b.X, b.Y);
-        }
-
-        /// <summary>Runs xdotool on the display and lets the program handle what it sent.</summary>
-        static void Xdo(string args)
-        {
-            using (Process xdo = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
-            {
-                while (!xdo.HasExited)
-                    Pump(20);
-            }
-            Pump(300);
-        }
-
-        static void Pump(int ms)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < ms)
-            {
-                System.Windows.Forms.Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
+            Get<ToolStripButton>(tools, button).PerformClick();
         }
 
         static void Until(Func<bool> condition)
@@ -667,17 +603,6 @@ namespace GalveZa.Tests
             while (!condition() && watch.ElapsedMilliseconds < 5000)
                 Pump(50);
             Assert.True(condition());
-        }
-
-        static T Field<T>(object target, string name)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (field != null)
-                    return (T)field.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
         }
 
         #endregion

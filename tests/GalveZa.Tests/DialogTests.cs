@@ -12,8 +12,8 @@ using Microsoft.Win32;
 using Xunit;
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Core;
-using Action = System.Action;
 using Path = System.IO.Path;
+using static GalveZa.Tests.Program;
 
 namespace GalveZa.Tests
 {
@@ -225,72 +225,6 @@ namespace GalveZa.Tests
             Button ok = Get<Button>(builder, "okBtn");
             ok.Enabled = true;
             ok.PerformClick();
-        }
-
-        /// <summary>
-        /// Runs trigger and hands the modal window it opens to step. The program's own answering timer is paused
-        /// meanwhile, so that it does not close the window first.
-        /// </summary>
-        static void Drive(Program program, Action trigger, Action<Form> step)
-        {
-            Timer answering = Get<Timer>(program, "driver");
-            answering.Stop();
-            bool done = false;
-            Exception failure = null;
-            using (Timer driver = new Timer { Interval = 50 })
-            {
-                driver.Tick += delegate
-                {
-                    Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
-                    if (done || dialog == null)
-                        return;
-                    done = true;
-                    try
-                    {
-                        step(dialog);
-                    }
-                    catch (Exception e)
-                    {
-                        failure = e;
-                        dialog.Close();
-                    }
-                };
-                driver.Start();
-                try
-                {
-                    trigger();
-                }
-                finally
-                {
-                    answering.Start();
-                }
-            }
-            Assert.True(done, "no dialog opened");
-            if (failure != null)
-                throw failure;
-        }
-
-        static T Get<T>(object target, string name)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (field != null)
-                    return (T)field.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
-        }
-
-        static void Call(object target, string name, params object[] args)
-        {
-            try
-            {
-                target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
         }
     }
 }

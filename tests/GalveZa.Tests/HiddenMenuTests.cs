@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using GalveZa.Application.Gui;
 using GalveZa.Application.Gui.Forms;
@@ -12,6 +11,7 @@ using Xunit;
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Core;
 using Path = System.IO.Path;
+using static GalveZa.Tests.Program;
 
 namespace GalveZa.Tests
 {
@@ -241,61 +241,6 @@ namespace GalveZa.Tests
             object dialog = Get<object>(picker, "owner");
             Get<ComboBox>(dialog, "fileNameComboBox").Text = file;
             Get<Button>(dialog, "openSaveButton").PerformClick();
-        }
-
-        /// <summary>
-        /// Runs trigger and hands each modal window it opens, in turn, to the next step. The program's own answering
-        /// timer is paused meanwhile, so that it does not close the windows first.
-        /// </summary>
-        static void Drive(Program program, System.Action trigger, params Action<Form>[] steps)
-        {
-            Timer answering = Get<Timer>(program, "driver");
-            answering.Stop();
-            int next = 0;
-            Form current = null;
-            Exception failure = null;
-            using (Timer driver = new Timer { Interval = 50 })
-            {
-                driver.Tick += delegate
-                {
-                    Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                    if (dialog == null || dialog == current || next == steps.Length)
-                        return;
-                    current = dialog;
-                    try
-                    {
-                        steps[next++](dialog);
-                    }
-                    catch (Exception e)
-                    {
-                        failure = failure ?? e;
-                        dialog.Close();
-                    }
-                };
-                driver.Start();
-                try
-                {
-                    trigger();
-                }
-                finally
-                {
-                    answering.Start();
-                }
-            }
-            if (failure != null)
-                throw failure;
-            Assert.Equal(steps.Length, next);
-        }
-
-        static T Get<T>(object target, string name)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (field != null)
-                    return (T)field.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
         }
     }
 }

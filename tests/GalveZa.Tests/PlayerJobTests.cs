@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -18,7 +17,7 @@ using ZenneNexPCommon.Application.Gui;
 using ZenneNexPCommon.Application.Gui.DataViews;
 using Action = ZenneNexPCommon.Application.Core.Action;
 using Path = System.IO.Path;
-using Timer = System.Windows.Forms.Timer;
+using static GalveZa.Tests.Program;
 
 namespace GalveZa.Tests
 {
@@ -424,13 +423,6 @@ namespace GalveZa.Tests
             return program.Get<Control>("currentViewBar");
         }
 
-        static string Drag(Control control, Point from, Point to)
-        {
-            Point a = control.PointToScreen(from), b = control.PointToScreen(to);
-            return string.Format("mousemove {0} {1} mousedown 1 sleep 0.2 mousemove {2} {3} sleep 0.2 mousemove {4} {5} sleep 0.2 mouseup 1",
-                a.X, a.Y, a.X + 1, a.Y + 1, b.X, b.Y);
-        }
-
         static void Yes(Form box)
         {
             box.Controls.OfType<Button>().Single(b => b.Text == "Yes").PerformClick();
@@ -439,101 +431,6 @@ namespace GalveZa.Tests
         static string Message(Form box)
         {
             return (string)Get<object>(box, "msgbox_text");
-        }
-
-        /// <summary>A mouse click at a point of a control, made on the X display.</summary>
-        static void Click(Control control, int x, int y, int button = 1)
-        {
-            Point p = control.PointToScreen(new Point(x, y));
-            Xdo(string.Format("mousemove {0} {1} click {2}", p.X, p.Y, button));
-        }
-
-        /// <summary>Runs xdotool on the display and lets the program handle what it sent.</summary>
-        static void Xdo(string args)
-        {
-            using (Process xdo = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
-            {
-                while (!xdo.HasExited)
-                    Pump(20);
-            }
-            Pump(300);
-        }
-
-        static void Pump(int ms)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < ms)
-            {
-                System.Windows.Forms.Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
-        /// <summary>
-        /// Runs trigger and hands each modal window it opens, in turn, to the next step, with the program's own
-        /// answering timer paused so that it does not close the windows first.
-        /// </summary>
-        static void Drive(Program program, System.Action trigger, params Action<Form>[] steps)
-        {
-            Timer answering = Get<Timer>(program, "driver");
-            answering.Stop();
-            int next = 0;
-            Form current = null;
-            Exception failure = null;
-            using (Timer driver = new Timer { Interval = 50 })
-            {
-                driver.Tick += delegate
-                {
-                    Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                    if (dialog == null || dialog == current || next == steps.Length)
-                        return;
-                    current = dialog;
-                    try
-                    {
-                        steps[next++](dialog);
-                    }
-                    catch (Exception e)
-                    {
-                        failure = failure ?? e;
-                        dialog.Close();
-                    }
-                };
-                driver.Start();
-                try
-                {
-                    trigger();
-                }
-                finally
-                {
-                    answering.Start();
-                }
-            }
-            if (failure != null)
-                throw failure;
-            Assert.Equal(steps.Length, next);
-        }
-
-        static T Get<T>(object target, string name)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (field != null)
-                    return (T)field.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
-        }
-
-        static void Call(object target, string name)
-        {
-            try
-            {
-                target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
         }
 
         #endregion

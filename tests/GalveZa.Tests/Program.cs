@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -82,7 +84,17 @@ namespace GalveZa.Tests
             }
         }
 
-        static IEnumerable<Button> Buttons(Control parent)
+        public void Dispose()
+        {
+            Answers.Enqueue("Yes");
+            Form.Close();
+            Form.Dispose();
+            driver.Dispose();
+        }
+
+        #region helpers the test classes share (using static)
+
+        public static IEnumerable<Button> Buttons(Control parent)
         {
             foreach (Control c in parent.Controls)
             {
@@ -93,12 +105,108 @@ namespace GalveZa.Tests
             }
         }
 
-        public void Dispose()
+        /// <summary>
+        /// Runs trigger and hands each modal window it opens, in turn, to the next step, with the program's own
+        /// answering timer paused so that it does not close the windows first.
+        /// </summary>
+        public static void Drive(Program program, System.Action trigger, params Action<Form>[] steps)
         {
-            Answers.Enqueue("Yes");
-            Form.Close();
-            Form.Dispose();
-            driver.Dispose();
+            Timer answering = program.driver;
+            answering.Stop();
+            int next = 0;
+            Form current = null;
+            Exception failure = null;
+            using (Timer driver = new Timer { Interval = 50 })
+            {
+                driver.Tick += delegate
+                {
+                    Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                    if (dialog == null || dialog == current || next == steps.Length)
+                        return;
+                    current = dialog;
+                    try
+                    {
+                        steps[next++](dialog);
+                    }
+                    catch (Exception e)
+                    {
+                        failure = failure ?? e;
+                        dialog.Close();
+                    }
+                };
+                driver.Start();
+                try
+                {
+                    trigger();
+                }
+                finally
+                {
+                    answering.Start();
+                }
+            }
+            if (failure != null)
+                throw failure;
+            Assert.Equal(steps.Length, next);
         }
+
+        public static T Get<T>(object target, string name)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (field != null)
+                    return (T)field.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        public static void Call(object target, string name, params object[] args)
+        {
+            try
+            {
+                target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        /// <summary>A mouse click at a point of a control, made on the X display.</summary>
+        public static void Click(Control control, int x, int y, int button = 1)
+        {
+            Point p = control.PointToScreen(new Point(x, y));
+            Xdo(string.Format("mousemove {0} {1} click {2}", p.X, p.Y, button));
+        }
+
+        public static string Drag(Control control, Point from, Point to)
+        {
+            Point a = control.PointToScreen(from), b = control.PointToScreen(to);
+            return string.Format("mousemove {0} {1} mousedown 1 sleep 0.2 mousemove {2} {3} sleep 0.2 mousemove {4} {5} sleep 0.2 mouseup 1",
+                a.X, a.Y, a.X + 1, a.Y + 1, b.X, b.Y);
+        }
+
+        /// <summary>Runs xdotool on the display and lets the program handle what it sent.</summary>
+        public static void Xdo(string args)
+        {
+            using (Process xdo = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
+            {
+                while (!xdo.HasExited)
+                    Pump(20);
+            }
+            Pump(300);
+        }
+
+        public static void Pump(int ms)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < ms)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        #endregion
     }
 }
