@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using GalveZa.Application.Gui;
@@ -249,8 +248,7 @@ namespace GalveZa.Tests
                 Assert.Contains("<h1>Harbour day</h1>", mail);
                 Assert.Contains("FinalActionCalled", mail);
 
-                // The link's click, one call below the mouse: under Mono the form's horizontal auto-scale puts it past the bar's end.
-                typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(debrief, new object[] { new LinkLabelLinkClickedEventArgs(debrief.Links[0]) });
+                Click(debrief, 20, debrief.Height / 2);
                 Assert.Equal(Path.Combine(ApplicationManager.ScenarioDirectory, "HTML", "debrief.html"), program.Get<ContentViewerNew>("contentViewer").CurrentContentUrl);
             }
         }
