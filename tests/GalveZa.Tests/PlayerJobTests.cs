@@ -141,7 +141,10 @@ namespace GalveZa.Tests
                 Assert.Equal(">> Market", Get<Label>(Bar(program), "currLocationLbl").Text.Trim());
                 Assert.Contains("Harbour day", Get<Label>(program.Get<Control>("scenarioInformationStatusBar1"), "scenarioInfoLbl").Text);
 
+                tracker.CurrentAction = Find<Action>(tracker.GetAllActions(), "Buy supplies");
                 Click(View(program, "Gate"), 10, 10);
+                Assert.Same(Action.Empty, tracker.CurrentAction);
+                Assert.False(Get<Label>(Bar(program), "currActionLbl").Visible);
                 Click(View(program, "Pier"), 10, 10);
                 Assert.Equal("Island", tracker.CurrentLocationMap.Name);
                 Assert.Equal("Beach", tracker.CurrentLocation.Name);

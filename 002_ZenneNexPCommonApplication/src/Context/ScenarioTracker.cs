@@ -126,11 +126,15 @@ namespace ZenneNexPCommon.Application.Context
 			}
 		}
 
+		/// <summary>
+		/// A new item (or none, as on a move to another location) leaves the action of the one before.
+		/// </summary>
 		public Item CurrentItem
 		{
 			get { return currentItem; }
 			set
 			{
+				if (Action.Empty != currentAction) CurrentAction = Action.Empty;
 				if (null != ItemChanged)
 					ItemChanged(this, new ScenarioObjectEventArgs(value));
 
