@@ -91,6 +91,13 @@ namespace GalveZa.Tests
                 Click(View(third), 30, 30);
                 Road second = (Road)third.Roads[0];
                 PointF[] ends = second.Path.PathPoints;
+                // It is seen on the screen, though the first road's view lies over it, and it follows its location.
+                Assert.True(Shade(map, ends) < 0.5, "the second road is drawn");
+                Tool(tools, "moveToolBtn");
+                Xdo(Drag(View(third), new Point(30, 30), new Point(30, 70)));
+                Assert.True(Shade(map, ends) > 0.5, "the second road left its old place");
+                ends = second.Path.PathPoints;
+                Assert.True(Shade(map, ends) < 0.5, "the second road is drawn at its new place");
 
                 // The remove tool takes the second road through the first one's view, then a bend, then the first road.
                 Tool(tools, "removeToolBtn");
@@ -590,6 +597,17 @@ namespace GalveZa.Tests
         static LocationView View(Location location)
         {
             return (LocationView)location.GetView();
+        }
+
+        /// <summary>The brightness on the screen at the middle of a road's first segment.</summary>
+        static float Shade(Control map, PointF[] ends)
+        {
+            using (Bitmap shot = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(shot))
+            {
+                g.CopyFromScreen(map.PointToScreen(new Point((int)(ends[0].X + ends[1].X) / 2, (int)(ends[0].Y + ends[1].Y) / 2)), Point.Empty, shot.Size);
+                return shot.GetPixel(0, 0).GetBrightness();
+            }
         }
 
         static void Tool(MapCreatorEnvCreatorToolSharer tools, string button)

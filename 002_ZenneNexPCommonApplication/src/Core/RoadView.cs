@@ -106,6 +106,8 @@ namespace ZenneNexPCommon.Application.Core
             }
 
             Region = new Region(g);
+            // Under Mono the views in front show this road through the map's painting: they are redrawn too.
+            if (Parent != null) Parent.Invalidate(true);
         }
 
         private void Road_Paint(object sender, PaintEventArgs e)

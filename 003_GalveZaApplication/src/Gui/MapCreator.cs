@@ -360,6 +360,16 @@ namespace GalveZa.Application.Gui
 
 		private void drawingPanel_Paint(object sender, PaintEventArgs e)
 		{
+			// Under Mono a road's view is not cut to its Region: it covers the whole map and, beside its road, shows
+			// what the map paints. So the map paints every road, or only the front one would be seen.
+			e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
+			foreach (Control c in drawingPanel.Controls)
+				if (c is RoadView)
+				{
+					Pen p = new Pen(c.ForeColor, ((RoadView)c).LineWidth);
+					p.LineJoin = RoadView.RoadJoinMode;
+					e.Graphics.DrawPath(p, ((RoadView)c).GetData().Path);
+				}
 			if (roadInProgress)
 			{
 				e.Graphics.DrawPath(new Pen(Brushes.Red, 3), unfinishedRoad);
