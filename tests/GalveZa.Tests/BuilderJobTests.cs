@@ -274,10 +274,13 @@ namespace GalveZa.Tests
                 Assert.True(read.IsFinalTask);
                 Assert.Equal(((FileInfo)pages.SelectedItem).Name, read.ContentPageName);
 
+                // The list is drawn again in the new order.
                 Call(panel, "moveDownBtn_Click", null, EventArgs.Empty);
                 Assert.Equal(new[] { pay, read }, gate.Actions().Cast<object>());
+                Assert.True(pay.ActionView.Top < read.ActionView.Top);
                 Call(panel, "moveUpBtn_Click", null, EventArgs.Empty);
                 Assert.Equal(new[] { read, pay }, gate.Actions().Cast<object>());
+                Assert.True(read.ActionView.Top < pay.ActionView.Top);
 
                 program.Answers.Enqueue("Yes");
                 Get<Button>(pay.ActionView, "deleteBtn").PerformClick();
@@ -359,6 +362,7 @@ namespace GalveZa.Tests
                 {
                     ListBox pages = Get<ListBox>(f, "pagesListBox");
                     pages.SelectedItem = pages.Items.Cast<FileInfo>().First(i => i.Name == Path.GetFileName(gate.ContentPageAbsolutePath));
+                    Assert.Equal(Path.GetFileName(gate.ContentPageAbsolutePath), pages.GetItemText(pages.SelectedItem));
                     Get<Button>(f, "okBtn").PerformClick();
                 });
                 Drive(program, () => Call(editor, "insertTableBtn_Click", null, EventArgs.Empty), f =>
@@ -403,6 +407,8 @@ namespace GalveZa.Tests
                 Assert.Contains("tower", html);
                 Assert.Contains("pic.png", html);
                 Assert.Contains("ReportItm_Opinion", html);
+                // The input's size as the dialog gives it, with its units.
+                Assert.Contains("style=\"width:15%;height:80px;\"", html);
                 Assert.DoesNotContain("InfoDefault.gif", html);
                 Assert.Contains("reportSubmitBtn", html);
 

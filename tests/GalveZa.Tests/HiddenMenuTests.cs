@@ -121,8 +121,12 @@ namespace GalveZa.Tests
         {
             using (Program program = Loaded())
             {
+                // A page as the builder writes it (UTF-8 with a byte-order mark) and nothing to rewrite.
+                string plain = Path.Combine(ApplicationManager.ScenarioDirectory, "HTML", "lcncontent4.html");
+                File.WriteAllText(plain, "<html><body><p>The lighthouse</p></body></html>", System.Text.Encoding.UTF8);
                 // The progress window is left to the rewrite.
                 Drive(program, program.Get<MenuItem>("updateScenMnuItm").PerformClick);
+                Assert.Equal("<html><body><p>The lighthouse</p></body></html>", File.ReadAllText(plain));
 
                 string page = File.ReadAllText(Path.Combine(ApplicationManager.ScenarioDirectory, "HTML", "lcncontent3.html"));
                 Assert.Contains("<form id=\"report\" action=\"../../AcceptReport.aspx\" target=\"_parent\" method=\"post\">", page);

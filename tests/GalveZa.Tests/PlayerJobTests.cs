@@ -179,13 +179,19 @@ namespace GalveZa.Tests
                 Click(View(program, "Office"), 10, 10);
                 Assert.Equal("Office", tracker.CurrentLocation.Name);
 
-                // Put back at the Office: right-click on it in the collector, Uncollect.
+                // Examined in the collector, then put back at the Office: right-click on it, Uncollect.
                 Click(Get<Control>(program.Get<ZenneNexPTabPanel3>("pbliptabPnl"), "itmCollTab"), 5, 5);
+                Click(passView, 10, 10);
+                Assert.Same(pass, tracker.CurrentItem);
                 Point onPass = passView.PointToScreen(new Point(10, 10));
                 Xdo(string.Format("mousemove {0} {1} click 3 sleep 1 mousemove_relative 20 8 click 1", onPass.X, onPass.Y));
                 Assert.False(tracker.CollectedItems.ContainsKey("7"));
                 Assert.Empty(collected.Controls);
                 Assert.Contains(passView, items.Controls.Cast<Control>());
+                // The panels show the Office, and so does the tracker: its action is not taken as the Pass's.
+                Assert.Same(Item.Empty, tracker.CurrentItem);
+                Assert.Equal(new[] { "Hand in the report" }, Actions(program));
+                Assert.False(Get<Label>(Bar(program), "currItemLbl").Visible);
             }
         }
 
@@ -293,15 +299,27 @@ namespace GalveZa.Tests
         }
 
         [Fact]
-        public void ResetStateForgetsWhatThePlayerDidAndViewStateShowsIt()
+        public void ResetStateForgetsWhatThePlayerDidPutsThePlayerAtTheStartAndViewStateShowsIt()
         {
             using (Program program = new Program(Harbour()))
             {
                 ScenarioTracker tracker = program.App.ScenarioTracker;
+                Item pass = Find<Item>(tracker.GetAllItems(), "Pass");
+                tracker.CollectItem(pass);
                 DoAction(program, "Ask the guard");
                 Assert.Equal(10, tracker.CurrentSpend);
+                // Into the Office, which the collected Pass opens, with the Pass examined in the collector.
+                Click(View(program, "Office"), 10, 10);
+                Assert.Equal("Office", tracker.CurrentLocation.Name);
+                Click(Get<Control>(program.Get<ZenneNexPTabPanel3>("pbliptabPnl"), "itmCollTab"), 5, 5);
+                Click((Control)pass.GetView(), 10, 10);
+                Assert.Same(pass, tracker.CurrentItem);
 
                 program.Get<MenuItem>("resetStateMnuItm").PerformClick();
+                Assert.Equal("Gate", tracker.CurrentLocation.Name);
+                Assert.Same(Item.Empty, tracker.CurrentItem);
+                Assert.False(View(program, "Office").Visible);
+                Assert.Equal(new[] { "Ask the guard" }, Actions(program));
                 Assert.Equal(0, tracker.CurrentSpend);
                 Assert.Equal(tracker.CurrentScenario.StartDate, tracker.CurrentTime);
                 Assert.Empty(tracker.PerformedActions);

@@ -342,6 +342,8 @@ namespace ZenneNexPCommon.Application.Context
 			if (null != ItemCollected)
 				ItemCollected(this, EventArgs.Empty);
 			FireLocationUpdate();
+			// The panels now show the location, so no item stays current (as on a move).
+			if (Item.Empty != currentItem) CurrentItem = Item.Empty;
 		}
 
 		public void SubmitReport(ReportSubmission submission)

@@ -299,7 +299,7 @@ namespace ZenneNexPCommon.Application.Core
 			{
 				string id = HtmlIdPrefix + HttpUtility.HtmlEncode(Name);
 				StringBuilder html = new StringBuilder();
-				string size = (ResponseWidth != "" ? " style=\"width:" + ResponseWidth + "px;" + (ResponseHeight != "" ? "height:" + ResponseHeight + "px;" : "") + "\"" : "");
+				string size = (ResponseWidth != "" ? " style=\"width:" + ResponseWidth + ";" + (ResponseHeight != "" ? "height:" + ResponseHeight + ";" : "") + "\"" : "");
 
 				if (Core.ReportItemType.FillInTheBlank != Type)
 					html.Append("<span class=\"" + CssManager.ReportItemQuestion + "\">" + Question + "</span><br />");

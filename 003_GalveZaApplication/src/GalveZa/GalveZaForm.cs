@@ -1373,9 +1373,9 @@ namespace GalveZa
                     content = content.Replace("onclick=window.external.ProcessReportSubmit()",
                         "onClick='if(window.external.ProcessReportSubmit)window.external.ProcessReportSubmit();'");
 
-                    // OpenWrite overwrites from the start of the file without truncating it. Both
-                    // Replace calls above only ever lengthen the text they match.
-                    StreamWriter writer = new StreamWriter(fi.OpenWrite());
+                    // Create truncates the file, so it holds exactly the new text (the reader has
+                    // dropped any byte-order mark, so the file may also get shorter).
+                    StreamWriter writer = new StreamWriter(fi.Create());
                     try
                     {
                         writer.Write(content);
@@ -1704,9 +1704,11 @@ namespace GalveZa
         private void resetStateMnuItm_Click(object sender, System.EventArgs e)
         {
             this.appManager.ScenarioTracker.ResetState();
-            // The tracker's own signals, so the panels show the reset (as after a load).
+            // Back where the scenario starts, no item or action current, with the tracker's own
+            // signals (as after a load).
             this.appManager.ScenarioTracker.OnScenarioStarted(EventArgs.Empty);
-            this.appManager.ScenarioTracker.FireLocationUpdate();
+            this.appManager.ScenarioTracker.SelectInitialLocation();
+            this.appManager.ScenarioTracker.CurrentItem = Item.Empty;
         }
 
         private void prefMnuItm_Click(object sender, System.EventArgs e)

@@ -169,6 +169,7 @@ namespace GalveZa.Application.Gui
 				
 			tmpAction.ActionView = actionPanel;
 			tmpAction.ActionView.MouseDown += new MouseEventHandler(ActionView_MouseDown);
+			tmpAction.ActionView.OrderUpdate += new EventHandler(this.ActionView_OrderUpdate);
 			
 			addNewActionLink(actionPanel);
 			

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using System.Runtime.InteropServices;
 
 using mshtml;
 using SHDocVw;
@@ -26,7 +27,7 @@ namespace GalveZa.Application.Gui
 	/// turns a report form's inputs into a ReportSubmission and replaces the page with the
 	/// generated feedback.
 	/// </summary>
-	public class ContentViewerNew : System.Windows.Forms.UserControl, IRequireAppMan
+	public class ContentViewerNew : System.Windows.Forms.UserControl, IRequireAppMan, IDocHostUIHandler
 	{
 		private System.ComponentModel.IContainer components = null;
 		private WebBrowser webBrowser1;
@@ -145,6 +146,80 @@ namespace GalveZa.Application.Gui
         {
             this.webBrowser1.Print();
         }
+
+		#region IDocHostUIHandler implmentation	
+
+		public uint ShowContextMenu(uint dwID, ref mshtml.tagPOINT ppt, [MarshalAs(UnmanagedType.IUnknown)] object pcmdtReserved, [MarshalAs(UnmanagedType.IDispatch)] object pdispReserved)
+		{
+			// Returning S_OK tells MSHTML the host handled the menu, so the browser's own context
+			// menu is not shown.
+			return 0;
+		}
+		public void GetHostInfo(ref DOCHOSTUIINFO pInfo)
+		{
+		}
+
+		public void ShowUI(uint dwID, IntPtr pActiveObject, IntPtr pCommandTarget, IntPtr pFrame, IntPtr pDoc)
+		{
+		}
+
+		public void HideUI()
+		{
+		}
+
+		public void UpdateUI()
+		{
+		}
+
+		public void EnableModeless(int fEnable)
+		{
+		}
+
+		public void OnDocWindowActivate(int fActivate)
+		{
+		}
+
+		public void OnFrameWindowActivate(int fActivate)
+		{
+		}
+
+		public void ResizeBorder(ref tagRECT prcBorder, [MarshalAs(UnmanagedType.Interface)] IntPtr pUIWindow, int fRameWindow)
+		{
+		}
+
+		public uint TranslateAccelerator(ref tagMSG lpmsg, ref Guid pguidCmdGroup, uint nCmdID)
+		{
+			// S_FALSE leaves every key for MSHTML to handle as usual.
+			return 1; //S_FALSE
+		}
+
+
+		public void GetOptionKeyPath(ref string pchKey, uint dw)
+		{
+		}
+
+		public void GetDropTarget([MarshalAs(UnmanagedType.Interface)] IntPtr pDropTarget, [MarshalAs(UnmanagedType.Interface)] ref IntPtr ppDropTarget)
+		{
+		}
+
+		/// <summary>
+		/// Page script that reads window.external gets this control, for example to call
+		/// ZenneNexIsApplicationHost.
+		/// </summary>
+		public void GetExternal([MarshalAs(UnmanagedType.IDispatch)] out object ppDispatch)
+		{
+			//Give out ourselves as the external interface
+			ppDispatch = this;
+		}
+
+		public void TranslateUrl(uint dwTranslate, ref ushort pchURLIn, IntPtr ppchURLOut)
+		{
+		}
+
+		public void FilterDataObject(System.Windows.Forms.IDataObject pDO, ref System.Windows.Forms.IDataObject ppDORet)
+		{
+		}
+		#endregion
 
 		/// <summary>
 		/// Must be called before any tracker event or report submit, since the handlers and

@@ -114,6 +114,7 @@ namespace GalveZa.Application.Gui.Forms
 			// pagesListBox
 			// 
 			this.pagesListBox.Location = new System.Drawing.Point(8, 24);
+			this.pagesListBox.DisplayMember = "Name";
 			this.pagesListBox.Name = "pagesListBox";
 			this.pagesListBox.Size = new System.Drawing.Size(280, 134);
 			this.pagesListBox.TabIndex = 0;
