@@ -717,6 +717,8 @@ namespace MediaLibrary
                             mediaManager.DeleteCategory(selCatNode.Category);
                             // Remove from tree
                             parentNode.Nodes.Remove(selCatNode);
+                            // Mono's tree selects no other node, so the list would keep the deleted items.
+                            this.categoriesTV.SelectedNode = parentNode;
                         }
                     }
                 }

@@ -98,7 +98,6 @@ namespace GalveZa.Tests
             using (Program program = Loaded())
             using (Form host = new Form())
             {
-                MediaLibraryWithOnePicture();
                 Location gate = program.App.ScenarioTracker.GetAllLocations().Cast<Location>().Single(l => l.Name == "Gate");
                 LocationContextPanel lcnPanel = new LocationContextPanel();
                 host.Controls.Add(lcnPanel);
@@ -107,15 +106,43 @@ namespace GalveZa.Tests
                 lcnPanel.SelectedLocation = gate;
                 typeof(LocationContextPanel).GetField("changingIcon", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(lcnPanel, true);
 
+                // No library installed: only Cancel is left, each time the picker opens.
+                Registry.CurrentUser.DeleteSubKeyTree(@"Software\SYLETO", false);
+                for (int open = 0; open < 2; open++)
+                {
+                    Drive(program, () => Call(lcnPanel, "ChangeImageFromMediaLibrary"), f =>
+                    {
+                        Assert.False(Get<Button>(f, "okBtn").Enabled);
+                        Get<Button>(f, "cancelBtn").PerformClick();
+                    });
+                    Assert.Null(Registry.CurrentUser.OpenSubKey(@"Software\SYLETO\Media Library"));
+                }
+
+                MediaLibraryWithOnePicture();
                 bool openAfterEmptyOk = false;
                 Drive(program, () => Call(lcnPanel, "ChangeImageFromMediaLibrary"), f =>
                 {
                     Button ok = Get<Button>(f, "okBtn");
                     ok.PerformClick();
                     openAfterEmptyOk = f.Visible && f.DialogResult == DialogResult.None;
-                    ListView items = Get<ListView>(Get<Control>(f, "mediaCentre"), "mediaItemsLV");
-                    items.Items.Cast<ListViewItem>().Single(i => i.Text == "pic.png").Selected = true;
-                    ok.PerformClick();
+                    // Enter in the search box, handled by the picker's own message loop, searches; the result is chosen.
+                    Control centre = Get<Control>(f, "mediaCentre");
+                    Get<ToolStripButton>(centre, "itemsSearchTSB").PerformClick();
+                    TextBox search = Get<TextBox>(centre, "searchTB");
+                    search.Text = "pic";
+                    search.Focus();
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", "key Return") { UseShellExecute = false });
+                    Timer choose = new Timer { Interval = 1500 };
+                    choose.Tick += delegate
+                    {
+                        choose.Dispose();
+                        foreach (ListViewItem found in Get<ListView>(centre, "searchLV").Items)
+                            found.Selected = found.Text == "pic.png";
+                        ok.PerformClick();
+                        if (f.Visible)
+                            f.Close();
+                    };
+                    choose.Start();
                 });
 
                 Assert.True(openAfterEmptyOk);

@@ -93,13 +93,20 @@ namespace MediaLibrary.Tests
         {
             using (Library lib = new Library().Create())
             {
+                lib.Import("r.png");
                 lib.AddCategory("Trips");
                 lib.Select("Trips");
+                lib.Import("a.png");
                 lib.Answers.Enqueue("Yes");
                 lib.Get<ToolStripMenuItem>("categoryDeleteMI").PerformClick();
                 Assert.False(Directory.Exists(Path.Combine(lib.RootFolder, "Trips")));
                 Assert.Null(lib.XmlCategory("Trips"));
                 Assert.Empty(lib.Tree.Nodes[0].Nodes);
+                // The parent is selected and listed, so the host reads a selection from it.
+                Assert.Same(lib.Node("Media Library"), lib.Tree.SelectedNode);
+                Assert.Equal(new[] { "r.png" }, Rows(lib.Items));
+                lib.SelectItem("r.png");
+                Assert.Equal(new[] { Path.Combine(lib.RootFolder, "r.png") }, lib.Centre.SelectedFileNames);
             }
         }
 

@@ -126,7 +126,6 @@ namespace GalveZa.Application.Gui.Forms
 			// 
 			// MediaLibraryDialog
 			// 
-			this.AcceptButton = this.okBtn;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.CancelButton = this.cancelBtn;
 			this.ClientSize = new System.Drawing.Size(792, 560);
@@ -162,7 +161,9 @@ namespace GalveZa.Application.Gui.Forms
 
 		private void MediaLibraryDialog_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			mediaCentre.SaveLastUsedViewType();
+			// Saving creates the library's registry key, which marks the library as installed.
+			if (mediaCentre.LibraryInstalled)
+				mediaCentre.SaveLastUsedViewType();
 		}
 	}
 }
