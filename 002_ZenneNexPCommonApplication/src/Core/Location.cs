@@ -351,6 +351,13 @@ namespace ZenneNexPCommon.Application.Core
 		/// <returns></returns>
 		public bool AssessPrereqs(ScenarioTracker scenTracker)
 		{
+			return AssessPrereqs(Prereqs, scenTracker);
+		}
+		/// <summary>
+		/// The evaluation itself, for any prereq container's list (Action uses it too).
+		/// </summary>
+		internal static bool AssessPrereqs(List<Prereq> Prereqs, ScenarioTracker scenTracker)
+		{
             bool status = true;
             bool show = true;
 
