@@ -13,6 +13,7 @@ using Xunit;
 using ZenneNexPCommon.Application.Context;
 using ZenneNexPCommon.Application.Core;
 using ZenneNexPCommon.Application.Gui.DataViews;
+using ZenneNexPCommon.Application.Utils;
 using Path = System.IO.Path;
 using static GalveZa.Tests.Program;
 
@@ -379,11 +380,18 @@ namespace GalveZa.Tests
                     items.Items.Cast<ListViewItem>().Single(i => i.Text == "pic.png").Selected = true;
                     Get<Button>(f, "okBtn").PerformClick();
                 });
-                Drive(program, () => Call(editor, "insertInptTxtFldBtn_Click", null, EventArgs.Empty), f =>
+                Action<string, string, string, string[]> addReportItem = (type, name, question, options) => Drive(program, () => Call(editor, "insertInptTxtFldBtn_Click", null, EventArgs.Empty), f =>
                 {
-                    Get<RadioButton>(f, "reportTypeSingleTextRadBtn").Checked = true;
-                    Get<TextBox>(f, "reportItemNameTxtBx").Text = "Opinion";
-                    Get<TextBox>(f, "reportItemHeadingTxtBx").Text = "What did you find?";
+                    Get<RadioButton>(f, type).Checked = true;
+                    Get<TextBox>(f, "reportItemNameTxtBx").Text = name;
+                    Get<TextBox>(f, "reportItemHeadingTxtBx").Text = question;
+                    foreach (string option in options)
+                    {
+                        // Typed into the blank option row, which adds the next blank row.
+                        TextBox optionName = Get<TextBox>(Get<System.Collections.ArrayList>(f, "multiChoiceOptionPnls").Cast<Control>().Last(), "solNameTxtBox");
+                        optionName.Text = option;
+                        optionName.Modified = true;
+                    }
                     // The dialog's own reminder ("Add a submitted button") is answered.
                     using (Timer reminder = new Timer { Interval = 100 })
                     {
@@ -396,10 +404,19 @@ namespace GalveZa.Tests
                         Get<Button>(f, "acceptBtn").PerformClick();
                     }
                 });
+                addReportItem("reportTypeSingleTextRadBtn", "Opinion", "What did you find?", new string[0]);
+                addReportItem("reportTypeMultiQuestRadBtn", "Floor", "Which floor?", new[] { "Reading room", "Archive" });
                 Call(editor, "insertRprtSbmtBttnBtn_Click", null, EventArgs.Empty);
 
+                // Each save writes the report items once, however often the page is left and opened again.
+                tracker.CurrentLocation = gate;
+                tracker.CurrentLocation = library;
+                tracker.CurrentLocation = gate;
+                tracker.CurrentLocation = library;
                 tracker.CurrentLocation = gate;
                 string html = File.ReadAllText(page);
+                Func<string, int> count = text => html.Split(new[] { text }, StringSplitOptions.None).Length - 1;
+                Assert.Equal(new[] { 1, 1, 1, 1, 1 }, new[] { "What did you find?", CssManager.SingleLineTxBx, "Which floor?", ">Reading room<", ">Archive<" }.Select(count));
                 Assert.Contains("Original words", html);
                 Assert.Contains("href=\"http://example.org/help\"", html);
                 Assert.Contains("./" + Path.GetFileName(gate.ContentPageAbsolutePath), html);

@@ -291,7 +291,7 @@ namespace ZenneNexPCommon.Application.Core
 		}
 
 		/// <summary>
-		/// The form controls the player answers with; ContentViewerNew reads them back by their ids.
+		/// The question and the form controls the player answers with; ContentViewerNew reads the controls back by their ids.
 		/// </summary>
 		public string PlayerRepresentation
 		{
@@ -301,6 +301,8 @@ namespace ZenneNexPCommon.Application.Core
 				StringBuilder html = new StringBuilder();
 				string size = (ResponseWidth != "" ? " style=\"width:" + ResponseWidth + ";" + (ResponseHeight != "" ? "height:" + ResponseHeight + ";" : "") + "\"" : "");
 
+				// One element with the item's id holds all of it, so the page editor swaps it whole for BuilderRepresentation.
+				html.Append("<span id=\"" + id + "\">");
 				if (Core.ReportItemType.FillInTheBlank != Type)
 					html.Append("<span class=\"" + CssManager.ReportItemQuestion + "\">" + Question + "</span><br />");
 
@@ -338,7 +340,7 @@ namespace ZenneNexPCommon.Application.Core
 						html.Append("</span>");
 						break;
 				}
-				return html.ToString();
+				return html.Append("</span>").ToString();
 			}
 		}
 
