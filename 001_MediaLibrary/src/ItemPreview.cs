@@ -1060,7 +1060,7 @@ namespace MediaLibrary
 		{
 			// Skipped while the Click handler is seeking.
 			if (!updatingProgressBar) {
-				mPlayer.SeekCurrentPosition(itemPlayProgressZV.Value);
+				mPlayer.SeekCurrentPosition(itemPlayProgressZV.Value * mPlayer.GetFileDuration() / 100);
 			}
 		} //itemPlayProgressZV_DragDrop
 
