@@ -165,6 +165,7 @@ namespace MediaLibrary.Managers
             // after the whole copy succeeds, and the XML is updated only after the disk has
             // changed.
             CopyDirectoryStructure(sourceDirectory, destinationDirectory, true);
+            CopyRemainingFiles(sourceDirectory, destinationDirectory);
             Directory.Delete(sourceDirectory, true);
             XmlNode droppedCatNodeXmlNode = libManager.DropCategory(droppedCatNode, destinationCatNode);          
             return libManager.GetCategoryTreeNodesFromXml(droppedCatNodeXmlNode, 
@@ -225,6 +226,23 @@ namespace MediaLibrary.Managers
                         includeSubdirectories);
                 }
             }
+        }
+        /// <summary>
+        /// Copies, recursively, every file not yet present at the destination
+        /// </summary>
+        /// <param name="sourceDirectory">The directory whose files are to be copied</param>
+        /// <param name="destinationDirectory">The destination of the copied files</param>
+        private void CopyRemainingFiles(string sourceDirectory, string destinationDirectory)
+        {
+            Directory.CreateDirectory(destinationDirectory);
+            foreach (string filePath in Directory.GetFiles(sourceDirectory))
+            {
+                string newFilePath = Path.Combine(destinationDirectory, Path.GetFileName(filePath));
+                if (!File.Exists(newFilePath))
+                    File.Copy(filePath, newFilePath);
+            }
+            foreach (string subDirPath in Directory.GetDirectories(sourceDirectory))
+                CopyRemainingFiles(subDirPath, Path.Combine(destinationDirectory, Path.GetFileName(subDirPath)));
         }
         /// <summary>
         /// Copies only the files from the media directory to the specified path
