@@ -387,7 +387,7 @@ namespace MediaLibrary.Managers
             // remove the dropped node from its parent
             droppedNode.ParentNode.RemoveChild(droppedNode);
             // correcting the droppedNode parent path to be used for moving subsequent items                                               
-            droppedCatNode.Category.ParentPath = destinationCatNode.FullPath;
+            droppedCatNode.Category.ParentPath = destinationCatNode.Category.FullPath;
             // look for matching sibling nodes: same name                    
             XmlNode matchingNode = FindChildCategoryXmlNode(parentNode, droppedNode.Attributes[Name_Attr].Value);
             // The dropped node was detached above. When it is dropped onto its current parent it
