@@ -667,8 +667,10 @@ namespace MediaLibrary
 			//Displays a visual indicator if the item being played is an Audio file
 			itemPlayAudioPB.Visible = Utils.FormatIsAudio(type);
 			
-			//Create a media player
-			mPlayer = new MediaPlayer(this.itemPlayPnl, this.itemPlayProgressZV, this.videoTimer);
+			//Create the media player once, so that it keeps the panel's first size and place
+			if (mPlayer == null) {
+				mPlayer = new MediaPlayer(this.itemPlayPnl, this.itemPlayProgressZV, this.videoTimer);
+			}
 			
 			try {
 				mPlayer.InitializePlayer(fileAddress, type);

@@ -21,6 +21,7 @@ namespace MediaLibrary
         zap.VISTA_Track progressBar;
         Timer mediaTimer;
         Size originalSize;
+        Point originalLocation;
 
         #endregion
 
@@ -35,6 +36,7 @@ namespace MediaLibrary
             // video against the panel's first size, even after the panel has been shrunk to fit an
             // earlier video.
             this.originalSize = panel.Size;
+            this.originalLocation = panel.Location;
         }
 
         #endregion
@@ -164,12 +166,12 @@ namespace MediaLibrary
         private void AdjustMediaPanelLocation()
         {
             // Offsets are half the difference from the first panel size and are added to the
-            // panel's current position. For example, an original 640x480 panel and a 320x240 video
+            // panel's first position. For example, an original 640x480 panel and a 320x240 video
             // move it 160 right and 120 down.
             int x = (this.originalSize.Width - this.mediaPanel.Width)/2;
             int y = (this.originalSize.Height - this.mediaPanel.Height)/2;
-            this.mediaPanel.Left += x;
-            this.mediaPanel.Top += y;
+            this.mediaPanel.Left = this.originalLocation.X + x;
+            this.mediaPanel.Top = this.originalLocation.Y + y;
         }
 
         /// <summary> Gets a width and height for a video that is no larger than the passed-in panel.
@@ -180,9 +182,9 @@ namespace MediaLibrary
             Size returnSize = new Size();
             double panelWidth, panelHeight, videoWidth, videoHeight, heightRatio, widthRatio;
 
-            // Bounds come from the panel's current size, not the size captured in the constructor.
-            panelWidth = this.mediaPanel.Size.Width;
-            panelHeight = this.mediaPanel.Size.Height;
+            // Bounds come from the size captured in the constructor, not the panel's current size.
+            panelWidth = this.originalSize.Width;
+            panelHeight = this.originalSize.Height;
             videoWidth = this.videoPlayerField.Size.Width;
             videoHeight = this.videoPlayerField.Size.Height;
 
