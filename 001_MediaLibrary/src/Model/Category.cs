@@ -129,7 +129,7 @@ namespace MediaLibrary.Model
 				// The root category yields an empty path, so its children get no prefix.
 				if (this.Name != "Media Library")
 				{
-					if (this.CategoryPath == String.Empty)
+					if (String.IsNullOrEmpty(this.CategoryPath))
 					{
 						result = this.Name;
 					}
