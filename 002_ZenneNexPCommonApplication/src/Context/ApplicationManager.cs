@@ -338,8 +338,9 @@ namespace ZenneNexPCommon.Application.Context
 				// The Bitmap is built from a stream that is closed straight away, so the source
 				// file is not left locked.
 				using(Stream s = File.OpenRead(fileName))
+				using(Bitmap b = new Bitmap(s))
 				{
-					img = new Bitmap(s);
+					img = new Bitmap(b);
 				}
 				 return img;
 			}
@@ -377,11 +378,13 @@ namespace ZenneNexPCommon.Application.Context
 				// a null return.
 				string imageFileFullName = Path.Combine(ScenarioDirectory, fileName);
 				Image img = Image.FromFile(imageFileFullName);
+				img.Dispose();
 
 				using(Stream s = File.OpenRead(imageFileFullName))
+				using(Bitmap b = new Bitmap(s))
 				{
 
-					img = new Bitmap(s);
+					img = new Bitmap(b);
 				}
 
 				return img;

@@ -99,8 +99,9 @@ namespace ZenneNexPCommon.Application.Utils
 		{
 			Bitmap img;
 			using (Stream s = File.OpenRead(src))
+			using (Bitmap b = new Bitmap(s))
 			{
-				img = new Bitmap(s);
+				img = new Bitmap(b);
 			}
 			using (img)
 			{
