@@ -25,6 +25,7 @@ namespace ZenneNexPCommon.Application.Core
         private string _fillInTheBlankQuestions;
         private string _userResponse;
         private int _totalScore;
+        private int? _blankScore;
         /// <summary>
         /// The getter returns a new array on each call, and the setter copies the given items into
         /// a new list. Changing the array afterwards does not change the stored options.
@@ -313,6 +314,8 @@ namespace ZenneNexPCommon.Application.Core
                         if (ShowScores) feedback += "<td  width='10%'>Possible Score </td>";
                         feedback += "</tr>";
                         int l =0;
+                        if (_blankScore == null) _blankScore = Score;
+                        int blankScore = _blankScore.Value;
                         
 
                         // UserAnswer is read by the same position as CorrectAnswer, so it needs at
@@ -320,20 +323,20 @@ namespace ZenneNexPCommon.Application.Core
                         foreach (String answerStr in this.CorrectAnswer)
                         {
                             feedback += "<tr ><td class='ReportItemUserResponse'>" + (this.UserAnswer[l]!=null? WebUtility.HtmlEncode(this.UserAnswer[l].ToString()) : "_") + "</td><td class='ReportItemUserResponse' nowrap=true >" + answerStr + "</td>" ;
-                            if (ShowScores) feedback += "<td >" + this.Score + "</td>";
+                            if (ShowScores) feedback += "<td >" + blankScore + "</td>";
                             feedback+="</tr>";
                             l++;
                         }
 
                         feedback +="</table>";
-                        // Before this point Score holds the points for one blank, and the same
+                        // blankScore holds the points for one blank, taken from Score on the first read, and the same
                         // value fills every row of the Possible Score column. For example, with 3
                         // blanks, Score 2 and two matches, actualScore2 is 4, and that total then
                         // replaces Score.
                         List <bool> result = GetResault();
                         int actualScore2 = 0;
                         foreach (bool b in result)
-                            actualScore2 =b? actualScore2 + Score : actualScore2; 
+                            actualScore2 =b? actualScore2 + blankScore : actualScore2; 
 
                         // Tildes become spaces before the answers are highlighted, so the answers
                         // are looked for in the spaced text. Each Replace marks every occurrence
