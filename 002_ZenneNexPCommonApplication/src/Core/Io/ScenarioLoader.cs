@@ -217,9 +217,10 @@ namespace ZenneNexPCommon.Application.Core.Io
 
             // import the scenario data file
             var scenarioDataFile = new FileInfo(Path.Combine(workingDirectory, "scenario.xml"));
-            // Returns null when scenario.xml is missing or fails to parse; getLastSavedAppVersion
-            // then receives null.
+            // Returns null when scenario.xml is missing or fails to parse; that null is returned
+            // to the caller.
             var scenario = LoadScenarioData(scenarioDataFile);
+            if (null == scenario) return null;
 
             // check for scenarios that have been last played in an older version, and convert them
             var lastSavedAppVersion = getLastSavedAppVersion(scenario);
@@ -237,7 +238,7 @@ namespace ZenneNexPCommon.Application.Core.Io
             {
                 // Throws on a missing attribute or text such as "1" that Version cannot parse;
                 // those parse failures are the exceptions caught below.
-                lastSavedAppVersion = new Version(s.Attributes["lastsavedbyappversion"].ToString());
+                lastSavedAppVersion = new Version(Convert.ToString(s.Attributes["lastsavedbyappversion"]));
             }
             catch (Exception exc)
             {
@@ -727,7 +728,7 @@ namespace ZenneNexPCommon.Application.Core.Io
                                 }
 
                                 // assimilate and push to the stack
-                                if (hierarchy.Count > 0)
+                                if (hierarchy.Count > 0 && null != hierarchy.Peek())
                                     ((ScenarioDataObject)hierarchy.Peek()).Assimilate(dataObject);
                                 // Self-closing elements produce no EndElement, so pushing them
                                 // would unbalance the stack.
