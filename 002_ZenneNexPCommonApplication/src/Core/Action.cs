@@ -299,8 +299,7 @@ namespace ZenneNexPCommon.Application.Core
 			Prereq preReq = Prereqs.Find(pre => pre.UniqueID == p.UniqueID);
 			if (preReq != null)
 			{
-				Prereqs.Remove(preReq);
-				Prereqs.Add(p);
+				Prereqs[Prereqs.IndexOf(preReq)] = p;
 			}
 
 			if (null != PrereqsChanged)

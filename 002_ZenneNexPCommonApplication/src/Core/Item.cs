@@ -154,8 +154,11 @@ namespace ZenneNexPCommon.Application.Core
 							i++;
 							m++;
 						}
-						if (i == Prereqs.Count && itrNeeded)
+						if (itrNeeded)
+						{
 							i++;
+							m++;
+						}
 					}
 					else
 					{
@@ -258,7 +261,7 @@ namespace ZenneNexPCommon.Application.Core
 
 		private void setupContentPage()
 		{
-			string contentPageRelativePath = this.Attributes[AttribKey_ContentPage].ToString();
+			string contentPageRelativePath = Convert.ToString(this.Attributes[AttribKey_ContentPage]);
 			if (contentPageRelativePath == "")
 			{
 				// create a new content file
@@ -522,14 +525,14 @@ namespace ZenneNexPCommon.Application.Core
 
             Prereqs = GetPrereqArray();
             // Prereqs are matched by comparing their "id" attributes. Because the attributes are
-            // typed object, == compares references, not string contents. A prereq with no match is
+            // typed object, they are compared with Equals so string contents match. A prereq with no match is
             // not added.
-            preReq = Prereqs.Find(pre => pre.Attributes["id"] == p.Attributes["id"]);
-            // found, remove
+            preReq = Prereqs.Find(pre => object.Equals(pre.Attributes["id"], p.Attributes["id"]));
+            // found, replace in place
             if (preReq != null)
             {
-                Prereqs.Remove(preReq);
-                Prereqs.Add(p);
+                int preReqIndex = Prereqs.IndexOf(preReq);
+                Prereqs[preReqIndex] = p;
             }
 
             if (null != PrereqsChanged)

@@ -420,10 +420,13 @@ namespace ZenneNexPCommon.Application.Core
                             prereqIndex++;
                         }
 
-                        // The group ran to the last prereq. This pushes the counter past Count so
-                        // the outer loop ends.
-                        if (Prereqs.Count == counter && checkLastPranthesis == true)
+                        // A longer group stops on its last prereq, so it steps past that one here;
+                        // at the end of the list this pushes the counter past Count.
+                        if (checkLastPranthesis == true)
+                        {
                             counter++;
+                            prereqIndex++;
+                        }
 					}
                     else if (StringUtils.ToInt(Prereqs[prereqIndex].Attributes["DependsOnLastPranthesis"], 0) != 1)
                     {
@@ -795,8 +798,8 @@ namespace ZenneNexPCommon.Application.Core
             return Prereqs.LastOrDefault();
         }
 		/// <summary>
-		/// The replaced prereq is re-added at the end of the list. Because AssessPrereqs reads
-		/// groups in list order, this can change how the groups are formed.
+		/// The replaced prereq keeps its place in the list, which AssessPrereqs reads in order
+		/// to form the groups.
 		/// </summary>
 		public List<Prereq> UpdatePrereq(Prereq p)
 		{
@@ -806,8 +809,7 @@ namespace ZenneNexPCommon.Application.Core
             
 			if(old!=null)
 			{
-                Prereqs.Remove(old);
-                Prereqs.Add(p);
+                Prereqs[Prereqs.IndexOf(old)] = p;
 			}
 			if(null!=PrereqsChanged)PrereqsChanged(this,EventArgs.Empty);
 
