@@ -805,7 +805,7 @@ namespace ZenneNexPCommon.Application.Core
 		{
             Prereq old;
             Prereqs = GetPrereqArray();
-            old = Prereqs.Where(pre => pre.Attributes["id"] == p.Attributes["id"]).FirstOrDefault();
+            old = Prereqs.Where(pre => object.Equals(pre.Attributes["id"], p.Attributes["id"])).FirstOrDefault();
             
 			if(old!=null)
 			{
