@@ -182,7 +182,7 @@ namespace ZenneNexPCommon.Application.Core
 					break;
 				case (int)DependsOnType.Report:
 					// For reports there is no current object, so dataObj stays null and
-					// MustBeCurrent would throw on a report prereq.
+					// MustBeCurrent is false for a report prereq.
 					prereqName = new ArrayList();
 
 					foreach (ReportSubmission sub in scenTracker.SubmittedReports)
@@ -196,7 +196,7 @@ namespace ZenneNexPCommon.Application.Core
 			{
                 case (int)Prereq.Condition.MustBeCurrent:
                     {
-                        OneTrue = (triggerID == dataObj.UniqueID);
+                        OneTrue = (dataObj != null && triggerID == dataObj.UniqueID);
                         break;
                     }
 				case (int)Prereq.Condition.MustHaveBeenCollected:
