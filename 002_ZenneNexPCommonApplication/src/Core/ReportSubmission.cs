@@ -132,11 +132,12 @@ namespace ZenneNexPCommon.Application.Core
                 "	<body class='ContentBody'>" +
                 "		Submission Accepted. The following feedback is provided." +
                 "<br>";
+            TotalScore = 0;
             foreach (CompletedReportItem repItm in completedReportItems)
             {
                 _html += repItm.UserFeedbackHtml + "<br>";
-                // TotalScore is accumulated rather than reset, so calling this method twice on one
-                // submission doubles the total.
+                // TotalScore is rebuilt from zero on each call, so calling this method twice on one
+                // submission gives the same total.
                 if (repItm.ShowScores) TotalScore += repItm.Score;
             }
             // A total of zero or less prints no score line at all.
