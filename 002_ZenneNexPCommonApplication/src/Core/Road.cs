@@ -317,11 +317,12 @@ namespace ZenneNexPCommon.Application.Core
                 {
                     PointF[] newPts = new PointF[pts.Length - 1];
                     int newIndex = 0;
+                    int oldIndex = 0;
                     foreach (PointF pt in pts)
                     {
-                        // Points are removed by value, so every point equal to the grabbed kink is
+                        // Points are removed by position, so only the grabbed kink is
                         // dropped. The new array is sized for exactly one removal.
-                        if (pt != pts[grabbedPointIndex])
+                        if (oldIndex++ != grabbedPointIndex)
                             newPts[newIndex++] = pt;
                     }
                     pts = newPts;
