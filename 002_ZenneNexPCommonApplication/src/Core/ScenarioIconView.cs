@@ -257,8 +257,9 @@ namespace ZenneNexPCommon.Application.Core
                 this.finishedNameEdit();
             else if ( e.KeyCode == Keys.Escape )
             {
-                // Escape only swaps visibility back; the label still holds the old name, so the
-                // typed text is discarded.
+                // Escape puts the old name back in the box before swapping visibility, so
+                // the typed text is discarded even when hiding the box fires Leave.
+                nameBox.Text = nameLabel.Text;
                 nameLabel.Visible = true;
                 nameBox.Visible = false;
             }
