@@ -26,7 +26,7 @@ namespace ZenneNexPCommon.Application.Utils
 		}
 
 		/// <summary>
-		/// This method blocks until the process exits or stderr ends, so it is meant to run on its
+		/// This method blocks until stderr ends, so it is meant to run on its
 		/// own thread. The queue is locked because a consumer on another thread may be dequeuing.
 		/// </summary>
 		public void ReadStdErr()
@@ -34,9 +34,9 @@ namespace ZenneNexPCommon.Application.Utils
 			try
 			{
 				string outBuffer;
-				// The loop checks HasExited before each read, so lines still buffered after the
-				// process exits are not queued.
-				while (!process.HasExited && ((outBuffer = process.StandardError.ReadLine()) != null))
+				// The loop reads until the stream ends, so lines still buffered after the
+				// process exits are also queued.
+				while ((outBuffer = process.StandardError.ReadLine()) != null)
 				{
 					lock (StandardErr)
 					{
@@ -59,7 +59,7 @@ namespace ZenneNexPCommon.Application.Utils
 			try
 			{
 				string outBuffer;
-				while (!process.HasExited && ((outBuffer = process.StandardOutput.ReadLine()) != null))
+				while ((outBuffer = process.StandardOutput.ReadLine()) != null)
 				{
 					lock (StandardOut)
 					{
