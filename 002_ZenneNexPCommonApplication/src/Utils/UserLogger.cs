@@ -142,9 +142,9 @@ namespace ZenneNexPCommon.Application.Utils
             {
                 try
                 {
-                    // File.OpenWrite does not truncate the file. A summary shorter than the
-                    // previous one leaves its old trailing bytes in place.
-                    using (Stream logStream = File.OpenWrite(Path.Combine(logFileDirectory.FullName, userLogFilename)))
+                    // File.Create truncates the file. A summary shorter than the
+                    // previous one leaves none of its old trailing bytes in place.
+                    using (Stream logStream = File.Create(Path.Combine(logFileDirectory.FullName, userLogFilename)))
                     {
                         reportKeeper.WriteXMLUserSummaryToStream(logStream);
                     }
