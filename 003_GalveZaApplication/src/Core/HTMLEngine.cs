@@ -366,7 +366,7 @@ namespace GalveZa.Application.Core
 			// This matches any img whose name begins with FlashSound_, in any letter case, with
 			// other attributes before name and spaces around '='.
 			Regex plcHldrRegex = new Regex(
-				@"<img[^>]+name[\s]*=[\s]*""FlashSound_(?<MP3Path>[^>]+)"".*?>",
+				@"<img[^>]+name[\s]*=[\s]*""FlashSound_(?<MP3Path>[^""]+)"".*?>",
 				RegexOptions.Singleline | RegexOptions.IgnoreCase);
 			return plcHldrRegex.Replace(document, FlashSoundHtmlReplace);
 		}
