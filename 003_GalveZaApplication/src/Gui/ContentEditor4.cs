@@ -79,11 +79,13 @@ namespace GalveZa.Application.Gui
                 if (range != null)
                 {
                     mshtml.IHTMLElement element = range.commonParentElement();
-                    if (element != null)
+                    if (element != null && iHtmlElementIsReportItemTagged(element))
                     {
                         string reportItemName = element.id.Replace("ReportItm_", String.Empty);
                         Report report = ((IReportContainer)currentDataObj).Report;
                         ReportItem reportItem = report.GetReportItemByName(reportItemName);
+                        if (reportItem == null)
+                            return;
                         clipboardReportItem = new ReportItem();
                         clipboardReportItem.CopyAttributes(reportItem);
                         this.freshClipboardReportItem = true;
@@ -2128,9 +2130,9 @@ namespace GalveZa.Application.Gui
                     onlyconnect.IHTMLElement elem = e.Event.SrcElement;
                     while (!(elem is mshtml.IHTMLAnchorElement))
                     {
-                        elem = elem.parentElement;
-                        if (elem is mshtml.IHTMLBodyElement)
+                        if (elem == null || elem is mshtml.IHTMLBodyElement)
                             return;
+                        elem = elem.parentElement;
                     }
 
                     // Saved before any navigation, even when the link turns out not to be a local
@@ -2149,18 +2151,21 @@ namespace GalveZa.Application.Gui
                 {
                     if (e.Event.EventType == "click")
                     {
-                        // Any clicked image is treated as a report item. Its id minus "ReportItm_"
-                        // is looked up in the report, and on OK the image is replaced by the
+                        // A clicked image tagged as a report item is looked up in the report by
+                        // its id minus "ReportItm_", and on OK the image is replaced by the
                         // edited item's markup.
-                        if (e.Event.SrcElement is mshtml.IHTMLImgElement)
+                        if (e.Event.SrcElement is mshtml.IHTMLImgElement && iHtmlElementIsReportItemTagged((mshtml.IHTMLElement)e.Event.SrcElement))
                         {
                             //clear selection..
                             EditorDocument.GetSelection().Empty();
 
                             mshtml.IHTMLElement reportItemImg = (mshtml.IHTMLElement)e.Event.SrcElement;
                             string reportItmId = reportItemImg.id.Replace("ReportItm_", string.Empty);
-                            Report report = ((IReportContainer)currentDataObj).Report;
-                            ReportItem reportItem = report.GetReportItemByName(reportItmId);
+                            IReportContainer reportContainer = currentDataObj as IReportContainer;
+                            Report report = reportContainer == null ? null : reportContainer.Report;
+                            ReportItem reportItem = report == null ? null : report.GetReportItemByName(reportItmId);
+                            if (reportItem == null)
+                                return;
 
                             using (ReportItemDialog insertReportItemDialog = new ReportItemDialog())
                             {
