@@ -187,6 +187,7 @@ namespace GalveZa.Application.Gui.ContextPanels
       // SelectedIndexChanged is detached at the top and reattached at the end because assigning
       // DataSource and SelectedItem raises it, and the handler would treat this refill as a user's
       // page change, which may prompt about report items or clear them.
+      files.Sort((a, b) => string.Compare(a.Name, b.Name, StringComparison.CurrentCultureIgnoreCase));
       contentPgCmbBx.DataSource = files;
       contentPgCmbBx.DisplayMember = "Name";
       // select the action's content page
@@ -852,7 +853,7 @@ namespace GalveZa.Application.Gui.ContextPanels
       this.contentPgCmbBx.Location = new System.Drawing.Point(8, 452);
       this.contentPgCmbBx.Name = "contentPgCmbBx";
       this.contentPgCmbBx.Size = new System.Drawing.Size(157, 21);
-      this.contentPgCmbBx.Sorted = true;
+      this.contentPgCmbBx.Sorted = false;
       this.contentPgCmbBx.TabIndex = 44;
       this.contentPgCmbBx.SelectedIndexChanged += new System.EventHandler(this.contentPgCmbBx_SelectedIndexChanged);
       // 
