@@ -68,14 +68,14 @@ namespace GalveZa.Application.Gui.ContextPanels {
         #region public methods
 
         public void ShowContextPopup(Point screenLocation) {
-            Rectangle s = Screen.GetBounds(this);
+            Rectangle s = Screen.GetBounds(screenLocation);
             // Shift the point up and left just enough to keep the whole window on screen; it is
             // never moved down or right. With a 1080-high screen, a 496-high window and Y = 800,
             // overlapY is 216 and the top moves to 584.
-            int overlapY = (this.Height - (s.Height - screenLocation.Y));
+            int overlapY = (this.Height - (s.Bottom - screenLocation.Y));
             overlapY = overlapY > 0 ? overlapY : 0;
             screenLocation.Offset(0, -overlapY);
-            int overlapX = (this.Width - (s.Width - screenLocation.X));
+            int overlapX = (this.Width - (s.Right - screenLocation.X));
             overlapX = overlapX > 0 ? overlapX : 0;
             screenLocation.Offset(-overlapX, 0);
 
