@@ -139,6 +139,9 @@ namespace GalveZa.Application.Gui.ContextPanels
                 }
             }
 
+            // Binding is refused on a sorted combo, so the list is sorted here instead.
+            contentPages.Sort(delegate(FileInfo a, FileInfo b) { return String.Compare(a.Name, b.Name); });
+            contentPgCmbBx.Sorted = false;
             contentPgCmbBx.DataSource = contentPages;
             contentPgCmbBx.DisplayMember = "Name";
 
@@ -509,7 +512,11 @@ namespace GalveZa.Application.Gui.ContextPanels
             using (Stream imStream = typeof(ItemView).Assembly.GetManifestResourceStream(DEFAULT_ICON_RESOURCE))
             {
                 if (null == imStream) return;
-                Image im = new Bitmap(imStream);
+                Image im;
+                using (Bitmap src = new Bitmap(imStream))
+                {
+                    im = new Bitmap(src);
+                }
 
                 this.itmIconPicBox.Image = im;
                 _item.SetIconImage("", im);
