@@ -168,6 +168,8 @@ namespace GalveZa.Application.Gui.ContextPanels
 			}
         }
 
+        htmlFileList.Sort(delegate(FileInfo a, FileInfo b) { return string.Compare(a.Name, b.Name); });
+        contentPgCmbBx.Sorted = false;
         contentPgCmbBx.DataSource = htmlFileList;
         contentPgCmbBx.DisplayMember = "Name";
         
@@ -234,7 +236,10 @@ namespace GalveZa.Application.Gui.ContextPanels
 
                 // Setting Checked here runs isPortalChkBx_CheckedChanged only when the value
                 // actually changes.
+                bool wasPortal = this.isPortalChkBx.Checked;
                 this.isPortalChkBx.Checked = _location.PortalLocationMapId != "";
+                if (wasPortal && this.isPortalChkBx.Checked)
+                    this.isPortalChkBx_CheckedChanged(this.isPortalChkBx, EventArgs.Empty);
                 this.fillContentPageCmbBx();
             }
             else
@@ -428,7 +433,11 @@ namespace GalveZa.Application.Gui.ContextPanels
         {
             if (null == stream) return;
 
-            Image image = new Bitmap(stream);
+            Image image;
+            using (Bitmap loaded = new Bitmap(stream))
+            {
+                image = new Bitmap(loaded);
+            }
             this.lcnImageIconPicBox.Image = image;
             // An empty path goes with the default image.
             this._location.SetIconImage(@"", image);
