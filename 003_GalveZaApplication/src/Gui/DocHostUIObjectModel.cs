@@ -16,13 +16,13 @@ namespace GalveZa.Application.Gui
 	/// </summary>
 	public struct DOCHOSTUIINFO
 		{
-		uint cbSize;
-		uint dwFlags;
-		uint dwDoubleClick;
+		public uint cbSize;
+		public uint dwFlags;
+		public uint dwDoubleClick;
 		[MarshalAs(UnmanagedType.BStr)] 
-		string pchHostCss;
+		public string pchHostCss;
 		[MarshalAs(UnmanagedType.BStr)] 
-		string pchHostNS;
+		public string pchHostNS;
 
 		};
 
@@ -74,12 +74,12 @@ namespace GalveZa.Application.Gui
 	[StructLayout(LayoutKind.Sequential)]
 	public struct tagMSG
 		{
-		IntPtr hwnd;
-		Int32 lParam;
-		uint message;
-		mshtml.tagPOINT pt;
-		uint time;
-		uint wParam;
+		public IntPtr hwnd;
+		public uint message;
+		public uint wParam;
+		public Int32 lParam;
+		public uint time;
+		public mshtml.tagPOINT pt;
 		};
 
 	/// <summary>
@@ -143,7 +143,7 @@ namespace GalveZa.Application.Gui
 
 		[PreserveSig]
 		void ResizeBorder(ref tagRECT prcBorder, 
-		                  [MarshalAs(UnmanagedType.Interface)] IntPtr pUIWindow, 
+		                  IntPtr pUIWindow, 
 		                  int fRameWindow);
 
 		[PreserveSig]
@@ -153,8 +153,8 @@ namespace GalveZa.Application.Gui
 		void GetOptionKeyPath(ref string pchKey, uint dw);
 
 		[PreserveSig]
-		void GetDropTarget([MarshalAs(UnmanagedType.Interface)] IntPtr pDropTarget, 
-		                   [MarshalAs(UnmanagedType.Interface)] ref IntPtr ppDropTarget);
+		void GetDropTarget(IntPtr pDropTarget, 
+		                   ref IntPtr ppDropTarget);
 
 		[PreserveSig]
 		void GetExternal([MarshalAs(UnmanagedType.IDispatch)] out object ppDispatch);
