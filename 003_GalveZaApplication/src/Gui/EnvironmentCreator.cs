@@ -153,6 +153,14 @@ namespace GalveZa.Application.Gui
             }
             else
             {
+                foreach (Object c in this.itemsPanel.Controls)
+                {
+                    if (c is ItemView)
+                    {
+                        (c as ItemView).MouseDown -= new MouseEventHandler(item_MouseDown);
+                        (c as ItemView).RemoveStateChangeHandlers();
+                    }
+                }
                 itemsPanel.Controls.Clear();
                 itemsPanel.BackgroundImage = null;
 
@@ -267,7 +275,7 @@ namespace GalveZa.Application.Gui
                         if (iv.Location.X + iv.Width > r.Width)
                             iv.GetDataObj().Position = new Point(r.Width - iv.Width, iv.Location.Y);
                         if (iv.Location.Y + iv.Height > r.Height)
-                            iv.GetDataObj().Position = new Point(iv.Location.X, r.Height - iv.Height);
+                            iv.GetDataObj().Position = new Point(Math.Min(iv.Location.X, r.Width - iv.Width), r.Height - iv.Height);
                         // The data position is updated first and the view then follows it.
                         iv.Location = iv.GetDataObj().Position;
                     }
