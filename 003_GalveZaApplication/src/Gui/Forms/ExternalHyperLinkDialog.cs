@@ -64,6 +64,7 @@ namespace GalveZa.Application.Gui.Forms
                     packageChkBx.Checked = hypLink.IndexOf("/Media/") > -1;
                     linkSourceTC.SelectedIndex = FileTabIdx;
                     filePathSelectedLbl.Text = Path.GetFileName(hypLink);
+                    this._hyperlinkRef = hypLink;
                 }
                 else
                 {
@@ -300,7 +301,7 @@ namespace GalveZa.Application.Gui.Forms
 
         private void fileOkBtn_Click(object sender, System.EventArgs e)
         {
-            if (packageChkBx.Checked)
+            if (null != selectedFile && packageChkBx.Checked)
             {
                 string scenarioMediaDir = Path.Combine(ApplicationManager.ScenarioDirectory, "Media");
                 // if we are copying this file to the scenario
@@ -308,7 +309,7 @@ namespace GalveZa.Application.Gui.Forms
                 // From a page in the scenario's HTML folder, this resolves to the copy in Media.
                 this._hyperlinkRef = "../Media/" + selectedFile.Name;
             }
-            else
+            else if (null != selectedFile)
             {
                 this._hyperlinkRef = "file://" + selectedFile.FullName;
             }
