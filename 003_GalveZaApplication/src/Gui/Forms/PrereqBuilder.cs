@@ -259,9 +259,10 @@ namespace GalveZa.Application.Gui.Forms
             PrereqGridView.BeginEdit(true);
             
             //..add or remove collected under item
-            if (!whatsDoneCmbo.Items.Contains("collected"))
+            bool isItemType = StringUtils.ToInt(this.PrereqGridView[0, RowIndex].Value, 0) == DependsOnItemIdx;
+            if (isItemType && !whatsDoneCmbo.Items.Contains("collected"))
                 whatsDoneCmbo.Items.Add("collected");
-            else if (whatsDoneCmbo.Items.Contains("collected"))
+            else if (!isItemType && whatsDoneCmbo.Items.Contains("collected"))
                 whatsDoneCmbo.Items.Remove("collected");
 
             showAdjusted();
@@ -271,8 +272,9 @@ namespace GalveZa.Application.Gui.Forms
         private void dependsOnTypeCmboSelectedIndexChanged(int dependsOnTypeCmboitem)
         {
             PrereqGridView.BeginEdit(true);
-            // Clears the verbs left from the previous type so they do not pile up.
+            // Clears the verbs and names left from the previous type so they do not pile up.
             whatsDoneCmbo.Items.Clear();
+            dependsOnNameCmbo.Items.Clear();
 
             if (DependsOnLocationIdx == dependsOnTypeCmboitem)
             {
@@ -420,7 +422,8 @@ namespace GalveZa.Application.Gui.Forms
                     break;
 
                 case 3:
-                    whatsDoneCmboSelectedIndexChanged((sender as ComboBox).SelectedItem.ToString());
+                    if ((sender as ComboBox).SelectedItem != null)
+                        whatsDoneCmboSelectedIndexChanged((sender as ComboBox).SelectedItem.ToString());
                     break;
 
                 case 4:
