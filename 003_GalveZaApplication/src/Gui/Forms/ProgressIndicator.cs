@@ -72,7 +72,7 @@ namespace GalveZa.Application.Gui.Forms
 		{
 			progressBar1.Minimum = minimum;
 			progressBar1.Maximum = maximum;
-			progressBar1.Value = 0;
+			progressBar1.Value = minimum;
 		}
 
 		private void doBegin()
@@ -95,7 +95,7 @@ namespace GalveZa.Application.Gui.Forms
 			{ progressBar1.Value = val; }
 
 		private void doIncrement(int val)
-			{ progressBar1.Value += val; }
+			{ progressBar1.Increment(val); }
 
 		private void doEnd()
 			{ Close(); }
