@@ -1436,8 +1436,9 @@ namespace GalveZa.Application.Gui.Forms
           FormClosingEventArgs e)
         //======================================
         {
-            // This only runs for closes that did not come through Accept. e.Cancel is never set,
-            // so the form closes in every branch, and DialogResult is OK only after a save.
+            // This only runs for closes that did not come through Accept. e.Cancel is set only
+            // when a chosen save fails, so the form stays open then, and DialogResult is OK only
+            // after a save.
             if (!this.addreport)
             {
                 if (MessageBox.Show("Do you want to save changes ?", " ",
@@ -1458,11 +1459,16 @@ namespace GalveZa.Application.Gui.Forms
                             {
                                 MessageBox.Show(
                                   "This report item has the same name as another in this report.  Please choose a differant report item name.");
+                                e.Cancel = true;
                                 return;
                             }
                             ParentReport.AddReportItem(ConstructedReportItem);
                         }
                         this.DialogResult = DialogResult.OK;
+                    }
+                    else
+                    {
+                        e.Cancel = true;
                     }
                 }
             }
