@@ -203,6 +203,11 @@ namespace GalveZa.Application.Gui
         {
             if (disposing)
             {
+                if (null != appManager)
+                {
+                    appManager.StyleConfiguration.StyleChanged -= new EventHandler(StyleConfiguration_StyleChanged);
+                    appManager.StyleConfiguration.StyleSaved -= new EventHandler(StyleConfiguration_StyleSaved);
+                }
                 if (null != originalBgImage)
                     originalBgImage.Dispose();
                 if (null != renderedBgImage)
