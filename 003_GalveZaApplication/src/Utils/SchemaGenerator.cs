@@ -183,10 +183,14 @@ namespace GalveZa.Application.Utils {
             }
             string content = string.Empty;
             FileInfo fileInfo = new FileInfo(acn.ContentPageAbsolutePath);
-            // OpenText throws if the content page is missing. Only writeLocationSchema substitutes
+            // A missing content page leaves the content empty. Only writeLocationSchema substitutes
             // placeholder text.
-            using (StreamReader reader = fileInfo.OpenText()) {
-                content = reader.ReadToEnd();
+            try {
+                using (StreamReader reader = fileInfo.OpenText()) {
+                    content = reader.ReadToEnd();
+                }
+            } catch (FileNotFoundException) {
+            } catch (DirectoryNotFoundException) {
             }
             // With no body match, the group value is an empty string. The Text, Images and Linked
             // Resources rows are then empty.
@@ -299,11 +303,15 @@ namespace GalveZa.Application.Utils {
                 }
             }
             
-            string content;
+            string content = string.Empty;
             FileInfo fileInfo = new FileInfo(itm.ContentPageAbsolutePath);
-            using (StreamReader reader = fileInfo.OpenText()) {
-                
-                content = reader.ReadToEnd();
+            try {
+                using (StreamReader reader = fileInfo.OpenText()) {
+                    
+                    content = reader.ReadToEnd();
+                }
+            } catch (FileNotFoundException) {
+            } catch (DirectoryNotFoundException) {
             }
             StringBuilder actionsList = new StringBuilder();
             foreach (Action act in itm.Actions()) {
