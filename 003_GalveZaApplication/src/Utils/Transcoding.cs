@@ -154,6 +154,11 @@ namespace GalveZa.Application.Utils
 				ErrorLogger.SharedLogError("Error while transcoding.", tie);
 				return;
 			}
+			catch(Exception ex)
+			{
+				ErrorLogger.SharedLogError("Error while transcoding.", ex);
+				return;
+			}
 			finally
 			{
 				// End runs on every exit path, including cancellation.
