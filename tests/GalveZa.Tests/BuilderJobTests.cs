@@ -76,6 +76,10 @@ namespace GalveZa.Tests
                 PointF bend = road.Path.PathPoints[1];
                 Xdo(Drag(road.GetView(), Point.Round(bend), new Point((int)bend.X + 20, (int)bend.Y + 30)));
                 Assert.Equal(new PointF(bend.X + 20, bend.Y + 30), road.Path.PathPoints[1]);
+                // The second bend dragged onto the first one, in small steps as a hand drags.
+                Point from = road.GetView().PointToScreen(Point.Round(road.Path.PathPoints[2])), to = road.GetView().PointToScreen(new Point((int)bend.X + 20, (int)bend.Y + 30));
+                Xdo("mousemove " + from.X + " " + from.Y + " mousedown 1 " + string.Join(" ", Enumerable.Range(1, 20).Select(i =>
+                    "mousemove " + (from.X + (to.X - from.X) * i / 20) + " " + (from.Y + (to.Y - from.Y) * i / 20) + " sleep 0.05")) + " mouseup 1");
 
                 // Beside the road the add tool still adds a location, and the trial's fourth is refused.
                 Tool(tools, "addToolBtn");
@@ -100,7 +104,7 @@ namespace GalveZa.Tests
                 ends = second.Path.PathPoints;
                 Assert.True(Shade(map, ends) < 0.5, "the second road is drawn at its new place");
 
-                // The remove tool takes the second road through the first one's view, then a bend, then the first road.
+                // The remove tool takes the second road through the first one's view, then one of the two bends, then the first road.
                 Tool(tools, "removeToolBtn");
                 Click(road.GetView(), (int)(ends[0].X + ends[1].X) / 2, (int)(ends[0].Y + ends[1].Y) / 2);
                 Assert.Empty(third.Roads);
@@ -108,6 +112,7 @@ namespace GalveZa.Tests
                 Click(road.GetView(), (int)bend.X + 20, (int)bend.Y + 30);
                 Assert.Equal(3, road.Path.PointCount);
                 pts = road.Path.PathPoints;
+                Assert.Equal(new PointF(bend.X + 20, bend.Y + 30), pts[1]);
                 Click(road.GetView(), (int)(pts[0].X + pts[1].X * 3) / 4, (int)(pts[0].Y + pts[1].Y * 3) / 4);
                 Assert.Empty(gate.Roads);
                 Assert.Empty(library.Roads);
@@ -373,6 +378,10 @@ namespace GalveZa.Tests
                     Get<Button>(f, "okBtn").PerformClick();
                 });
                 Call(editor, "EmbedMedia", Picture("tower.png"));
+                string bell = Path.Combine(Path.GetTempPath(), "gz-" + Guid.NewGuid().ToString("N"), "bell.mp3");
+                Directory.CreateDirectory(Path.GetDirectoryName(bell));
+                File.WriteAllBytes(bell, new byte[64]);
+                Call(editor, "EmbedMedia", bell);
                 MediaLibraryWithOnePicture();
                 Drive(program, () => Call(editor, "mediaInsertFromMediaLibraryMI_Click", null, EventArgs.Empty), f =>
                 {
@@ -427,6 +436,9 @@ namespace GalveZa.Tests
                 // The input's size as the dialog gives it, with its units.
                 Assert.Contains("style=\"width:15%;height:80px;\"", html);
                 Assert.DoesNotContain("InfoDefault.gif", html);
+                // The page's sound player gets the embedded file, and the placeholder picture is gone.
+                Assert.Contains("song_url=../Media/bell.mp3\"", html);
+                Assert.DoesNotContain("FlashSoundPlaceHolder.gif", html);
                 Assert.Contains("reportSubmitBtn", html);
 
                 // The debrief page is edited the same way.

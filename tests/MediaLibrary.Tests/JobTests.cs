@@ -314,8 +314,11 @@ namespace MediaLibrary.Tests
                 lib.AddCategory("Beach");
                 lib.Select("Beach");
                 lib.Import("a.png");
+                // A file the library does not list moves with its folder too.
+                File.WriteAllText(Path.Combine(lib.RootFolder, "Beach", "notes.txt"), "tide times");
                 lib.Call("DropCategory", lib.Node("Beach"), lib.Node("Trips"));
                 Assert.True(File.Exists(Path.Combine(lib.RootFolder, "Trips", "Beach", "a.png")));
+                Assert.Equal("tide times", File.ReadAllText(Path.Combine(lib.RootFolder, "Trips", "Beach", "notes.txt")));
                 Assert.False(Directory.Exists(Path.Combine(lib.RootFolder, "Beach")));
                 Assert.Equal("Trips", lib.XmlCategory("Beach").ParentNode.Attributes["name"].Value);
                 Assert.Equal("Trips", lib.Node("Beach").Parent.Text);

@@ -34,6 +34,18 @@ namespace ZenneNexPCommon.Tests
             string html = File.ReadAllText(page);
             Assert.Contains("<img id=\"ReportItm_Q1\" src=\"report.gif\" />", html);
             Assert.Contains(HTMLEngineCommon.ContentScriptLink + "</head>", html);
+
+            // A scenario that does not say which version saved it loads too, as it stands.
+            string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data"), older = Path.Combine(Path.GetTempPath(), "znp-" + Guid.NewGuid().ToString("N"));
+            foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(older, file.Substring(data.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.WriteAllText(copy, File.ReadAllText(file).Replace("lastsavedbyappversion=\"2.0.0\"", ""));
+            }
+            Player.zipAsOnWindows(older, older + ".scenario");
+            p.App.LoadScenario(older + ".scenario");
+            Assert.Equal("Reception", p.Tracker.CurrentLocation.Name);
         }
 
         [Fact]

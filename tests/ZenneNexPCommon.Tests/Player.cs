@@ -52,7 +52,7 @@ namespace ZenneNexPCommon.Tests
         }
 
         /// <summary>Zips the folder as the program does on Windows: entries named with backslashes.</summary>
-        static void zipAsOnWindows(string dir, string zipFile)
+        internal static void zipAsOnWindows(string dir, string zipFile)
         {
             using (ZipOutputStream zip = new ZipOutputStream(File.Create(zipFile)))
             {
