@@ -5,7 +5,7 @@ using Xunit;
 
 namespace MediaLibrary.Tests
 {
-    /// <summary>The wiring faults that stopped media library jobs (issue 3), each through the real MediaCentre.</summary>
+    /// <summary>The wiring faults that stopped media library jobs, each through the real MediaCentre.</summary>
     public class FaultTests
     {
         [Fact]

@@ -16,7 +16,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J1_FirstRunSetupCopiesTheInstalledLibrary()
+        public void FirstRunSetupCopiesTheInstalledLibrary()
         {
             using (Library lib = new Library(false))
             {
@@ -32,7 +32,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J2_MissingLibraryFileStartsEmptyAndLoadsAgain()
+        public void MissingLibraryFileStartsEmptyAndLoadsAgain()
         {
             using (Library lib = new Library().Create())
             {
@@ -46,7 +46,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J3_BrowsingACategoryListsItsItems()
+        public void BrowsingACategoryListsItsItems()
         {
             using (Library lib = new Library().Create())
             {
@@ -64,7 +64,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J4_AddCategoryCreatesFolderAndRecord()
+        public void AddCategoryCreatesFolderAndRecord()
         {
             using (Library lib = new Library().Create())
             {
@@ -76,7 +76,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J5_RenameCategoryMovesFolderAndRecord()
+        public void RenameCategoryMovesFolderAndRecord()
         {
             using (Library lib = new Library().Create())
             {
@@ -89,7 +89,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J6_DeleteCategoryRemovesFolderAndRecord()
+        public void DeleteCategoryRemovesFolderAndRecord()
         {
             using (Library lib = new Library().Create())
             {
@@ -111,7 +111,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J7_ImportFolderWithSubfolders()
+        public void ImportFolderWithSubfolders()
         {
             using (Library lib = new Library().Create())
             {
@@ -125,7 +125,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J8_AddFilesCopiesThemWithThumbnailsSizeAndDimensions()
+        public void AddFilesCopiesThemWithThumbnailsSizeAndDimensions()
         {
             using (Library lib = new Library().Create())
             {
@@ -141,7 +141,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J9_ReplacingAnExistingFileFollowsTheAnswer()
+        public void ReplacingAnExistingFileFollowsTheAnswer()
         {
             using (Library lib = new Library().Create())
             {
@@ -160,7 +160,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J10_RenameItemMovesFileThumbnailsAndRecord()
+        public void RenameItemMovesFileThumbnailsAndRecord()
         {
             using (Library lib = new Library().Create())
             {
@@ -177,7 +177,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J11_DeleteItemRemovesFileThumbnailsAndRecord()
+        public void DeleteItemRemovesFileThumbnailsAndRecord()
         {
             using (Library lib = new Library().Create())
             {
@@ -193,7 +193,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J12_PreviewShowsTheItemAndPlays()
+        public void PreviewShowsTheItemAndPlays()
         {
             using (Library lib = new Library().Create())
             {
@@ -219,7 +219,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J13_EditKeywordsSavesThem()
+        public void EditKeywordsSavesThem()
         {
             using (Library lib = new Library().Create())
             {
@@ -237,7 +237,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J14_SearchByNameAndByFileType()
+        public void SearchByNameAndByFileType()
         {
             using (Library lib = new Library().Create())
             {
@@ -259,7 +259,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J15_ViewTypeIsRemembered()
+        public void ViewTypeIsRemembered()
         {
             using (Library lib = new Library().Create())
             {
@@ -272,7 +272,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J16_ColumnClickSortsBySize()
+        public void ColumnClickSortsBySize()
         {
             using (Library lib = new Library().Create())
             {
@@ -285,7 +285,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J17_DraggingItemsMovesThemWithTheirKeywords()
+        public void DraggingItemsMovesThemWithTheirKeywords()
         {
             using (Library lib = new Library().Create())
             {
@@ -306,7 +306,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J18_DraggingACategoryMovesItUnderAnother()
+        public void DraggingACategoryMovesItUnderAnother()
         {
             using (Library lib = new Library().Create())
             {
@@ -326,7 +326,7 @@ namespace MediaLibrary.Tests
         }
 
         [Fact]
-        public void J19_HostApiGivesSelectedFilesAndReportsAMissingLibrary()
+        public void HostApiGivesSelectedFilesAndReportsAMissingLibrary()
         {
             using (Library lib = new Library().Create())
             {
