@@ -536,8 +536,9 @@ namespace MediaLibrary
 
             // Make sure we don't have any invalid chars in our string
             char[] invalidChars;
+            // A category is one folder name, so separators are as invalid in it as in a file name.
             if (isDir)
-                invalidChars = Path.GetInvalidPathChars();
+                invalidChars = Path.GetInvalidFileNameChars();
             else
                 invalidChars = Path.GetInvalidFileNameChars();
 
@@ -1494,6 +1495,8 @@ namespace MediaLibrary
             dragDroppingItems = true;
             try
             {
+                // A drop on the empty space below the nodes has no target and moves nothing.
+                if (targetNode == null) return;
                 SuccessfullyDroppedFiles.Clear();
                 dragTargetCategory = targetNode.Category;
                 
@@ -1552,8 +1555,10 @@ namespace MediaLibrary
                 
         private void DropCategory(CategoryTreeNode sourceNode, CategoryTreeNode targetNode)
         {            
-            // Dropping a category onto itself does nothing.
-            if (sourceNode != targetNode)
+            // Dropping a category onto itself, onto the empty space below the nodes, onto its own
+            // parent (where it already is) or into one of its sub-categories does nothing.
+            if (targetNode != null && sourceNode != targetNode && sourceNode.Parent != targetNode &&
+                !targetNode.FullPath.StartsWith(sourceNode.FullPath + categoriesTV.PathSeparator))
             {
                 bool keepCat = true;
                 if (targetNode.Nodes.ContainsKey(sourceNode.Category.Name.ToLower()))
@@ -2003,10 +2008,12 @@ namespace MediaLibrary
             switch (e.KeyCode)
             {
                     case Keys.F2:
-                        AllowRenamingOfMediaItem();
+                        if (ItemsSelected)
+                            AllowRenamingOfMediaItem();
                         break;
                     case Keys.Return:
-                        PreviewMediaItem();
+                        if (ItemsSelected)
+                            PreviewMediaItem();
                         break;
                     case Keys.Delete:
                         DeleteMediaItems();
@@ -2138,7 +2145,7 @@ namespace MediaLibrary
         private void categoriesTV_ItemDrag(object sender, ItemDragEventArgs e)
         {
             // The root category can't be dragged.
-            if (!RootNodeSelected)
+            if (((TreeNode)e.Item).Parent != null)
             {
                 categoriesTV.DoDragDrop(e.Item, DragDropEffects.Move);
             }

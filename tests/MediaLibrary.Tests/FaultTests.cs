@@ -98,5 +98,51 @@ namespace MediaLibrary.Tests
                 Assert.Equal("Sub", lib.Node("Beach").Nodes.Cast<TreeNode>().Single().Text);
             }
         }
+
+        [Fact]
+        public void ACategoryNameWithASeparatorIsRefusedAndTheFolderStays()
+        {
+            using (Library lib = new Library().Create())
+            {
+                lib.AddCategory("Trips");
+                Assert.True(lib.Rename(lib.Node("Trips"), "../Trips").CancelEdit);
+                Assert.True(Directory.Exists(Path.Combine(lib.RootFolder, "Trips")));
+                Assert.False(Directory.Exists(Path.Combine(lib.LibPath, "Trips")));
+            }
+        }
+
+        [Fact]
+        public void DropsBelowTheNodesOntoTheOwnParentOrIntoASubCategoryMoveNothing()
+        {
+            using (Library lib = new Library().Create())
+            {
+                lib.AddCategory("Trips");
+                lib.Select("Trips");
+                lib.AddCategory("Beach");
+                lib.Import("a.png");
+                System.Drawing.Point below = lib.Tree.PointToScreen(new System.Drawing.Point(5, lib.Tree.Height - 5));
+                foreach (DataObject data in new[] { new DataObject("MediaLibrary.Model.CategoryTreeNode", lib.Node("Trips")), new DataObject("") })
+                    lib.Call("categoriesTV_DragDrop", lib.Tree, new DragEventArgs(data, 0, below.X, below.Y, DragDropEffects.Move, DragDropEffects.Move));
+                lib.Answers.Enqueue("Yes");
+                lib.Call("DropCategory", lib.Node("Trips"), lib.Node("Media Library"));
+                lib.Call("DropCategory", lib.Node("Trips"), lib.Node("Beach"));
+                Assert.Equal(new[] { "Beach", "a.png" }, Directory.GetFileSystemEntries(Path.Combine(lib.RootFolder, "Trips")).Select(Path.GetFileName).Where(n => n != ".thumbs").OrderBy(n => n, System.StringComparer.Ordinal));
+                Assert.DoesNotContain(Directory.GetDirectories(Path.Combine(lib.RootFolder, "Trips", "Beach")), d => !d.EndsWith(".thumbs"));
+                Assert.Equal("Media Library", lib.Node("Trips").Parent.Text);
+            }
+        }
+
+        [Fact]
+        public void EnterAndF2WithNoItemSelectedDoNothing()
+        {
+            using (Library lib = new Library().Create())
+            {
+                lib.Import("a.png");
+                int dialogs = lib.Dialogs.Count;
+                lib.Call("mediaItemsLV_KeyDown", lib.Items, new KeyEventArgs(Keys.Return));
+                lib.Call("mediaItemsLV_KeyDown", lib.Items, new KeyEventArgs(Keys.F2));
+                Assert.Equal(dialogs, lib.Dialogs.Count);
+            }
+        }
     }
 }
