@@ -46,6 +46,12 @@ namespace ZenneNexPCommon.Tests
             Player.zipAsOnWindows(older, older + ".scenario");
             p.App.LoadScenario(older + ".scenario");
             Assert.Equal("Reception", p.Tracker.CurrentLocation.Name);
+
+            // Loaded into another working directory, the pages extracted there are the ones repaired.
+            string working = older + "-working";
+            Directory.CreateDirectory(working);
+            ScenarioLoader.LoadScenario(working, p.ScenarioFile);
+            Assert.Contains(HTMLEngineCommon.ContentScriptLink + "</head>", File.ReadAllText(Path.Combine(working, "HTML", "lcncontent3.html")));
         }
 
         [Fact]
@@ -184,6 +190,7 @@ namespace ZenneNexPCommon.Tests
             Assert.Equal("lcncontent4.html", p.Location("Landing").ContentPageName);
             Assert.Single(upstairs.GetAllRoads());
             Assert.Contains(p.Tracker.CurrentScenario.Diseminate().ToArray(), o => o is IconResource);
+            Assert.NotNull(p.Tracker.CurrentScenario.GetIconResourceByName("badge.gif"));
         }
     }
 }

@@ -840,6 +840,7 @@ namespace ZenneNexPCommon.Application.Core
 			if (obj is LocationMap) this.locationMaps.Add(obj.UniqueID, obj);
             else if (obj is OptimalPath) this.optimalPath = (Path)obj;
             else if (obj is TravelOption) this.TravelOptions.Add(obj);
+            else if (obj is IconResource) this.iconResources.Add(((IconResource)obj).Name, obj);
 			else base.Assimilate (obj);
 		}
         

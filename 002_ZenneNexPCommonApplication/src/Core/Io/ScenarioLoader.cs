@@ -226,7 +226,7 @@ namespace ZenneNexPCommon.Application.Core.Io
             var lastSavedAppVersion = getLastSavedAppVersion(scenario);
             // A missing or unparsable version attribute skips the upgrade entirely, so such
             // scenarios keep their pages as extracted.
-            if (lastSavedAppVersion != null) updateOldScenarios(lastSavedAppVersion);
+            if (lastSavedAppVersion != null) updateOldScenarios(workingDirectory, lastSavedAppVersion);
 
             return scenario;
         }
@@ -266,15 +266,14 @@ namespace ZenneNexPCommon.Application.Core.Io
 
         // The goal of this method is to make any modifications necessary to content created in an older version of the app
         // to make the scenario playable in this version of the app and ONLY this version of the app
-        private static void updateOldScenarios(Version lastSavedAppVersion)
+        private static void updateOldScenarios(string workingDirectory, Version lastSavedAppVersion)
         {
             // The HTML scripts contenscript.js, HTMLEngine, and the associated editor scripts were completely replaced in b3376,
             // so this if block is only needed for files made by older versions.
             if (3377 > lastSavedAppVersion.Build)
             {
-                // Reads pages from ApplicationManager.ScenarioDirectory regardless of the working
-                // directory the scenario was extracted to.
-                var dInfo = new DirectoryInfo(Path.Combine(ApplicationManager.ScenarioDirectory, "HTML"));
+                // Reads the pages from the working directory the scenario was extracted to.
+                var dInfo = new DirectoryInfo(Path.Combine(workingDirectory, "HTML"));
                 var htmlFiles = new List<FileInfo>(dInfo.GetFiles("*.htm*"));
                 foreach (var htmlFile in htmlFiles)
                 {
