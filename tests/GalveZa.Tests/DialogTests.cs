@@ -85,6 +85,39 @@ namespace GalveZa.Tests
                 Assert.NotSame(added, saved);
                 AssertTicketCollected(saved);
 
+                // A complete last row leaves Save off while an earlier row is incomplete; a save refused for its
+                // parentheses, then cancelled, leaves the stored prerequisite in place.
+                string refusal = null;
+                Drive(program, Get<Button>(panel, "editBtn").PerformClick, f =>
+                {
+                    DependsOnCondition second = (DependsOnCondition)Get<BindingSource>(f, "bsConditions").AddNew();
+                    second.Type = "the item";
+                    second.ObjectName = "6";
+                    second.Condition = "has been";
+                    second.WhatsDone = "examined";
+                    second.Operator = second.LastParanthesis = "-";
+                    second.FirstParanthesis = "(";
+                    ((MultiPreReqBuilder)f).Conditions[0].WhatsDone = null;
+                    Call(f, "grdConditions_CellEndEdit", Get<DataGridView>(f, "grdConditions"), new DataGridViewCellEventArgs(3, 1));
+                    Assert.False(Get<Button>(f, "okBtn").Enabled);
+                    using (Timer answer = new Timer { Interval = 100 })
+                    {
+                        answer.Tick += delegate
+                        {
+                            foreach (Form box in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(b => b.GetType().Name == "MessageBoxForm").ToList())
+                            {
+                                refusal = (string)Get<object>(box, "msgbox_text");
+                                box.Close();
+                            }
+                        };
+                        answer.Start();
+                        Save(f);
+                    }
+                    Get<Button>(f, "cancelBtn").PerformClick();
+                });
+                Assert.Equal("Error in Paranthesises !", refusal);
+                Assert.Same(saved, library.Prereqs.Single());
+
                 list.SelectedIndex = 0;
                 Get<Button>(panel, "removeBtn").PerformClick();
                 Assert.Empty(library.Prereqs);

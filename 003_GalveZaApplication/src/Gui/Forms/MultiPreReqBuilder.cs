@@ -183,9 +183,6 @@ namespace GalveZa.Application.Gui.Forms
 
             int scoreAs;
             lstPrereq.Clear();
-            // When editing, the panel's existing prerequisites are removed so the list built below
-            // replaces them.
-            if(editingPrereq) prereqPanel.RemoveAll();
 
             int closedParanthesis = 0;
             int openParanthesis = 0;
@@ -202,6 +199,9 @@ namespace GalveZa.Application.Gui.Forms
 
             if (closedParanthesis == openParanthesis)
             {
+                // When editing, the panel's existing prerequisites are removed so the list built below
+                // replaces them.
+                if(editingPrereq) prereqPanel.RemoveAll();
                 for (int itemIndex = 0; itemIndex < Conditions.Count; itemIndex++)
                 {
                     DependsOnCondition currentPrereq = Conditions[itemIndex];
@@ -915,8 +915,8 @@ namespace GalveZa.Application.Gui.Forms
         }
 
         /// <summary>
-        /// The loop assigns the button state on every condition, so the state left is the one set
-        /// by the last condition. "-" counts as a filled operator.
+        /// The buttons are enabled only while every condition is complete: the loop stops at the
+        /// first incomplete one. "-" counts as a filled operator.
         /// </summary>
         private void setButtons()
         {
@@ -939,7 +939,7 @@ namespace GalveZa.Application.Gui.Forms
                 {
                     bindingNavigatorAddNewItem.Enabled = false;
                     okBtn.Enabled = false;
-
+                    break;
                 }
                 else
                 {
