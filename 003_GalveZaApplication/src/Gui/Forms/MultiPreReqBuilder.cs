@@ -324,7 +324,7 @@ namespace GalveZa.Application.Gui.Forms
 
         private void grdConditions_RowEnter(object sender, DataGridViewCellEventArgs e)
         {
-            // Adding stays disabled after entering a row until setButtons finds the last condition
+            // Adding stays disabled after entering a row until setButtons finds every condition
             // complete.
             bindingNavigatorAddNewItem.Enabled = false;
             try
