@@ -56,15 +56,22 @@ namespace GalveZa.Tests
                 PrereqsPanel panel = Get<PrereqsPanel>(lcnPanel, "locationPrereqsPanel");
                 ListBox list = (ListBox)panel.Controls["prereqsListBox"];
 
-                // Add: "the item Ticket has been collected", one new row of the builder.
-                Drive(program, Get<Button>(panel, "addBtn").PerformClick, f =>
+                // A new row of the builder: "the item Ticket has been <done>".
+                Func<Form, string, DependsOnCondition> ticketRow = (f, done) =>
                 {
                     DependsOnCondition row = (DependsOnCondition)Get<BindingSource>(f, "bsConditions").AddNew();
                     row.Type = "the item";
                     row.ObjectName = "6";
                     row.Condition = "has been";
-                    row.WhatsDone = "collected";
+                    row.WhatsDone = done;
                     row.Operator = row.FirstParanthesis = row.LastParanthesis = "-";
+                    return row;
+                };
+
+                // Add: "the item Ticket has been collected".
+                Drive(program, Get<Button>(panel, "addBtn").PerformClick, f =>
+                {
+                    ticketRow(f, "collected");
                     Save(f);
                 });
                 Prereq added = library.Prereqs.Single();
@@ -90,13 +97,7 @@ namespace GalveZa.Tests
                 string refusal = null;
                 Drive(program, Get<Button>(panel, "editBtn").PerformClick, f =>
                 {
-                    DependsOnCondition second = (DependsOnCondition)Get<BindingSource>(f, "bsConditions").AddNew();
-                    second.Type = "the item";
-                    second.ObjectName = "6";
-                    second.Condition = "has been";
-                    second.WhatsDone = "examined";
-                    second.Operator = second.LastParanthesis = "-";
-                    second.FirstParanthesis = "(";
+                    ticketRow(f, "examined").FirstParanthesis = "(";
                     ((MultiPreReqBuilder)f).Conditions[0].WhatsDone = null;
                     Call(f, "grdConditions_CellEndEdit", Get<DataGridView>(f, "grdConditions"), new DataGridViewCellEventArgs(3, 1));
                     Assert.False(Get<Button>(f, "okBtn").Enabled);
